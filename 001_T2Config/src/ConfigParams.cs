@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using T2Serializer;
 
 namespace T2Config
 {
@@ -130,8 +129,7 @@ namespace T2Config
     }
 
     /// <summary>
-    /// Settings for one physical layer pipe (PLP). Type, Modulation, CodeRate, FecType and Issy are
-    /// read-only from outside. They change only through the defaults or op_Assign.
+    /// Settings for one physical layer pipe (PLP).
     /// </summary>
     public class TT2PlpParams
     {
@@ -146,18 +144,19 @@ namespace T2Config
         public tPlpType Type
         {
             get { return type_; }
+            set { type_ = value; }
         }
         public bool Mute { get; set; }
-        public tPlpModulation Modulation { get { return modulation_; } }
-        public tPlpCodeRate CodeRate { get { return codeRate_; } }
-        public tFecType FecType { get { return fecType_; } }
+        public tPlpModulation Modulation { get { return modulation_; } set { modulation_ = value; } }
+        public tPlpCodeRate CodeRate { get { return codeRate_; } set { codeRate_ = value; } }
+        public tFecType FecType { get { return fecType_; } set { fecType_ = value; } }
         public int FrameInterval { get; set; }
         public int TimeIlLength { get; set; }
         public int TimeIlType { get; set; }
         public int FirstFrameIdx { get; set; }
         public int FirstRfIdx { get; set; }
         public bool Hem { get; set; }
-        public tIssy Issy { get { return issy_; } }
+        public tIssy Issy { get { return issy_; } set { issy_ = value; } }
         public int IssyBufs { get; set; }
         public int IssyTDesign { get; set; }
         public int CompensatingDelay { get; set; }
@@ -229,7 +228,7 @@ namespace T2Config
                 return false;
             bool srcPlpInBandEqual;
             if (OtherPlpInBand.Length == config.OtherPlpInBand.Length)
-                srcPlpInBandEqual = true;
+                srcPlpInBandEqual = ((IStructuralEquatable)OtherPlpInBand).Equals(config.OtherPlpInBand, StructuralComparisons.StructuralEqualityComparer);
             else
                 srcPlpInBandEqual = false;
             if (!srcPlpInBandEqual)
@@ -314,6 +313,162 @@ namespace T2Config
             AllOtherPlpInBand = @params.AllOtherPlpInBand;
             OtherPlpInBand = (int[])@params.OtherPlpInBand.Clone();
             return this;
+        }
+
+        /// <summary>
+        /// The PLP has every other PLP in band when it names numPlps - 1 of them.
+        /// </summary>
+        public void FromXmlParams(Plp extPlp, int numPlps)
+        {
+            SetDefault(extPlp.plp_id);
+            GroupId = extPlp.group_id;
+            type_ = extPlp.type;
+            if (extPlp.muteSpecified)
+                Mute = extPlp.mute;
+            modulation_ = extPlp.modulation;
+            codeRate_ = extPlp.code_rate;
+            fecType_ = extPlp.fec_type;
+            FrameInterval = extPlp.frame_interval;
+            TimeIlLength = extPlp.time_il_length;
+            TimeIlType = extPlp.time_il_type;
+            FirstFrameIdx = extPlp.first_frame_idx;
+            FirstRfIdx = extPlp.first_rf_idx;
+            Hem = extPlp.hem;
+            issy_ = extPlp.issy;
+            IssyBufs = extPlp.issy_bufs;
+            IssyTDesign = extPlp.issy_t_design;
+            if (extPlp.compensating_delaySpecified)
+                CompensatingDelay = extPlp.compensating_delay;
+            Npd = extPlp.null_packet_deletion;
+            Rotation = extPlp.rotation;
+            InBandASig = extPlp.in_band_signalling;
+            if (extPlp.in_band_b_flagSpecified)
+                InBandBSig = extPlp.in_band_b_flag;
+            FfFlag = extPlp.ff_flag;
+            NumBlocks = extPlp.num_blocks;
+            OtherPlpInBand = new int[extPlp.OtherPlpInBand.Count];
+            for (int i = 0; i < OtherPlpInBand.Length; i++)
+                OtherPlpInBand[i] = extPlp.OtherPlpInBand[i].plp_id;
+            // As the PLP editor keeps it: all others in band is the flag with an empty list.
+            AllOtherPlpInBand = (OtherPlpInBand.Length == numPlps - 1 && numPlps > 1);
+            if (AllOtherPlpInBand)
+                OtherPlpInBand = new int[0];
+            if (extPlp._Source == null)
+                return;
+            int rate = extPlp.Source.ts_rate;
+            object item = extPlp.Source.Item;
+            if (item is PlpSourcePrbs prbs)
+                PlpSource = new TPlpInPrbs(prbs.pid, prbs.p, prbs.q, rate);
+            else if (item is PlpSourceTsFile tsFile)
+                PlpSource = new TPlpInFile(tsFile.in_file, tsFile.file_rate, rate);
+            else if (item is PlpSourcePsTsFile psTsFile)
+                PlpSource = new TPlpPsInFile(psTsFile.in_file, psTsFile.file_rate, psTsFile.svc_id, psTsFile.new_ts_id, rate);
+            else if (item is PlpSourceVvModel vvModel)
+            {
+                // A data PLP keeps run lengths only and a common PLP repetitions only; the other
+                // half of each chapter is written as 0 and read back as an empty list.
+                int[] runLengths = new int[vvModel.Chapter.Count];
+                int[] numReps = new int[vvModel.Chapter.Count];
+                for (int i = 0; i < runLengths.Length; i++)
+                {
+                    runLengths[i] = vvModel.Chapter[i].run_length;
+                    numReps[i] = vvModel.Chapter[i].num_repetitions;
+                }
+                if (Array.TrueForAll(runLengths, n => n == 0))
+                    runLengths = new int[0];
+                if (Array.TrueForAll(numReps, n => n == 0))
+                    numReps = new int[0];
+                PlpSource = new TPlpVvModel(runLengths, numReps, vvModel.common_slot_itv, vvModel.n_eit,
+                    vvModel.plp_id_in_common_plp, rate, vvModel.in_file, vvModel.file_rate);
+            }
+        }
+
+        /// <summary>
+        /// With AllOtherPlpInBand set, every id of allPlpIds but this PLP's own is written as in
+        /// band.
+        /// </summary>
+        public Plp ToXmlParams(int[] allPlpIds)
+        {
+            Plp plp = new Plp();
+            plp.plp_id = PlpId;
+            plp.group_id = GroupId;
+            plp.type = type_;
+            plp.mute = Mute;
+            plp.muteSpecified = true;
+            plp.modulation = modulation_;
+            plp.code_rate = codeRate_;
+            plp.fec_type = fecType_;
+            plp.frame_interval = FrameInterval;
+            plp.time_il_length = TimeIlLength;
+            plp.time_il_type = TimeIlType;
+            plp.first_frame_idx = FirstFrameIdx;
+            plp.first_rf_idx = FirstRfIdx;
+            plp.hem = Hem;
+            plp.issy = issy_;
+            plp.issy_bufs = IssyBufs;
+            plp.issy_t_design = IssyTDesign;
+            plp.compensating_delay = CompensatingDelay;
+            plp.compensating_delaySpecified = true;
+            plp.null_packet_deletion = Npd;
+            plp.rotation = Rotation;
+            plp.in_band_signalling = InBandASig;
+            plp.in_band_b_flag = InBandBSig;
+            plp.in_band_b_flagSpecified = true;
+            plp.ff_flag = FfFlag;
+            plp.num_blocks = NumBlocks;
+            int[] otherIds = AllOtherPlpInBand ? Array.FindAll(allPlpIds, id => id != PlpId) : OtherPlpInBand;
+            foreach (int id in otherIds)
+            {
+                PlpOtherPlpInBand other = new PlpOtherPlpInBand();
+                other.plp_id = id;
+                plp.OtherPlpInBand.Add(other);
+            }
+            plp.Source.ts_rate = PlpSource.PlpTsRate;
+            if (PlpSource is TPlpInPrbs prbs)
+            {
+                PlpSourcePrbs xmlPrbs = new PlpSourcePrbs();
+                xmlPrbs.pid = prbs.Pid;
+                xmlPrbs.p = prbs.P;
+                xmlPrbs.q = prbs.Q;
+                plp.Source.Item = xmlPrbs;
+            }
+            else if (PlpSource is TPlpInFile tsFile)
+            {
+                PlpSourceTsFile xmlTsFile = new PlpSourceTsFile();
+                xmlTsFile.in_file = tsFile.TsFile;
+                xmlTsFile.file_rate = tsFile.TsFileRate;
+                xmlTsFile.file_rateSpecified = true;
+                plp.Source.Item = xmlTsFile;
+            }
+            else if (PlpSource is TPlpPsInFile psTsFile)
+            {
+                PlpSourcePsTsFile xmlPsTsFile = new PlpSourcePsTsFile();
+                xmlPsTsFile.in_file = psTsFile.TsFile;
+                xmlPsTsFile.file_rate = psTsFile.TsFileRate;
+                xmlPsTsFile.file_rateSpecified = true;
+                xmlPsTsFile.svc_id = psTsFile.SvcId;
+                xmlPsTsFile.new_ts_id = psTsFile.NewTsId;
+                plp.Source.Item = xmlPsTsFile;
+            }
+            else if (PlpSource is TPlpVvModel vvModel)
+            {
+                PlpSourceVvModel xmlVvModel = new PlpSourceVvModel();
+                for (int i = 0; i < Math.Max(vvModel.RunLengths.Length, vvModel.NumRepetitions.Length); i++)
+                {
+                    PlpSourceVvModelChapter chapter = new PlpSourceVvModelChapter();
+                    chapter.run_length = i < vvModel.RunLengths.Length ? vvModel.RunLengths[i] : 0;
+                    chapter.num_repetitions = i < vvModel.NumRepetitions.Length ? vvModel.NumRepetitions[i] : 0;
+                    xmlVvModel.Chapter.Add(chapter);
+                }
+                xmlVvModel.common_slot_itv = vvModel.ComSlotItv;
+                xmlVvModel.n_eit = vvModel.NumEitPackets;
+                xmlVvModel.plp_id_in_common_plp = vvModel.PlpIdInCommonPlp;
+                xmlVvModel.in_file = vvModel.TsFile;
+                xmlVvModel.file_rate = vvModel.TsFileRate;
+                xmlVvModel.file_rateSpecified = true;
+                plp.Source.Item = xmlVvModel;
+            }
+            return plp;
         }
     }
 }

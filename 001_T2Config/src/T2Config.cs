@@ -2,7 +2,6 @@ namespace T2Config
 {
     using System;
     using System.Runtime.InteropServices;
-    using T2Serializer;
 
     public class TPlpVvModel : TPlpSource
     {
@@ -339,6 +338,18 @@ namespace T2Config
             {
                 return this.m_IqFormat;
             }
+            set
+            {
+                this.m_IqFormat = value;
+            }
+        }
+
+        public bool IsT2miOut
+        {
+            get
+            {
+                return this.m_IqFormat == tIqFormat.T2MiTs;
+            }
         }
 
         public double Gain
@@ -442,6 +453,10 @@ namespace T2Config
             get
             {
                 return this.m_T2miTimestamping;
+            }
+            set
+            {
+                this.m_T2miTimestamping = value;
             }
         }
 
@@ -610,6 +625,10 @@ namespace T2Config
             get
             {
                 return this.m_OutpIpProtocol;
+            }
+            set
+            {
+                this.m_OutpIpProtocol = value;
             }
         }
 
@@ -939,7 +958,7 @@ namespace T2Config
             {
                 this.m_T2miTrefEnable = extIqOut.t2mi_ext_tref_enable;
             }
-            if (extIqOut.t2mi_encode_fef)
+            if (extIqOut.t2mi_encode_fefSpecified)
             {
                 this.m_T2miEncodeFef = extIqOut.t2mi_encode_fef;
             }
@@ -1192,6 +1211,10 @@ namespace T2Config
             {
                 return this.m_L1ExtDataType;
             }
+            set
+            {
+                this.m_L1ExtDataType = value;
+            }
         }
 
         public tPaprTrAlgorithm TrAlgorithm
@@ -1200,6 +1223,10 @@ namespace T2Config
             {
                 return this.m_TrAlgorithm;
             }
+            set
+            {
+                this.m_TrAlgorithm = value;
+            }
         }
 
         public tBiasBalancing BiasBalancing
@@ -1207,6 +1234,10 @@ namespace T2Config
             get
             {
                 return this.m_BiasBalancing;
+            }
+            set
+            {
+                this.m_BiasBalancing = value;
             }
         }
 
@@ -1358,7 +1389,7 @@ namespace T2Config
         /// <summary>
         /// A null papr leaves all defaults in place.
         /// </summary>
-        public void FromXmlParams(T2Serializer.Papr papr)
+        public void FromXmlParams(Papr papr)
         {
             this.SetDefault();
             if (papr != null)
@@ -1422,9 +1453,9 @@ namespace T2Config
         /// Every field is written on each save, including the optional ones, so the clip values
         /// here are whatever is currently stored, unclamped.
         /// </summary>
-        public T2Serializer.Papr ToXmlParams()
+        public Papr ToXmlParams()
         {
-            T2Serializer.Papr xmlPapr = new T2Serializer.Papr();
+            Papr xmlPapr = new Papr();
             xmlPapr.ace_enable = this.m_AceEnable;
             xmlPapr.ace_v_clip = this.m_AceVclip;
             xmlPapr.ace_g = this.m_AceG;
@@ -1638,7 +1669,7 @@ namespace T2Config
         /// Finding an element turns its group on. A missing element or a null txSig leaves both
         /// groups disabled with zero values.
         /// </summary>
-        public void FromXmlParams(T2Serializer.TxSig txSig)
+        public void FromXmlParams(TxSig txSig)
         {
             this.SetDefault();
             if (txSig != null)
@@ -1666,13 +1697,13 @@ namespace T2Config
         /// With both groups off, this returns null rather than an empty object. FromXmlParams reads
         /// that null back as both groups disabled, so the two methods round-trip.
         /// </summary>
-        public T2Serializer.TxSig ToXmlParams()
+        public TxSig ToXmlParams()
         {
             if (!this.m_TxSigAuxEnable && !this.m_TxSigFefEnable)
             {
                 return null;
             }
-            T2Serializer.TxSig sig = new T2Serializer.TxSig();
+            TxSig sig = new TxSig();
             // Values for a disabled group are not written, so its stored IDs are lost on a save
             // and reload.
             if (this.m_TxSigAuxEnable)

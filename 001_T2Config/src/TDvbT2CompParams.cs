@@ -89,6 +89,7 @@ namespace T2Config
 		public tBandwidth Bandwidth
 		{
 			get { return m_bandwidth; }
+			set { m_bandwidth = value; }
 		}
 
 		public bool BandwidthExt
@@ -100,16 +101,19 @@ namespace T2Config
 		public tFftMode FftMode
 		{
 			get { return m_fftMode; }
+			set { m_fftMode = value; }
 		}
 
 		public tGuardItv GuardItv
 		{
 			get { return m_guardItv; }
+			set { m_guardItv = value; }
 		}
 
 		public tL1Modulation L1Modulation
 		{
 			get { return m_l1Modulation; }
+			set { m_l1Modulation = value; }
 		}
 
 		public bool L1Repetition
@@ -133,11 +137,13 @@ namespace T2Config
 		public tPapr Papr
 		{
 			get { return m_papr; }
+			set { m_papr = value; }
 		}
 
 		public tMiso Miso
 		{
 			get { return m_miso; }
+			set { m_miso = value; }
 		}
 
 		public int NwId
@@ -161,6 +167,7 @@ namespace T2Config
 		public tT2Version T2Version
 		{
 			get { return m_t2Version; }
+			set { m_t2Version = value; }
 		}
 
 		public bool T2BaseLite
@@ -172,6 +179,7 @@ namespace T2Config
 		public tT2Profile T2Profile
 		{
 			get { return m_t2Profile; }
+			set { m_t2Profile = value; }
 		}
 
 		public int NumT2Frames
@@ -255,6 +263,7 @@ namespace T2Config
 		public tFefSignal FefSignal
 		{
 			get { return m_fefSignal; }
+			set { m_fefSignal = value; }
 		}
 
 		public int FefLength
@@ -725,12 +734,12 @@ namespace T2Config
 			TestPointFromXmlParams(extParams.TestPoint);
 			FefFromXmlParams(extParams.Fef);
 			// Aux is optional; when it is absent, the stream count keeps its default of 0.
-			T2Config.Aux aux = extParams._Aux;
+			T2Config.Aux aux = extParams.AuxElement;
 			if (aux != null) {
 				m_auxNumStreams = aux.num_streams;
 			}
 			PaprFromXmlParams(extParams._Papr);
-			TxSigFromXmlParams(extParams._TxSig);
+			TxSigFromXmlParams(extParams.TxSigElement);
 			PlpsFromXmlParams(extParams.Plp);
 			// The L1 extension length and data type are read from the General element but stored
 			// on the PAPR object. They must be set after PaprFromXmlParams, which replaces that

@@ -181,12 +181,12 @@ namespace T2Config
 			}
 			if (m_chanModParams0 != null) {
 				T2Config.TChanModParams tChanModParams = m_chanModParams0;
-				T2Config.ChannelModelling item = tChanModParams.ToXmlParams();
+				T2Config.ModulationParametersChannelModelling item = tChanModParams.ToXmlParams();
 				modulationParameters.ChannelModelling.Add(item);
 			}
 			if (m_chanModParams1 != null) {
 				T2Config.TChanModParams tChanModParams2 = m_chanModParams1;
-				T2Config.ChannelModelling item2 = tChanModParams2.ToXmlParams();
+				T2Config.ModulationParametersChannelModelling item2 = tChanModParams2.ToXmlParams();
 				modulationParameters.ChannelModelling.Add(item2);
 			}
 			T2Config.TIqOutput tIqOutput = m_iqOutput;
