@@ -556,6 +556,7 @@ this.groupBox1.Text = "Channel Simulator";
 // 
 // btSaveProfile
 // 
+this.btSaveProfile.BackgroundImage = DrawProfileImage(true);
 this.btSaveProfile.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
 this.btSaveProfile.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 this.btSaveProfile.ForeColor = System.Drawing.SystemColors.ButtonFace;
@@ -568,6 +569,7 @@ this.btSaveProfile.Click += new System.EventHandler(this.btSaveProfile_Click);
 // 
 // btLoadProfile
 // 
+this.btLoadProfile.BackgroundImage = DrawProfileImage(false);
 this.btLoadProfile.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Zoom;
 this.btLoadProfile.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
 this.btLoadProfile.ForeColor = System.Drawing.SystemColors.ButtonFace;
@@ -647,6 +649,23 @@ this.ResumeLayout(false);
 
 }
 #endregion
+
+///--------------------------------------------------------------------------
+// DrawProfileImage - button image: an arrow into a tray (save) or out of it (load)
+//
+private static Image DrawProfileImage(bool save)
+{
+Bitmap bmp = new Bitmap(16, 16);
+using (Graphics g = Graphics.FromImage(bmp))
+using (Pen pen = new Pen(Color.Navy, 2))
+{
+g.DrawLines(pen, new Point[] { new Point(2, 9), new Point(2, 14), new Point(14, 14), new Point(14, 9) });
+g.DrawLine(pen, 8, 2, 8, 11);
+int tip = save ? 11 : 2, back = save ? 7 : 6;
+g.DrawLines(pen, new Point[] { new Point(4, back), new Point(8, tip), new Point(12, back) });
+}
+return bmp;
+}
 
 ///--------------------------------------------------------------------------
 // SetAwgnAvailable

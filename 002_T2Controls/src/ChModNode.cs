@@ -524,16 +524,11 @@ namespace T2Controls
 
 
 
-            // A speed difference alone is enough to continue without setting resync, because
-            // taking this branch skips the early return. The method returns early only when all
-            // five cells already match.
+            // The limits and the Doppler below depend on the RF, the sample rate and the other
+            // paths' delays too, so they are worked out on every call.
             if (SubItemSpeed.Level != m_ChModPathParams.SpeedKmph)
             {
                 SubItemSpeed.Level = m_ChModPathParams.SpeedKmph;
-            }
-            else if (false == resync)
-            {
-                return;
             }
 
             type = m_ChModPathParams.Type;

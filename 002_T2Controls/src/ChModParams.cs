@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using T2Config;
-using T2Serializer;
 using TsUtils;
 
 namespace T2Controls
@@ -471,18 +470,16 @@ namespace T2Controls
             // The key is reported as handled even when the list is full and nothing is added.
             if (key == Keys.Insert)
             {
-                // This branch has no capacity check, so AddPath throws when MaxNumPaths is
-                // reached.
-                if (node == null)
+                if (node == null && (treeListView1.Nodes.Count < MaxNumPaths))
                 {
                     EvdariaConfigNode item = AddPath(-1);
                     treeListView1.OpenSubItem(item.SubItems[0], false);
                     RaiseChModParamsChanged(this, EventArgs.Empty);
                 }
-                else if (node.GetType() == typeof(EvdariaChModNode) && (treeListView1.Nodes.Count < MaxNumPaths))
+                else if (node != null && node.GetType() == typeof(EvdariaChModNode) && (treeListView1.Nodes.Count < MaxNumPaths))
                 {
                     idx = treeListView1.Nodes.IndexOf(node);
-                    EvdariaConfigNode item = AddPath(-1);
+                    EvdariaConfigNode item = AddPath(idx);
                     treeListView1.OpenSubItem(item.SubItems[0], false);
                     RaiseChModParamsChanged(this, EventArgs.Empty);
                 }
@@ -514,7 +511,7 @@ namespace T2Controls
         private void OnInsertPathClick(object sender, System.EventArgs e)
         {
             int idx = treeListView1.Nodes.IndexOf(ContextMenuChModNode);
-            EvdariaConfigNode item = AddPath(-1);
+            EvdariaConfigNode item = AddPath(idx);
             treeListView1.OpenSubItem(item.SubItems[0], false);
             RaiseChModParamsChanged(this, EventArgs.Empty);
         }
@@ -604,6 +601,7 @@ namespace T2Controls
 
                 node1.Checked = n1check;
                 node2.Checked = n2check;
+                UpdatePathNums();
 
                 treeListView1.Focus();
                 treeListView1.ResumeUpdate();
@@ -623,8 +621,8 @@ namespace T2Controls
         private void MoveDownItem(EvdariaConfigNode node)
         {
             int idx = treeListView1.Nodes.IndexOf(node);
-            // An IndexOf result of -1 also passes this test and would swap rows 0 and -1.
-            if (idx < (treeListView1.Nodes.Count - 1))
+            // A node not in the list (IndexOf -1) moves nothing.
+            if (idx >= 0 && idx < (treeListView1.Nodes.Count - 1))
             {
                 treeListView1.SuspendUpdate();
                 //Swap the nodes
@@ -653,6 +651,7 @@ namespace T2Controls
 
                 node1.Checked = n1check;
                 node2.Checked = n2check;
+                UpdatePathNums();
 
                 treeListView1.Focus();
                 treeListView1.ResumeUpdate();
@@ -712,7 +711,7 @@ namespace T2Controls
             if ((node != null) && (node.GetType() == typeof(EvdariaChModNode)))
             {
                 int idx = treeListView1.Nodes.IndexOf(node);
-                EvdariaConfigNode item = AddPath(-1);
+                EvdariaConfigNode item = AddPath(idx);
                 treeListView1.OpenSubItem(item.SubItems[0], false);
                 RaiseChModParamsChanged(this, EventArgs.Empty);
             }

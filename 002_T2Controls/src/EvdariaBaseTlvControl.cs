@@ -7,11 +7,15 @@ using Microsoft.VisualBasic;
 using System.Runtime.CompilerServices;
 using System;
 using System.Runtime.ExceptionServices;
-using Microsoft.VisualC;
 using System.Threading;
 
 namespace T2Controls
 {
+    /// <summary>
+    /// Enables the host's button bar: add, remove, move up, move down and sort.
+    /// </summary>
+    public delegate void EnableConfigItemControls(bool add, bool remove, bool moveUp, bool moveDown, bool sort);
+
     /// <summary>
     /// Tree-list base for config editing. Derived controls override CreateContextMenu,
     /// DetermineControlsToEnable and HandleKeyDown, and call InitColors to build the row styles.
@@ -849,12 +853,6 @@ namespace T2Controls
             cnt++)
             {
                 split = split + treeListView1.Columns[cnt].Width;
-            }
-
-            // mouse is beyond the last column
-            if (cnt >= treeListView1.Columns.Count)
-            {
-                return;
             }
 
             // The node is null when nothing is selected or the selection is not an

@@ -5,6 +5,11 @@ using System.Runtime.CompilerServices;
 
 namespace T2Controls
 {
+    /// <summary>
+    /// Raised by the editors when the user changes a value. The handler sets e.Accepted to keep it.
+    /// </summary>
+    public delegate void ValueChangedEventHandler(object sender, ValueChangedEventArgs e);
+
     public class ValueChangedEventArgs : EventArgs
     {
         private object m_value;

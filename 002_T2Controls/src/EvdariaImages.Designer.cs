@@ -59,7 +59,7 @@ namespace T2Controls
       ComponentResourceManager resources = new ComponentResourceManager(typeof (EvdariaImages));
       imageList1 = new ImageList(components);
       SuspendLayout();
-      imageList1.ImageStream = (ImageListStreamer) resources.GetObject("imageList1.ImageStream");
+      imageList1.Images.AddRange(DrawCheckBoxImages());
       imageList1.TransparentColor = Color.Transparent;
       imageList1.Images.SetKeyName(0, "Checked.png");
       imageList1.Images.SetKeyName(1, "UnChecked.png");
@@ -69,6 +69,31 @@ namespace T2Controls
       AutoScaleMode = AutoScaleMode.Font;
       Name = "EvdariaImages";
       ResumeLayout(false);
+    }
+
+    /// <summary>
+    /// The check box images, in index order: checked, unchecked, checked disabled, unchecked
+    /// disabled.
+    /// </summary>
+    private static Image[] DrawCheckBoxImages()
+    {
+      Image[] images = new Image[4];
+      for (int i = 0; i < images.Length; i++)
+      {
+        bool enabled = i < 2;
+        Bitmap bmp = new Bitmap(16, 16);
+        using (Graphics g = Graphics.FromImage(bmp))
+        using (Pen pen = new Pen(enabled ? Color.Black : Color.Gray))
+        using (Pen tick = new Pen(enabled ? Color.Black : Color.Gray, 2))
+        {
+          g.FillRectangle(enabled ? Brushes.White : SystemBrushes.Control, 1, 1, 12, 12);
+          g.DrawRectangle(pen, 1, 1, 12, 12);
+          if (i % 2 == 0)
+            g.DrawLines(tick, new Point[] { new Point(4, 7), new Point(6, 10), new Point(11, 4) });
+        }
+        images[i] = bmp;
+      }
+      return images;
     }
 
     public ImageList EvdariaImageList

@@ -542,6 +542,7 @@ namespace T2Controls
             if (!PlpIds.AllocPlpId(plp.PlpId))
             {
                 int plpId = plp.PlpId;
+                PlpIds.AllocPlpId(PlpParams.PlpId);
                 throw (new ApplicationException("PLP in use" + plpId.ToString()));
             }
 
@@ -644,7 +645,7 @@ namespace T2Controls
             e.Accepted = false;
 
             // Passes both the new and the current id so the allocator can swap one for the other.
-            if (PlpIds.ReAllocPlpId(newPlpId, PlpParams.PlpId))
+            if (newPlpId >= 0 && PlpIds.ReAllocPlpId(newPlpId, PlpParams.PlpId))
             {
                 PlpParams.PlpId = newPlpId;
                 e.Accepted = true;

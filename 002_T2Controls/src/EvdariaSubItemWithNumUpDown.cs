@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Drawing;
 using LidorSystems.IntegralUI.Lists;
@@ -190,6 +191,15 @@ namespace T2Controls
                     this.Text = GetTextForSubItem();
                 }
             }
+        }
+        /// <summary>
+        /// Reads the text typed in the number box, e.g. "1,234", "-12.5" or "5.0e-3" (current
+        /// culture). Returns false if the text is no number.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        protected Boolean TextToDecimal(String txt, ref decimal dec)
+        {
+            return Decimal.TryParse(txt, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.CurrentCulture, out dec);
         }
         #region virtuals
         /// <summary>

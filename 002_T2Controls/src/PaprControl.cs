@@ -842,6 +842,21 @@ namespace T2Controls {
             }
         }
 
+        /// <summary>
+        /// In a PAPR mode without TR, TR can be enabled for P2 only: the TR enable box and fields
+        /// follow this box as in UpdatePapr.
+        /// </summary>
+        private void cbTrP2Only_CheckedChanged(object sender, EventArgs e) {
+            if (!PreventRecursion) {
+                this.CurrentPapr.TrP2Only = this.cbTrP2Only.Checked;
+                if ((this.CurL1Papr != T2Config.tPapr.PAPR_TR_ONLY) && (this.CurL1Papr != T2Config.tPapr.PAPR_ACE_AND_TR)) {
+                    this.cbTrEnable.Enabled = this.cbTrP2Only.Checked;
+                    this.EnableTrControls(this.cbTrEnable.Checked && this.cbTrP2Only.Checked);
+                }
+                this.raise_PaprParamsChanged(this, new EventArgs());
+            }
+        }
+
 
         /// <summary>
         /// The state is stored and listeners are told before the CMax field is re-enabled.

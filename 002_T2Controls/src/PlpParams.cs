@@ -275,7 +275,7 @@ namespace T2Controls
 
             var itemstyle = new LidorSystems.IntegralUI.Lists.Style.ListItemColorStyle();
             itemstyle.BackColor = BackGroundColor;
-            itemstyle.FillStyle = FillStyle.SolidFill;
+            itemstyle.FillStyle = FillStyle.Solid;
             treeListView1.ColorStyle = itemstyle;
 
             // Private attributes
@@ -332,6 +332,7 @@ namespace T2Controls
             // Updates stay suspended for the whole rebuild and are resumed only after the colours
             // are set, so the grid is redrawn once.
             treeListView1.SuspendUpdate();
+            try {
 
             // Clear all PLPs
             if (treeListView1.Nodes.Count > 0)
@@ -372,7 +373,9 @@ namespace T2Controls
             // With -1 only the last row is recoloured. Each AddPlp call has already coloured the
             // row it appended.
             UpdateColors(-1);
+            } finally {
             treeListView1.ResumeUpdate();
+            }
 
         }
 
@@ -592,7 +595,9 @@ namespace T2Controls
             {
                 if (treeListView1.Nodes.Count < MaxNumPlps)
                 {
-                    EvdariaConfigNode n = AddPlp(-1);
+                    EvdariaPlpNode n = AddPlp(-1);
+                    n.SetT2Version(T2Version);
+                    n.SetT2ProfileOrT2M(T2Profile, T2BaseLite);
                     treeListView1.OpenSubItem(n.SubItems[0], false);
                     RaisePlpParamsChanged();
                 }
@@ -794,9 +799,8 @@ namespace T2Controls
         {
             int idx = treeListView1.Nodes.IndexOf(node);
 
-            // Also true for idx -1 (node not found) while the list is non-empty; the last row is
-            // excluded.
-            if (idx < (treeListView1.Nodes.Count) - 1)
+            // A node not in the list (idx -1) and the last row are left unchanged.
+            if (idx >= 0 && idx < (treeListView1.Nodes.Count) - 1)
             {
                 treeListView1.SuspendUpdate();
                 // n0 is the row below and n1 is the moving node. After the swap n0 is at idx and

@@ -290,7 +290,7 @@ private void DisposeComponents () {
 				return int.Parse(tbNewTsIdPsd.Text, System.Globalization.NumberStyles.Any);
 			}
 			set {
-				if (value > 0)
+				if (value >= 0)
 					tbNewTsIdPsd.Text = value.ToString("#####0");
 				else
 					tbNewTsIdPsd.Text = "";
@@ -667,6 +667,108 @@ private void DisposeComponents () {
 			this.DialogResult=System.Windows.Forms.DialogResult.OK;
 
 		} //OkButton_Click ()
+		///////////////////////////////////////////////////////////////////////////
+		private void TsFileBrowseButton_Click(object sender, System.EventArgs e) {
+			errorProvider1.Clear();
+			try {
+				TsFileOpenFileDialog.Multiselect = false;
+				TsFileOpenFileDialog.CheckFileExists = true;
+				TsFileOpenFileDialog.Filter = "Transport Stream Files (*.ts;*.trp)|*.ts;*.trp" + "|All Types (*.*)|*.*";
+				if (TsFileOpenFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) {
+					tbTsFile.Text = TsFileOpenFileDialog.FileName;
+					System.Collections.ArrayList svcIds = null;
+					int tsRate = 0;
+					if (AnalyseTsFile(TsFile, ref svcIds, ref tsRate)) {
+						if (tsRate > 0)
+							TsFileRate = tsRate;
+						PopulateSvcSelComboBox(svcIds, SvcId);
+					} else {
+						SetNoProgsInScvSelComboBox();
+					}
+				} else {
+					tbTsFile.Text = System.String.Empty;
+				}
+			} catch (System.Exception ex) {
+				System.Windows.Forms.MessageBox.Show(ex.Message.ToString(),
+					"Error",
+					System.Windows.Forms.MessageBoxButtons.OK,
+					System.Windows.Forms.MessageBoxIcon.Hand);
+			}
+		}
+		///////////////////////////////////////////////////////////////////////////
+		// A source kind or mode was chosen: enables its fields and clears the V&V fields that the
+		// chosen V&V mode does not use, since SetPlpSource tells the modes apart by them.
+		private void onSourceChanged(object sender, System.EventArgs e) {
+			if (PreventRecursion)
+				return;
+			bool file = rbFile.Checked, vv = rbVvModel.Checked;
+			int tsMode = cbTsMode.SelectedIndex, vvMode = cbVvModelMode.SelectedIndex;
+			if (vv) {
+				if (vvMode != VvMode_DataPlp) {
+					RunLengths = null;
+				} else {
+					NumRepetitions = null;
+					ComSlotItv = -1;
+				}
+				if (vvMode != VvMode_CommonPlp)
+					NumEitPackets = -1;
+				if (vvMode != VvMode_DataPlpInCommonPlp && vvMode != VvMode_TsFileInCommonPlp)
+					PlpIdInCommonPlp = -1;
+			}
+			if (file && tsMode == TsMode_DataPsTs && m_SvcIds.Count == 0 && TsFile != "") {
+				System.Collections.ArrayList svcIds = null;
+				int tsRate = 0;
+				if (AnalyseTsFile(TsFile, ref svcIds, ref tsRate))
+					PopulateSvcSelComboBox(svcIds, SvcId);
+				else
+					SetNoProgsInScvSelComboBox();
+			}
+			EnableControls(rbPrbs.Checked, file && tsMode == TsMode_FullTs, file && tsMode == TsMode_DataPsTs,
+				file && tsMode == TsMode_CommonPsTs, vv && vvMode == VvMode_DataPlp, vv && vvMode == VvMode_CommonPlp,
+				vv && vvMode == VvMode_DataPlpInCommonPlp, vv && vvMode == VvMode_TsFileInCommonPlp);
+		}
+		///////////////////////////////////////////////////////////////////////////
+		private void OnSelectedSvcChanged(object sender, System.EventArgs e) {
+			int idx = cbSvcSelPsd.SelectedIndex;
+			if (idx >= 0 && idx < m_SvcIds.Count)
+				SvcId = ((TsSvcIdPair)m_SvcIds[idx]).SvcId;
+		}
+		///////////////////////////////////////////////////////////////////////////
+		// Reads the services (service id with its PMT PID) and the bit rate of a TS file; false if
+		// the file holds no transport stream.
+		private bool AnalyseTsFile(string fileName, ref System.Collections.ArrayList svcIds, ref int tsRate) {
+			System.Collections.Generic.SortedList<int, int> services = new System.Collections.Generic.SortedList<int, int>();
+			svcIds = new System.Collections.ArrayList();
+			if (!TsUtils.TsAnalyser.Analyse(fileName, services, ref tsRate))
+				return false;
+			foreach (System.Collections.Generic.KeyValuePair<int, int> svc in services)
+				svcIds.Add(new TsSvcIdPair(svc.Key, svc.Value));
+			return true;
+		}
+		///////////////////////////////////////////////////////////////////////////
+		// Lists the services and selects selSvcId; with selSvcId not among them no service is
+		// selected.
+		private void PopulateSvcSelComboBox(System.Collections.ArrayList svcIds, int selSvcId) {
+			if (svcIds.Count == 0) {
+				SetNoProgsInScvSelComboBox();
+				return;
+			}
+			cbSvcSelPsd.Items.Clear();
+			m_SvcIds.Clear();
+			SvcId = -1;
+			foreach (TsSvcIdPair svc in svcIds) {
+				m_SvcIds.Add(svc);
+				cbSvcSelPsd.Items.Add(svc.SvcId.ToString() + " (PMT PID " + svc.TsId.ToString() + ")");
+				if (svc.SvcId == selSvcId)
+					cbSvcSelPsd.SelectedIndex = cbSvcSelPsd.Items.Count - 1;
+			}
+		}
+		///////////////////////////////////////////////////////////////////////////
+		private void SetNoProgsInScvSelComboBox() {
+			cbSvcSelPsd.Items.Clear();
+			m_SvcIds.Clear();
+			cbSvcSelPsd.Items.Add("No services found");
+		}
 		///////////////////////////////////////////////////////////////////////////
 		}
 }

@@ -340,8 +340,8 @@ namespace T2Controls
 			nudNumFramesPerTxSig.Init(1, 1, false, 1, 256, 1, 1, null, null, "Number of T2 frames per TX-SIG frame");
 	
 			//TX Sig ID for the symbol epriods signalled by  FEF parts 1 and 2
-			nudId1Fef.Init(0, 1, false, 1, 7, 0, 1, null, null, "TX ID for the first signature period");
-			nudId2Fef.Init(0, 1, false, 1, 7, 0, 1, null, null, "TX ID for the second signature period");
+			nudId1Fef.Init(1, 1, false, 0, 7, 0, 1, null, null, "TX ID for the first signature period");
+			nudId2Fef.Init(1, 1, false, 0, 7, 0, 1, null, null, "TX ID for the second signature period");
 
 			// Called before any parameters are set, so the labels reflect CurrentTxSig as newly
 			// built; they stay empty unless its aux enable flag is set.
@@ -524,13 +524,13 @@ namespace T2Controls
 			cbTxSigFefEnable.Checked = txSig.TxSigFefEnable;
 			nudId1Fef.SetValue(txSig.TxSigFefId1);
 			nudId2Fef.SetValue(txSig.TxSigFefId2);
-			UpdateTxSigAuxInfo();
 			PreventRecursion = false;
 
 			// The stored parameters are copied only after the controls are set and recursion is
 			// re-enabled, and the event is raised once for the whole set rather than once per
 			// control.
 			CurrentTxSig.op_Assign(txSig);
+			UpdateTxSigAuxInfo();
             RaiseTxSigParamsChanged();
 		}
 		
