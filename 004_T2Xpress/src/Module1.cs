@@ -9,50 +9,45 @@ using Dtapi;
 
 internal partial class Module1
 {
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void delete(void* ptr, uint size);
+    internal static unsafe void delete(void* ptr, uint size) => Marshal.FreeHGlobal((IntPtr)ptr);
 
     [DllImport("msvcr100.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "fread", SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe uint fread(void* buffer, uint size, uint count, _iobuf* file);
+    internal static extern unsafe nuint fread(void* buffer, nuint size, nuint count, _iobuf* file);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* NewArray(uint size);
+    internal static unsafe void* NewArray(uint size) => (void*)Marshal.AllocHGlobal((IntPtr)size);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void delete(void* ptr);
+    internal static unsafe void delete(void* ptr) => Marshal.FreeHGlobal((IntPtr)ptr);
 
     [DllImport("msvcr100.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "fseek", SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int fseek(_iobuf* file, int offset, int origin);
+    internal static extern unsafe int fseek(_iobuf* file, nint offset, int origin);
 
     [DllImport("msvcr100.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "fclose", SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     internal static extern unsafe int fclose(_iobuf* file);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* @new(uint size);
+    internal static unsafe void* @new(uint size) => (void*)Marshal.AllocHGlobal((IntPtr)size);
 
     [DllImport("msvcr100.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "memmove", SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* memmove(void* dest, void* src, uint count);
+    internal static extern unsafe void* memmove(void* dest, void* src, nuint count);
 
-    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DeleteArray(void* ptr);
+    internal static unsafe void DeleteArray(void* ptr) => Marshal.FreeHGlobal((IntPtr)ptr);
 
     [DllImport("msvcr100.dll", CallingConvention = CallingConvention.Cdecl, EntryPoint = "fwrite", SetLastError = true)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe uint fwrite(void* buffer, uint size, uint count, _iobuf* file);
+    internal static extern unsafe nuint fwrite(void* buffer, nuint size, nuint count, _iobuf* file);
 
     internal static unsafe void PckTimeReset(PckTime* self)
     {
@@ -179,25 +174,25 @@ internal partial class Module1
     internal static unsafe DtFileRmx* FileRmxCreate(DtFileRmx* self)
     {
         *(sbyte*)((ulong)self + 2454580uL) = 0;
-        *(int*)((ulong)self + 2454568uL) = 0;
-        *(int*)((ulong)self + 2454532uL) = (int)self;
-        *(int*)((ulong)self + 2454528uL) = (int)self;
+        *(long*)((ulong)self + 2454544uL) = 0;
+        *(long*)((ulong)self + 2454536uL) = (long)self;
+        *(long*)((ulong)self + 2454528uL) = (long)self;
         return self;
     }
 
     internal static unsafe void FileRmxDestroy(DtFileRmx* self)
     {
-        uint file = (uint)(*(int*)((ulong)self + 2454568uL));
+        ulong file = *(ulong*)((ulong)self + 2454544uL);
         if (file != 0u)
         {
             fclose((_iobuf*)file);
         }
-        *(int*)((ulong)self + 2454568uL) = 0;
+        *(long*)((ulong)self + 2454544uL) = 0;
     }
 
     internal static unsafe int FileRmxReadFile(DtFileRmx* self, byte* pBuffer, int MaxLength)
     {
-        uint file = (uint)(*(int*)((ulong)self + 2454568uL));
+        ulong file = *(ulong*)((ulong)self + 2454544uL);
         if (file == 0u)
         {
             return -1;
@@ -207,8 +202,8 @@ internal partial class Module1
         int numRead = (int)fread(pBuffer, 1u, (uint)MaxLength, (_iobuf*)file);
         if (numRead < *(int*)((ulong)self + 2454572uL))
         {
-            fseek((_iobuf*)(*(int*)((ulong)self + 2454568uL)), *(int*)((ulong)self + 2454576uL), 0);
-            numRead = (int)fread(pBuffer, 1u, (uint)MaxLength, (_iobuf*)(*(int*)((ulong)self + 2454568uL)));
+            fseek((_iobuf*)file, *(int*)((ulong)self + 2454576uL), 0);
+            numRead = (int)fread(pBuffer, 1u, (uint)MaxLength, (_iobuf*)file);
             sbyte* pcrSeen = (sbyte*)((ulong)self + 2528312uL);
             for (uint count = 8192u; count > 0u; count -= 1u)
             {
@@ -248,19 +243,19 @@ internal partial class Module1
 
     internal static unsafe void FileRmxClose(DtFileRmx* self)
     {
-        uint file = (uint)(*(int*)((ulong)self + 2454568uL));
+        ulong file = *(ulong*)((ulong)self + 2454544uL);
         if (file != 0u)
         {
             fclose((_iobuf*)file);
         }
-        *(int*)((ulong)self + 2454568uL) = 0;
+        *(long*)((ulong)self + 2454544uL) = 0;
     }
 
     internal static unsafe int FileRmxStripTo188(DtFileRmx* self, byte* pBuffer, int length)
     {
         byte* dest = pBuffer;
         byte* src = pBuffer;
-        for (uint end = (uint)((long)pBuffer + length - 204); (uint)src <= end; src = (byte*)((ulong)src + 204uL))
+        for (long end = (long)pBuffer + length - 204; (long)src <= end; src = (byte*)((ulong)src + 204uL))
         {
             memmove(dest, src, 188u);
             dest = (byte*)((ulong)dest + 188uL);
@@ -406,17 +401,17 @@ internal partial class Module1
 
     internal static unsafe void VvModelGenFreeBuffers(DtVvModelGen* self)
     {
-        uint buffer1 = (uint)(*(int*)((ulong)self + 2455128uL));
+        ulong buffer1 = *(ulong*)((ulong)self + 2455128uL);
         if (buffer1 != 0u)
         {
             DeleteArray((void*)buffer1);
-            *(int*)((ulong)self + 2455128uL) = 0;
+            *(long*)((ulong)self + 2455128uL) = 0;
         }
-        uint buffer2 = (uint)(*(int*)((ulong)self + 2455132uL));
+        ulong buffer2 = *(ulong*)((ulong)self + 2455136uL);
         if (buffer2 != 0u)
         {
             DeleteArray((void*)buffer2);
-            *(int*)((ulong)self + 2455132uL) = 0;
+            *(long*)((ulong)self + 2455136uL) = 0;
         }
     }
 
@@ -437,32 +432,32 @@ internal partial class Module1
 
     internal static unsafe void VvModelTsFileClose(DtVvModelTsFile* self)
     {
-        uint buffer1 = (uint)(*(int*)((ulong)self + 5192332uL));
+        ulong buffer1 = *(ulong*)((ulong)self + 5192328uL);
         if (buffer1 != 0u)
         {
             DeleteArray((void*)buffer1);
-            *(int*)((ulong)self + 5192332uL) = 0;
+            *(long*)((ulong)self + 5192328uL) = 0;
         }
-        uint buffer2 = (uint)(*(int*)((ulong)self + 5192336uL));
+        ulong buffer2 = *(ulong*)((ulong)self + 5192336uL);
         if (buffer2 != 0u)
         {
             DeleteArray((void*)buffer2);
-            *(int*)((ulong)self + 5192336uL) = 0;
+            *(long*)((ulong)self + 5192336uL) = 0;
         }
-        uint file = (uint)(*(int*)((ulong)self + 2455064uL + 2454568uL));
+        ulong file = *(ulong*)((ulong)self + 2455064uL + 2454544uL);
         if (file != 0u)
         {
             fclose((_iobuf*)file);
         }
-        *(int*)((ulong)self + 2455064uL + 2454568uL) = 0;
+        *(long*)((ulong)self + 2455064uL + 2454544uL) = 0;
     }
 
     internal static unsafe TsGenerator* TsGeneratorCreate(TsGenerator* self)
     {
-        *(int*)self = 0;
-        *(int*)((ulong)self + 4uL) = 0;
-        *(int*)((ulong)self + 8uL) = 0;
-        *(int*)((ulong)self + 12uL) = 0;
+        *(long*)self = 0;
+        *(long*)((ulong)self + 8uL) = 0;
+        *(long*)((ulong)self + 16uL) = 0;
+        *(long*)((ulong)self + 24uL) = 0;
         return self;
     }
 
@@ -473,22 +468,22 @@ internal partial class Module1
 
     internal static unsafe int TsGeneratorRead(TsGenerator* self, byte* pBuffer, int MaxLength)
     {
-        uint vvModelGen = (uint)(*(int*)self);
+        ulong vvModelGen = *(ulong*)self;
         if (vvModelGen != 0u)
         {
             return VvModelGenGetPackets((DtVvModelGen*)vvModelGen, pBuffer, MaxLength);
         }
-        uint o151Gen = (uint)(*(int*)((ulong)self + 4uL));
+        ulong o151Gen = *(ulong*)((ulong)self + 8uL);
         if (o151Gen != 0u)
         {
             return O151GenGetPackets((DtO151Gen*)o151Gen, pBuffer, MaxLength);
         }
-        uint fileRmx = (uint)(*(int*)((ulong)self + 8uL));
+        ulong fileRmx = *(ulong*)((ulong)self + 16uL);
         if (fileRmx != 0u)
         {
             return FileRmxGetPackets((DtFileRmx*)fileRmx, pBuffer, MaxLength, false);
         }
-        uint vvModelTsFile = (uint)(*(int*)((ulong)self + 12uL));
+        ulong vvModelTsFile = *(ulong*)((ulong)self + 24uL);
         if (vvModelTsFile != 0u)
         {
             return VvModelTsFileGetPackets((DtVvModelTsFile*)vvModelTsFile, pBuffer, MaxLength);
@@ -499,7 +494,7 @@ internal partial class Module1
     internal static unsafe void TsGeneratorOpenFile(TsGenerator* self, sbyte* Filename, int InRate, int RmxRate)
     {
         TsGeneratorClose(self);
-        DtFileRmx* memory = (DtFileRmx*)@new(2536504u);
+        DtFileRmx* memory = (DtFileRmx*)@new(2536536u);
         DtFileRmx* fileRmx;
         bool constructed = false;
         try
@@ -507,9 +502,9 @@ internal partial class Module1
             if (memory != null)
             {
                 *(sbyte*)((ulong)memory + 2454580uL) = 0;
-                *(int*)((ulong)memory + 2454568uL) = 0;
-                *(int*)((ulong)memory + 2454532uL) = (int)memory;
-                *(int*)((ulong)memory + 2454528uL) = (int)memory;
+                *(long*)((ulong)memory + 2454544uL) = 0;
+                *(long*)((ulong)memory + 2454536uL) = (long)memory;
+                *(long*)((ulong)memory + 2454528uL) = (long)memory;
                 fileRmx = memory;
             }
             else
@@ -525,7 +520,7 @@ internal partial class Module1
                 delete(memory);
             }
         }
-        *(int*)((ulong)self + 8uL) = (int)fileRmx;
+        *(long*)((ulong)self + 16uL) = (long)fileRmx;
         FileRmxOpen(fileRmx, Filename, InRate, RmxRate);
     }
 
@@ -554,7 +549,7 @@ internal partial class Module1
                 delete(memory);
             }
         }
-        *(int*)((ulong)self + 12uL) = (int)tsFile;
+        *(long*)((ulong)self + 24uL) = (long)tsFile;
         VvModelTsFileOpen(tsFile, plpId, firstPlpId, numDataPlps, commonSlotIntv, numChapters, plpInCommonPlp, numRepsTable, runLengthsTable, Filename, InRate, RmxRate, dataPlpOnlyPids);
     }
 
@@ -614,7 +609,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool TsGeneratorIsActive(TsGenerator* self)
     {
-        return *(int*)self != 0 || *(int*)((ulong)self + 4uL) != 0 || *(int*)((ulong)self + 8uL) != 0;
+        return *(long*)self != 0 || *(long*)((ulong)self + 8uL) != 0 || *(long*)((ulong)self + 16uL) != 0 || *(long*)((ulong)self + 24uL) != 0;
     }
 
     internal static unsafe FifoSource* FifoSourceCreate(FifoSource* self)
@@ -692,6 +687,8 @@ internal partial class Module1
             while (channel < numChannels);
         }
         *(int*)((ulong)self + 274264uL) = numChannels;
+        *(int*)((ulong)self + 274288uL) = (int)miso;
+        *(int*)((ulong)self + 274292uL) = t2Pars.NumRfChans;
     }
 
     internal static unsafe void T2EncodeSetOutputLength(T2Encode* self, TIqOutput iqOutp, TDvbT2Params t2Pars)
@@ -889,15 +886,15 @@ internal partial class Module1
         int dataType = *(int*)pVirtOut;
         if (dataType == 0)
         {
-            T2EncodeWriteIqData((T2Encode*)pOpaque, (byte**)(*(int*)((ulong)pVirtOut + 8uL)), *(int*)((ulong)pVirtOut + 16uL), *(int*)((ulong)pVirtOut + 12uL));
+            T2EncodeWriteIqData((T2Encode*)pOpaque, pVirtOut->m_IqBuffers, pVirtOut->m_IqNumBytes, pVirtOut->m_IqNumChannels);
         }
         else if (dataType == 1)
         {
-            T2EncodeWriteIqData((T2Encode*)pOpaque, (byte**)(*(int*)((ulong)pVirtOut + 8uL)), *(int*)((ulong)pVirtOut + 16uL), *(int*)((ulong)pVirtOut + 12uL));
+            T2EncodeWriteIqData((T2Encode*)pOpaque, pVirtOut->m_IqBuffers, pVirtOut->m_IqNumBytes, pVirtOut->m_IqNumChannels);
         }
         else
         {
-            T2EncodeWriteT2Mi((T2Encode*)pOpaque, (byte*)(*(int*)((ulong)pVirtOut + 8uL)), *(int*)((ulong)pVirtOut + 12uL), *(long*)((ulong)pVirtOut + 16uL));
+            T2EncodeWriteT2Mi((T2Encode*)pOpaque, pVirtOut->m_T2MiTsPackets, pVirtOut->m_T2MiNumBytes, pVirtOut->m_T2MiFrameNr);
         }
         return true;
     }
@@ -927,11 +924,11 @@ internal partial class Module1
             byte* output = (byte*)((ulong)self + 274500uL);
             while (true)
             {
-                uint file = (uint)(*(int*)output);
+                ulong file = *(ulong*)((ulong)output - 4uL);
                 if (file != 0u)
                 {
                     int mode = *(int*)((ulong)output + 12uL);
-                    byte* data = (byte*)(*(int*)((ulong)pBuffer + (ulong)((long)channel * 4L)));
+                    byte* data = pBuffer[channel];
                     if (mode == 2)
                     {
                         T2EncodeWriteHex(self, data, NumBytes, (_iobuf*)file);
@@ -974,7 +971,7 @@ internal partial class Module1
             *(long*)((ulong)self + 274272uL) = 0L;
             return;
         }
-        uint file = (uint)(*(int*)((ulong)self + 274496uL + 4uL));
+        ulong file = *(ulong*)((ulong)self + 274496uL);
         if (file == 0u)
         {
             return;
@@ -988,7 +985,7 @@ internal partial class Module1
     internal static unsafe void T2EncodeMakeFileName(T2Encode* self, string basename, tMiso miso, tIqFormat iqFormat, int numRfs, int outpNr, sbyte** ppFilename)
     {
         void* buffer = NewArray((uint)(basename.Length + 50));
-        *(int*)ppFilename = (int)buffer;
+        *ppFilename = (sbyte*)buffer;
         sbyte* fileName = (sbyte*)buffer;
         int pos = 0;
         if (0 < basename.Length)
@@ -1128,9 +1125,9 @@ internal partial class Module1
 
     internal static unsafe TpWriter* TpWriterCreate(TpWriter* self)
     {
-        *(int*)self = 0;
-        *(int*)((ulong)self + 16uL) = 0;
-        *(int*)((ulong)self + 20uL) = 0;
+        *(long*)self = 0;
+        *(long*)((ulong)self + 16uL) = 0;
+        *(long*)((ulong)self + 24uL) = 0;
         return self;
     }
 
@@ -1141,36 +1138,36 @@ internal partial class Module1
 
     internal static unsafe void TpWriterClose(TpWriter* self)
     {
-        uint buffer1 = (uint)(*(int*)((ulong)self + 16uL));
+        ulong buffer1 = *(ulong*)((ulong)self + 16uL);
         if (buffer1 != 0u)
         {
             DeleteArray((void*)buffer1);
         }
-        *(int*)((ulong)self + 16uL) = 0;
-        uint buffer2 = (uint)(*(int*)((ulong)self + 20uL));
+        *(long*)((ulong)self + 16uL) = 0;
+        ulong buffer2 = *(ulong*)((ulong)self + 24uL);
         if (buffer2 != 0u)
         {
             DeleteArray((void*)buffer2);
         }
-        *(int*)((ulong)self + 20uL) = 0;
-        TestPointInfo* info = (TestPointInfo*)(*(int*)self);
+        *(long*)((ulong)self + 24uL) = 0;
+        TestPointInfo* info = *(TestPointInfo**)self;
         if (info != null)
         {
             TestPointInfo* next;
             do
             {
-                next = (TestPointInfo*)(*(int*)((ulong)info + 20uL));
-                uint file = (uint)(*(int*)((ulong)info + 8uL));
+                next = *(TestPointInfo**)((ulong)info + 24uL);
+                ulong file = *(ulong*)((ulong)info + 8uL);
                 if (file != 0u)
                 {
                     fclose((_iobuf*)file);
                 }
-                delete(info, 24u);
+                delete(info, 32u);
                 info = next;
             }
             while (next != null);
         }
-        *(int*)self = 0;
+        *(long*)self = 0;
     }
 
     internal static unsafe void TestPointCallback(void* pOpaque, int TpIdx, int StreamIdx, void* Buffer, int Length, int Format, float Mult, int IsNewFrame)

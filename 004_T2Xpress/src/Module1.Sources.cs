@@ -1,0 +1,396 @@
+/*
+ * The TS sources behind TsGenerator (layouts in Module1.Native.cs): a looping TS file paced from
+ * its own rate to the PLP's rate, PRBS packets with the P/Q null-packet pattern, and the V&V model
+ * sources of TPlpVvModel. Every source hands out 188-byte packets.
+ */
+using System;
+using Dtapi;
+
+internal partial class Module1
+{
+    internal static unsafe void TpMakeNull(byte* pTp)
+    {
+        *pTp = 71;
+        *(byte*)((ulong)pTp + 1uL) = 31;
+        *(byte*)((ulong)pTp + 2uL) = 255;
+        *(byte*)((ulong)pTp + 3uL) = 16;
+        for (int i = 4; i < 188; i++)
+        {
+            pTp[i] = 255;
+        }
+    }
+
+    internal static unsafe void TsGeneratorClose(TsGenerator* self)
+    {
+        DtVvModelGen* vvModelGen = *(DtVvModelGen**)self;
+        if (vvModelGen != null)
+        {
+            VvModelGenFreeBuffers(vvModelGen);
+            delete(vvModelGen);
+        }
+        DtO151Gen* o151Gen = *(DtO151Gen**)((ulong)self + 8uL);
+        if (o151Gen != null)
+        {
+            O151GenDestroy(o151Gen);
+            delete(o151Gen);
+        }
+        DtFileRmx* fileRmx = *(DtFileRmx**)((ulong)self + 16uL);
+        if (fileRmx != null)
+        {
+            FileRmxDestroy(fileRmx);
+            delete(fileRmx);
+        }
+        DtVvModelTsFile* tsFile = *(DtVvModelTsFile**)((ulong)self + 24uL);
+        if (tsFile != null)
+        {
+            VvModelTsFileClose(tsFile);
+            delete(tsFile);
+        }
+        TsGeneratorCreate(self);
+    }
+
+    /// <summary>
+    /// Opens a TS file of 188- or 204-byte packets: the loop starts at the first offset where three
+    /// packets in a row begin with 0x47. Its packets are paced at InRate into a stream at RmxRate;
+    /// with either rate 0 every packet slot takes the next file packet.
+    /// </summary>
+    internal static unsafe void FileRmxOpen(DtFileRmx* self, sbyte* Filename, int InRate, int RmxRate)
+    {
+        FileRmxClose(self);
+        _iobuf* file = fopen(Filename, "rb");
+        if (file == null)
+        {
+            throw new ApplicationException("Cannot open file " + new string(Filename) + ".");
+        }
+        *(long*)((ulong)self + 2454544uL) = (long)file;
+        byte* buffer = (byte*)self;
+        int numRead = (int)fread(buffer, 1u, 1024u, file);
+        int packetSize = 0;
+        int offset = 0;
+        while (packetSize == 0 && offset < 204)
+        {
+            if (FileRmxIsSync(buffer, numRead, offset, 188))
+                packetSize = 188;
+            else if (FileRmxIsSync(buffer, numRead, offset, 204))
+                packetSize = 204;
+            else
+                offset++;
+        }
+        if (packetSize == 0)
+        {
+            FileRmxClose(self);
+            throw new ApplicationException("No transport stream packets in " + new string(Filename) + ".");
+        }
+        *(int*)((ulong)self + 2454572uL) = packetSize;
+        *(int*)((ulong)self + 2454576uL) = offset;
+        fseek(file, offset, 0);
+        for (int pid = 0; pid < 8192; pid++)
+        {
+            *(byte*)((ulong)self + (ulong)pid + 2454581uL) = 0;
+            *(int*)((ulong)self + (ulong)pid * 4uL + 2462776uL) = 0;
+            *(int*)((ulong)self + (ulong)pid * 4uL + 2495544uL) = 0;
+            *(byte*)((ulong)self + (ulong)pid + 2528312uL) = 1;
+        }
+        *(long*)((ulong)self + 2454528uL) = (long)self;
+        *(long*)((ulong)self + 2454536uL) = (long)self;
+        PckTime* fileTime = (PckTime*)((ulong)self + 2536504uL);
+        PckTime* outTime = (PckTime*)((ulong)self + 2536520uL);
+        PckTimeReset(fileTime);
+        PckTimeReset(outTime);
+        *(long*)((ulong)fileTime + 8uL) = 0L;
+        *(long*)((ulong)outTime + 8uL) = 0L;
+        if (InRate > 0 && RmxRate > 0)
+        {
+            PckTimeSetRate(fileTime, InRate);
+            PckTimeSetRate(outTime, RmxRate);
+        }
+    }
+
+    private static unsafe bool FileRmxIsSync(byte* buffer, int length, int offset, int packetSize)
+    {
+        if (offset + packetSize > length)
+        {
+            return false;
+        }
+        for (int pos = offset; pos < length && pos < offset + 3 * packetSize; pos += packetSize)
+        {
+            if (buffer[pos] != 71)
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Fills whole 188-byte packets. Paced, a slot takes the next file packet once the file's
+    /// packet clock has reached the output clock, else a null packet. Unpaced, it takes file
+    /// packets only and stops early when the file gives none.
+    /// </summary>
+    internal static unsafe int FileRmxGetPackets(DtFileRmx* self, byte* pBuffer, int MaxLength, bool Unpaced)
+    {
+        byte** read = (byte**)((ulong)self + 2454528uL);
+        byte** write = (byte**)((ulong)self + 2454536uL);
+        PckTime* fileTime = (PckTime*)((ulong)self + 2536504uL);
+        PckTime* outTime = (PckTime*)((ulong)self + 2536520uL);
+        int numBytes = 0;
+        while (numBytes + 188 <= MaxLength)
+        {
+            byte* packet = pBuffer + numBytes;
+            if (Unpaced || PckTimeIsAtOrAfter(outTime, fileTime))
+            {
+                if (*read == *write)
+                {
+                    int length = FileRmxReadFile(self, (byte*)self, 2454528);
+                    if (length > 0 && *(int*)((ulong)self + 2454572uL) == 204)
+                    {
+                        length = FileRmxStripTo188(self, (byte*)self, length);
+                    }
+                    *read = (byte*)self;
+                    *write = (byte*)self + (length > 0 ? length : 0);
+                }
+                if (*read != *write)
+                {
+                    memmove(packet, *read, 188u);
+                    *read += 188;
+                    PckTimeAdvance(fileTime);
+                    // A file faster than the PLP gets no credit for the packets it could not send.
+                    if (!PckTimeIsAtOrAfter(fileTime, outTime))
+                    {
+                        *(long*)fileTime = *(long*)outTime;
+                    }
+                }
+                else if (Unpaced)
+                {
+                    break;
+                }
+                else
+                {
+                    TpMakeNull(packet);
+                }
+            }
+            else
+            {
+                TpMakeNull(packet);
+            }
+            PckTimeAdvance(outTime);
+            numBytes += 188;
+        }
+        return numBytes;
+    }
+
+    /// <summary>
+    /// PRBS packets; with P > 0, P null packets follow every Q data packets.
+    /// </summary>
+    internal static unsafe void O151GenNextPacket(DtO151Gen* self, byte* pData)
+    {
+        int* numData = (int*)((ulong)self + 2455064uL);
+        int* numNull = (int*)((ulong)self + 2455068uL);
+        int q = *(int*)((ulong)self + 2455072uL);
+        int p = *(int*)((ulong)self + 2455076uL);
+        if (p > 0 && *numData >= q)
+        {
+            TpMakeNull(pData);
+            if (++(*numNull) >= p)
+            {
+                *numData = 0;
+                *numNull = 0;
+            }
+        }
+        else
+        {
+            O151PckGenNextPacket((DtO151PckGen*)((ulong)self + 2454540uL), pData);
+            if (p > 0)
+            {
+                (*numData)++;
+            }
+        }
+    }
+
+    internal static unsafe int O151GenGetPackets(DtO151Gen* self, byte* pBuffer, int MaxLength)
+    {
+        return O151GenRead(self, pBuffer, MaxLength);
+    }
+
+    /*
+     * The V&V model sources (TPlpVvModel). A data PLP (commonSlotIntv < 0) sends runs of PRBS
+     * packets on PID 4096 + plp id, run k of runLengths[k] packets, each run followed by one null
+     * packet: the common slot a receiver fills from the common PLP. A common PLP sends one common
+     * packet in every commonSlotIntv packets, nulls between; chapter k lasts numReps[k] common
+     * packets. The common packet is, by mode: the next packet of the TS file that is not on a
+     * data-PLP-only PID; a PRBS packet of PLP plpInCommonPlp (PID 4096 + that id); or one of
+     * numEit EIT-PID packets in turn, each marked with its index, the chapter and the data PLP it
+     * stands for. A TS file opened for PLP plpInCommonPlp itself is that data PLP: the file paced
+     * to the PLP rate, with nulls in place of every packet that goes in the common PLP.
+     * State ints: [0] plp id, [1] first data PLP id, [2] number of data PLPs, [3] common slot
+     * interval, [4] chapters, [5] plp in common PLP, [6] EIT packets, [7] chapter, [8] done in the
+     * chapter, [9] position in the slot interval, [10] next EIT packet, [11] EIT CC.
+     */
+    private static unsafe void VvModelInit(byte* self, int* state, int** tables, int plpId, int firstPlpId, int numDataPlps, int commonSlotIntv, int numChapters, int plpInCommonPlp, int numEit, int* numRepsTable, int* runLengthsTable)
+    {
+        *(int*)((ulong)self + 2454536uL) = 188;
+        state[0] = plpId;
+        state[1] = firstPlpId;
+        state[2] = numDataPlps;
+        state[3] = commonSlotIntv;
+        state[4] = numChapters;
+        state[5] = plpInCommonPlp;
+        state[6] = numEit;
+        for (int i = 7; i < 16; i++)
+        {
+            state[i] = 0;
+        }
+        tables[0] = VvModelCopyTable(numRepsTable, numChapters);
+        tables[1] = VvModelCopyTable(runLengthsTable, numChapters);
+        int prbsPlp = plpInCommonPlp >= 0 ? plpInCommonPlp : plpId;
+        O151PckGenInit((DtO151PckGen*)((ulong)self + 2454540uL), prbsPlp + 4096, prbsPlp);
+    }
+
+    private static unsafe int* VvModelCopyTable(int* table, int count)
+    {
+        if (table == null || count <= 0)
+        {
+            return null;
+        }
+        int* copy = (int*)NewArray((uint)count * 4u);
+        memmove(copy, table, (uint)count * 4u);
+        return copy;
+    }
+
+    private static unsafe void VvModelNextPacket(byte* self, int* state, int** tables, byte* dataPlpOnlyPids, DtFileRmx* fileRmx, byte* pData)
+    {
+        DtO151PckGen* pckGen = (DtO151PckGen*)((ulong)self + 2454540uL);
+        int* table = state[3] < 0 ? tables[1] : tables[0];
+        int numChapters = table != null ? state[4] : 0;
+        if (fileRmx != null && state[0] == state[5])
+        {
+            FileRmxGetPackets(fileRmx, pData, 188, false);
+            int pid = TpGetPid(pData);
+            if (pid != 8191 && dataPlpOnlyPids[pid] == 0)
+            {
+                TpMakeNull(pData);
+            }
+            return;
+        }
+        if (state[3] < 0)
+        {
+            if (numChapters > 0 && state[8] >= table[state[7]])
+            {
+                TpMakeNull(pData);
+                state[8] = 0;
+                state[7] = (state[7] + 1) % numChapters;
+            }
+            else
+            {
+                O151PckGenNextPacket(pckGen, pData);
+                state[8]++;
+            }
+            return;
+        }
+        int position = state[9];
+        state[9] = (position + 1) % Math.Max(state[3], 1);
+        if (position != 0)
+        {
+            TpMakeNull(pData);
+            return;
+        }
+        if (numChapters > 0)
+        {
+            if (state[8] >= table[state[7]])
+            {
+                state[8] = 0;
+                state[7] = (state[7] + 1) % numChapters;
+            }
+            state[8]++;
+        }
+        if (fileRmx != null)
+        {
+            for (int tries = 0; tries < 13056 && FileRmxGetPackets(fileRmx, pData, 188, true) == 188; tries++)
+            {
+                int pid = TpGetPid(pData);
+                if (pid != 8191 && dataPlpOnlyPids[pid] == 0)
+                {
+                    return;
+                }
+            }
+            TpMakeNull(pData);
+        }
+        else if (state[5] >= 0)
+        {
+            O151PckGenNextPacket(pckGen, pData);
+        }
+        else if (state[6] > 0)
+        {
+            int eit = state[10];
+            state[10] = (eit + 1) % state[6];
+            TpMakeNull(pData);
+            *(byte*)((ulong)pData + 2uL) = 18;
+            *(byte*)((ulong)pData + 1uL) = 0;
+            *(byte*)((ulong)pData + 3uL) = (byte)(16 | state[11]);
+            state[11] = (state[11] + 1) & 15;
+            *(byte*)((ulong)pData + 4uL) = (byte)eit;
+            *(byte*)((ulong)pData + 5uL) = (byte)state[7];
+            *(byte*)((ulong)pData + 6uL) = (byte)(state[1] + (state[2] > 0 ? eit % state[2] : 0));
+        }
+        else
+        {
+            TpMakeNull(pData);
+        }
+    }
+
+    /// <summary>
+    /// Sets up a V&amp;V model source without a TS file (fresh memory: the tables are not freed).
+    /// </summary>
+    internal static unsafe void VvModelGenInit(DtVvModelGen* self, int plpId, int firstPlpId, int numDataPlps, int commonSlotIntv, int numChapters, int plpInCommonPlp, int numEit, int* numRepsTable, int* runLengthsTable)
+    {
+        VvModelInit((byte*)self, (int*)((ulong)self + 2455064uL), (int**)((ulong)self + 2455128uL), plpId, firstPlpId, numDataPlps, commonSlotIntv, numChapters, plpInCommonPlp, numEit, numRepsTable, runLengthsTable);
+    }
+
+    internal static unsafe void VvModelGenNextPacket(DtVvModelGen* self, byte* pData)
+    {
+        VvModelNextPacket((byte*)self, (int*)((ulong)self + 2455064uL), (int**)((ulong)self + 2455128uL), null, null, pData);
+    }
+
+    internal static unsafe int VvModelGenGetPackets(DtVvModelGen* self, byte* pBuffer, int MaxLength)
+    {
+        return VvModelGenRead(self, pBuffer, MaxLength);
+    }
+
+    internal static unsafe DtVvModelTsFile* VvModelTsFileCreate(DtVvModelTsFile* self)
+    {
+        FileRmxCreate((DtFileRmx*)((ulong)self + 2455064uL));
+        *(long*)((ulong)self + 5192328uL) = 0;
+        *(long*)((ulong)self + 5192336uL) = 0;
+        return self;
+    }
+
+    internal static unsafe void VvModelTsFileOpen(DtVvModelTsFile* self, int plpId, int firstPlpId, int numDataPlps, int commonSlotIntv, int numChapters, int plpInCommonPlp, int* numRepsTable, int* runLengthsTable, sbyte* Filename, int InRate, int RmxRate, int[] dataPlpOnlyPids)
+    {
+        VvModelTsFileClose(self);
+        VvModelInit((byte*)self, (int*)((ulong)self + 4991600uL), (int**)((ulong)self + 5192328uL), plpId, firstPlpId, numDataPlps, commonSlotIntv, numChapters, plpInCommonPlp, 0, numRepsTable, runLengthsTable);
+        byte* pids = (byte*)((ulong)self + 4991664uL);
+        for (int pid = 0; pid < 8192; pid++)
+        {
+            pids[pid] = 0;
+        }
+        if (dataPlpOnlyPids != null)
+        {
+            foreach (int pid in dataPlpOnlyPids)
+            {
+                pids[pid & 8191] = 1;
+            }
+        }
+        FileRmxOpen((DtFileRmx*)((ulong)self + 2455064uL), Filename, InRate, RmxRate);
+    }
+
+    internal static unsafe int VvModelTsFileGetPackets(DtVvModelTsFile* self, byte* pBuffer, int MaxLength)
+    {
+        int numBytes = 0;
+        while (numBytes + 188 <= MaxLength)
+        {
+            VvModelNextPacket((byte*)self, (int*)((ulong)self + 4991600uL), (int**)((ulong)self + 5192328uL), (byte*)((ulong)self + 4991664uL), (DtFileRmx*)((ulong)self + 2455064uL), pBuffer + numBytes);
+            numBytes += 188;
+        }
+        return numBytes;
+    }
+}
