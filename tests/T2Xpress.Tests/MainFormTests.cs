@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -10,7 +11,7 @@ using Xunit;
 
 public class MainFormTests
 {
-    static readonly string Config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TwoPlps.xml");
+    static readonly string TwoPlps = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TwoPlps.xml");
 
     static T Find<T>(Control parent) where T : Control
     {
@@ -23,21 +24,24 @@ public class MainFormTests
         return null;
     }
 
-    static string Log(MainForm form)
+    // The log text once it holds the wanted text, or after 30 s.
+    static string Log(MainForm form, string wanted)
     {
-        for (int i = 0; i < 20; i++)
+        string log = "";
+        for (int i = 0; i < 1500 && !log.Contains(wanted); i++)
         {
             Application.DoEvents();
             System.Threading.Thread.Sleep(20);
+            log = string.Join("\n", Find<LogMsgControl>(form).Controls.OfType<ListBox>().Single().Items.Cast<string>());
         }
-        return string.Join("\n", Find<LogMsgControl>(form).Controls.OfType<ListBox>().Single().Items.Cast<string>());
+        return log;
     }
 
     [Fact]
     public void EditsInTheEditorsAreSavedToTheFile()
     {
         string saved = Path.GetTempFileName();
-        StartupParams.ParseStartUpParams(new[] { "-f", Config });
+        StartupParams.ParseStartUpParams(new[] { "-f", TwoPlps });
         using (MainForm form = new MainForm())
         {
             form.Show();
@@ -58,7 +62,7 @@ public class MainFormTests
             ((TChModPathParams)chModParams.TxmitPaths[1]).AttenDb = 9;
             chMod.SetChanModSettings(chModParams);
             form.SaveConfig(saved);
-            Assert.Contains("Saved " + saved, Log(form));
+            Assert.Contains("Saved " + saved, Log(form, "Saved"));
         }
         TModParams model = new TModParams();
         model.FromXmlParams(ModulationParameters.FromXml(File.ReadAllText(saved)));
@@ -82,8 +86,125 @@ public class MainFormTests
         {
             form.Show();
             form.LoadConfig(broken);
-            Assert.Contains("Error loading " + broken, Log(form));
+            Assert.Contains("Error loading " + broken, Log(form, "Error"));
         }
         File.Delete(broken);
+    }
+
+    static readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "t2xpress-gen-" + Guid.NewGuid().ToString("N"))).FullName;
+
+    // A PRBS PLP of 4 blocks and a PLP of 3 blocks from a TS file of PID 0x100 packets, T2-MI out.
+    static string Config(string name, tIqFormat format, int numSuperFrames, string tsFile)
+    {
+        byte[] ts = new byte[188 * 100];
+        for (int i = 0; i < 100; i++)
+        {
+            ts[i * 188] = 0x47;
+            ts[i * 188 + 1] = 0x01;
+            ts[i * 188 + 3] = (byte)(0x10 | i & 15);
+        }
+        File.WriteAllBytes(Path.Combine(Dir, "in.ts"), ts);
+        TModParams model = new TModParams();
+        model.DvbT2Params = new TDvbT2Params();
+        model.DvbT2Params.FftMode = tFftMode.T2_MODE_8K;
+        TT2PlpParams prbs = new TT2PlpParams(0);
+        prbs.NumBlocks = 4;
+        TT2PlpParams file = new TT2PlpParams(1);
+        file.NumBlocks = 3;
+        file.PlpSource = new TPlpInFile(tsFile ?? Path.Combine(Dir, "in.ts"), 1000000, 2000000);
+        model.DvbT2Params.PlpConfigs.AddRange(new[] { prbs, file });
+        model.IqOutput.IqFormat = format;
+        model.IqOutput.NumSuperFrames = numSuperFrames;
+        model.IqOutput.Basename = Path.Combine(Dir, name);
+        string path = Path.Combine(Dir, name + ".xml");
+        File.WriteAllText(path, model.ToXmlParams().Xml, System.Text.Encoding.Unicode);
+        return path;
+    }
+
+    static MainForm Form(string config)
+    {
+        StartupParams.ParseStartUpParams(new[] { "-f", config });
+        MainForm form = new MainForm();
+        form.Show();
+        return form;
+    }
+
+    [Fact]
+    public void StartWritesTheT2miFileWithThePlpsData()
+    {
+        using (MainForm form = Form(Config("t2mi", tIqFormat.T2MiTs, 2, null)))
+        {
+            Assert.True(form.StartGeneration());
+            Assert.Contains("Generation done", Log(form, "Generation done"));
+        }
+        byte[] ts = File.ReadAllBytes(Path.Combine(Dir, "t2mi_Ch0.ts"));
+        Assert.Equal(0, ts.Length % 188);
+        List<byte> payload = new List<byte>();
+        for (int p = 0; p < ts.Length; p += 188)
+        {
+            Assert.Equal(4096, (ts[p + 1] & 31) << 8 | ts[p + 2]);
+            int start = (ts[p + 1] & 0x40) != 0 ? 5 + ts[p + 4] : 4;
+            payload.AddRange(ts.Skip(p + start).Take(188 - start));
+        }
+        // T2-MI baseband-frame packets: 2 super-frames of 2 T2 frames, 4 + 3 per frame.
+        int[] perPlp = new int[2];
+        var superFrames = new HashSet<int>();
+        bool fileData = false;
+        for (int pos = 0; pos < payload.Count && payload[pos] != 0xFF; )
+        {
+            int length = (payload[pos + 4] << 8 | payload[pos + 5]) / 8;
+            superFrames.Add(payload[pos + 2] >> 4);
+            int plp = payload[pos + 7];
+            perPlp[plp]++;
+            byte[] bbData = payload.Skip(pos + 19).Take(length - 13).ToArray();
+            fileData |= plp == 1 && Enumerable.Range(0, bbData.Length - 1).Any(i => bbData[i] == 0x47 && bbData[i + 1] == 0x01);
+            pos += 6 + length + 4;
+            while (pos < payload.Count && payload[pos] == 0xFF)
+                pos++;
+        }
+        Assert.Equal(new[] { 16, 12 }, perPlp);
+        Assert.Equal(new[] { 0, 1 }, superFrames.OrderBy(i => i));
+        Assert.True(fileData);
+    }
+
+    [Fact]
+    public void StopEndsALongRunAndAnotherStartIsRefused()
+    {
+        using (MainForm form = Form(Config("long", tIqFormat.T2MiTs, 1000000, null)))
+        {
+            Assert.True(form.StartGeneration());
+            Assert.False(form.StartGeneration());
+            Assert.Contains("A run is active", Log(form, "A run is active"));
+            form.StopGeneration();
+            Assert.Contains("Generation stopped after", Log(form, "Generation stopped"));
+        }
+    }
+
+    [Fact]
+    public void IqOutputAndChannelModelsNeedTheirLicences()
+    {
+        using (MainForm form = Form(Config("iq", tIqFormat.Iq16Bit, 1, null)))
+        {
+            form.StartGeneration();
+            Assert.Contains("needs a licence for I/Q generation", Log(form, "licence"));
+        }
+        string config = Config("cm", tIqFormat.T2MiTs, 1, null);
+        File.WriteAllText(config, File.ReadAllText(config).Replace("</DvbT2>", "</DvbT2><ChannelModelling enable=\"true\" paths_enable=\"false\" />"), System.Text.Encoding.Unicode);
+        using (MainForm form = Form(config))
+        {
+            form.StartGeneration();
+            Assert.Contains("channel modelling needs a licence", Log(form, "licence"));
+        }
+        Assert.False(File.Exists(Path.Combine(Dir, "iq_Ch0.iq")));
+    }
+
+    [Fact]
+    public void AnUnreadableTsFileEndsInAnError()
+    {
+        using (MainForm form = Form(Config("bad", tIqFormat.T2MiTs, 1, Path.Combine(Dir, "missing.ts"))))
+        {
+            form.StartGeneration();
+            Assert.Contains("Generation failed: Cannot open file " + Path.Combine(Dir, "missing.ts"), Log(form, "failed"));
+        }
     }
 }
