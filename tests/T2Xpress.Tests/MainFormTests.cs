@@ -91,6 +91,17 @@ public class MainFormTests
         File.Delete(broken);
     }
 
+    [Fact]
+    public void AboutShowsItsLogoAndTexts()
+    {
+        using (AboutDialog about = new AboutDialog())
+        {
+            about.SetAboutInfo("T2", "T2 App", "Extra", "Version: 1", "2026");
+            Assert.Equal("About T2", about.Text);
+            Assert.Equal(new System.Drawing.Size(120, 27), Find<PictureBox>(about).Image.Size);
+        }
+    }
+
     static readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "t2xpress-gen-" + Guid.NewGuid().ToString("N"))).FullName;
 
     // A PRBS PLP of 4 blocks and a PLP of 3 blocks from a TS file of PID 0x100 packets, T2-MI out.
