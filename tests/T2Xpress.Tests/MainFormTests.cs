@@ -140,42 +140,68 @@ public class MainFormTests
         return form;
     }
 
-    [Fact]
-    public void StartWritesTheT2miFileWithThePlpsData()
+    // The BB-frame packets of a T2-MI file on PID 4096 by PLP id; the super-frames seen; whether
+    // PLP 1's BB frames carry the file's PID 0x100 packets.
+    static int[] BbFramesPerPlp(string path, HashSet<int> superFrames, out bool fileData)
     {
-        using (MainForm form = Form(Config("t2mi", tIqFormat.T2MiTs, 2, null)))
-        {
-            Assert.True(form.StartGeneration());
-            Assert.Contains("Generation done", Log(form, "Generation done"));
-        }
-        byte[] ts = File.ReadAllBytes(Path.Combine(Dir, "t2mi_Ch0.ts"));
+        byte[] ts = File.ReadAllBytes(path);
         Assert.Equal(0, ts.Length % 188);
         List<byte> payload = new List<byte>();
         for (int p = 0; p < ts.Length; p += 188)
         {
             Assert.Equal(4096, (ts[p + 1] & 31) << 8 | ts[p + 2]);
             int start = (ts[p + 1] & 0x40) != 0 ? 5 + ts[p + 4] : 4;
-            payload.AddRange(ts.Skip(p + start).Take(188 - start));
+            payload.AddRange(new ArraySegment<byte>(ts, p + start, 188 - start));
         }
-        // T2-MI baseband-frame packets: 2 super-frames of 2 T2 frames, 4 + 3 per frame.
         int[] perPlp = new int[2];
-        var superFrames = new HashSet<int>();
-        bool fileData = false;
+        fileData = false;
         for (int pos = 0; pos < payload.Count && payload[pos] != 0xFF; )
         {
             int length = (payload[pos + 4] << 8 | payload[pos + 5]) / 8;
             superFrames.Add(payload[pos + 2] >> 4);
             int plp = payload[pos + 7];
             perPlp[plp]++;
-            byte[] bbData = payload.Skip(pos + 19).Take(length - 13).ToArray();
-            fileData |= plp == 1 && Enumerable.Range(0, bbData.Length - 1).Any(i => bbData[i] == 0x47 && bbData[i + 1] == 0x01);
+            if (plp == 1)
+            {
+                byte[] bbData = payload.GetRange(pos + 19, length - 13).ToArray();
+                fileData |= Enumerable.Range(0, bbData.Length - 1).Any(i => bbData[i] == 0x47 && bbData[i + 1] == 0x01);
+            }
             pos += 6 + length + 4;
             while (pos < payload.Count && payload[pos] == 0xFF)
                 pos++;
         }
-        Assert.Equal(new[] { 16, 12 }, perPlp);
+        return perPlp;
+    }
+
+    [Fact]
+    public void StartWritesTheT2miFileWithThePlpsData()
+    {
+        using (MainForm form = Form(Config("t2mi", tIqFormat.T2MiTs, 2, null)))
+        {
+            Assert.True(form.StartGeneration());
+            Assert.Contains("Generation done: 4 T2 frames.", Log(form, "Generation done"));
+        }
+        // T2-MI baseband-frame packets: 2 super-frames of 2 T2 frames, 4 + 3 per frame.
+        var superFrames = new HashSet<int>();
+        bool fileData;
+        Assert.Equal(new[] { 16, 12 }, BbFramesPerPlp(Path.Combine(Dir, "t2mi_Ch0.ts"), superFrames, out fileData));
         Assert.Equal(new[] { 0, 1 }, superFrames.OrderBy(i => i));
         Assert.True(fileData);
+    }
+
+    [Fact]
+    public void APlpFrameLargerThanTheReadBufferIsReadInPieces()
+    {
+        // 700 blocks of 4016 bytes a T2 frame: more than the encoder's 13056-packet buffer.
+        string config = Config("big", tIqFormat.T2MiTs, 1, null);
+        File.WriteAllText(config, File.ReadAllText(config).Replace("num_blocks=\"4\"", "num_blocks=\"700\""), System.Text.Encoding.Unicode);
+        using (MainForm form = Form(config))
+        {
+            Assert.True(form.StartGeneration());
+            Assert.Contains("Generation done: 2 T2 frames.", Log(form, "Generation done"));
+        }
+        bool fileData;
+        Assert.Equal(new[] { 1400, 6 }, BbFramesPerPlp(Path.Combine(Dir, "big_Ch0.ts"), new HashSet<int>(), out fileData));
     }
 
     [Fact]

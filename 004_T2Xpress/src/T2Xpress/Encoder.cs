@@ -117,12 +117,18 @@ namespace T2Xpress
                 {
                     for (int i = 0; i < numPlps; i++)
                     {
-                        int needed = modulator.PlpBytesNeeded(i);
-                        if (needed > 0)
-                            modulator.WritePlpData(i, buffer, Module1.TsGeneratorRead(&generators[i], buffer, (needed + 187) / 188 * 188));
+                        // A frame of a PLP may need more than the buffer holds: it is read in pieces.
+                        for (int needed = modulator.PlpBytesNeeded(i), read = 1; needed > 0 && read > 0; needed -= read)
+                        {
+                            read = Module1.TsGeneratorRead(&generators[i], buffer, Math.Min((needed + 187) / 188 * 188, 13056 * 188));
+                            modulator.WritePlpData(i, buffer, read);
+                        }
                     }
                     modulator.ModulateFrame();
-                    numFrames++;
+                    // T2EncodeWriteT2Mi drops the frame that ends a T2-MI output (it sets the length
+                    // left to 0); only the frames the output holds are counted.
+                    if (*left != 0 || !iqOutput.IsT2miOut)
+                        numFrames++;
                     if (DateTime.Now >= nextReport)
                     {
                         m_Log("Generated " + numFrames + " T2 frames.");
