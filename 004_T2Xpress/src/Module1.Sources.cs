@@ -180,6 +180,138 @@ internal partial class Module1
     }
 
     /// <summary>
+    /// Makes the file source of TsGeneratorOpenFile a partial stream (TPlpPsInFile): service svcId
+    /// sent as TS newTsId or, with svcId -1, the data common to all services.
+    /// </summary>
+    internal static unsafe void FileRmxSetPartialStream(DtFileRmx* self, int svcId, int newTsId)
+    {
+        *(sbyte*)((ulong)self + 2536536uL) = 1;
+        *(int*)((ulong)self + 2536540uL) = svcId;
+        *(int*)((ulong)self + 2536544uL) = newTsId;
+        *(int*)((ulong)self + 2536548uL) = -1;
+        for (int pid = 0; pid < 8192; pid++)
+        {
+            *(byte*)((ulong)self + (ulong)pid + 2536552uL) = 0;
+        }
+    }
+
+    /// <summary>
+    /// Filters the packets of a partial-stream source in place. With a service: its PMT and the
+    /// PIDs that PMT lists stay, and the PAT is rewritten to list that service alone under the new
+    /// TS id. Common data: the DVB SI PIDs 0x10 to 0x1F stay. Every other packet becomes a null
+    /// packet, so the file's pacing holds. Sections are read from the packets that start them.
+    /// </summary>
+    internal static unsafe int FileRmxPartialStream(DtFileRmx* self, byte* pBuffer, int NumBytes)
+    {
+        if (*(byte*)((ulong)self + 2536536uL) == 0)
+        {
+            return NumBytes;
+        }
+        int svcId = *(int*)((ulong)self + 2536540uL);
+        int* pmtPid = (int*)((ulong)self + 2536548uL);
+        byte* svcPids = (byte*)((ulong)self + 2536552uL);
+        for (byte* packet = pBuffer; packet + 188 <= pBuffer + NumBytes; packet += 188)
+        {
+            int pid = TpGetPid(packet);
+            bool sectionStart = (packet[1] & 64) != 0 && (packet[3] & 48) == 16;
+            bool keep;
+            if (svcId < 0)
+            {
+                keep = pid >= 16 && pid <= 31;
+            }
+            else if (pid == 0)
+            {
+                keep = sectionStart && PatSelectService(packet, svcId, *(int*)((ulong)self + 2536544uL), pmtPid);
+            }
+            else if (pid == *pmtPid)
+            {
+                keep = true;
+                if (sectionStart)
+                {
+                    PmtAddPids(packet, svcId, svcPids);
+                }
+            }
+            else
+            {
+                keep = svcPids[pid] != 0;
+            }
+            if (!keep)
+            {
+                TpMakeNull(packet);
+            }
+        }
+        return NumBytes;
+    }
+
+    /// <summary>
+    /// Finds service svcId in the PAT that starts in the packet: its PMT PID is kept, and the PAT
+    /// is rewritten to list only it, with transport_stream_id newTsId and a new CRC-32.
+    /// </summary>
+    private static unsafe bool PatSelectService(byte* packet, int svcId, int newTsId, int* pmtPid)
+    {
+        byte* section = packet + 5 + packet[4];
+        byte* end = (byte*)Math.Min((long)section + 3 + ((section[1] & 15) << 8 | section[2]) - 4, (long)packet + 188);
+        for (byte* entry = section + 8; entry + 4 <= end; entry += 4)
+        {
+            if ((entry[0] << 8 | entry[1]) == svcId)
+            {
+                *pmtPid = (entry[2] & 31) << 8 | entry[3];
+                memmove(section + 8, entry, 4u);
+                section[1] = (byte)(section[1] & 240);
+                section[2] = 13;
+                section[3] = (byte)(newTsId >> 8);
+                section[4] = (byte)newTsId;
+                uint crc = Crc32(section, 12);
+                for (int i = 0; i < 4; i++)
+                {
+                    section[12 + i] = (byte)(crc >> (24 - 8 * i));
+                }
+                for (byte* stuffing = section + 16; stuffing < packet + 188; stuffing++)
+                {
+                    *stuffing = 255;
+                }
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Marks the PCR PID and the elementary stream PIDs of service svcId's PMT, which starts in the packet.
+    /// </summary>
+    private static unsafe void PmtAddPids(byte* packet, int svcId, byte* svcPids)
+    {
+        byte* section = packet + 5 + packet[4];
+        if (section[0] != 2 || (section[3] << 8 | section[4]) != svcId)
+        {
+            return;
+        }
+        byte* end = (byte*)Math.Min((long)section + 3 + ((section[1] & 15) << 8 | section[2]) - 4, (long)packet + 188);
+        svcPids[(section[8] & 31) << 8 | section[9]] = 1;
+        for (byte* es = section + 12 + ((section[10] & 15) << 8 | section[11]); es + 5 <= end; es += 5 + ((es[3] & 15) << 8 | es[4]))
+        {
+            svcPids[(es[1] & 31) << 8 | es[2]] = 1;
+        }
+    }
+
+    /// <summary>
+    /// The MPEG-2 section CRC-32 (polynomial 0x04C11DB7, start value all ones).
+    /// </summary>
+    private static unsafe uint Crc32(byte* data, int length)
+    {
+        uint crc = uint.MaxValue;
+        for (int i = 0; i < length; i++)
+        {
+            crc ^= (uint)data[i] << 24;
+            for (int bit = 0; bit < 8; bit++)
+            {
+                crc = (crc & 2147483648u) != 0 ? crc << 1 ^ 79764919u : crc << 1;
+            }
+        }
+        return crc;
+    }
+
+    /// <summary>
     /// PRBS packets; with P > 0, P null packets follow every Q data packets.
     /// </summary>
     internal static unsafe void O151GenNextPacket(DtO151Gen* self, byte* pData)

@@ -481,7 +481,7 @@ internal partial class Module1
         ulong fileRmx = *(ulong*)((ulong)self + 16uL);
         if (fileRmx != 0u)
         {
-            return FileRmxGetPackets((DtFileRmx*)fileRmx, pBuffer, MaxLength, false);
+            return FileRmxPartialStream((DtFileRmx*)fileRmx, pBuffer, FileRmxGetPackets((DtFileRmx*)fileRmx, pBuffer, MaxLength, false));
         }
         ulong vvModelTsFile = *(ulong*)((ulong)self + 24uL);
         if (vvModelTsFile != 0u)
@@ -494,7 +494,7 @@ internal partial class Module1
     internal static unsafe void TsGeneratorOpenFile(TsGenerator* self, sbyte* Filename, int InRate, int RmxRate)
     {
         TsGeneratorClose(self);
-        DtFileRmx* memory = (DtFileRmx*)@new(2536536u);
+        DtFileRmx* memory = (DtFileRmx*)@new(2544744u);
         DtFileRmx* fileRmx;
         bool constructed = false;
         try
@@ -502,6 +502,7 @@ internal partial class Module1
             if (memory != null)
             {
                 *(sbyte*)((ulong)memory + 2454580uL) = 0;
+                *(sbyte*)((ulong)memory + 2536536uL) = 0;
                 *(long*)((ulong)memory + 2454544uL) = 0;
                 *(long*)((ulong)memory + 2454536uL) = (long)memory;
                 *(long*)((ulong)memory + 2454528uL) = (long)memory;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using Dtapi;
 using T2Config;
@@ -133,6 +134,63 @@ public unsafe class EncoderCoreTests
         Module1.TsGeneratorDestroy(gen);
         Assert.Throws<ApplicationException>(() => Module1.TsGeneratorOpenFile(gen, Ansi(Path.Combine(Dir, "none.ts")), 0, 0));
         Module1.TsGeneratorDestroy(gen);
+    }
+
+    // A PAT of services 21 (PMT 0x30) and 22 (PMT 0x40) in TS 1, their PMTs (22: PCR 0x202,
+    // video 0x201), SI on 0x11, and data on 0x101, 0x201, 0x202, 0x300; read as a partial stream.
+    static byte[] PartialStream(int svcId, int newTsId)
+    {
+        byte[][] sections =
+        {
+            new byte[] { 0, 0xB0, 17, 0, 1, 0xC1, 0, 0, 0, 21, 0xE0, 0x30, 0, 22, 0xE0, 0x40, 0, 0, 0, 0 },
+            new byte[] { 2, 0xB0, 18, 0, 21, 0xC1, 0, 0, 0xE1, 1, 0xF0, 0, 2, 0xE1, 1, 0xF0, 0, 0, 0, 0, 0 },
+            new byte[] { 2, 0xB0, 18, 0, 22, 0xC1, 0, 0, 0xE2, 2, 0xF0, 0, 27, 0xE2, 1, 0xF0, 0, 0, 0, 0, 0 },
+            new byte[] { 0x42, 0xB0, 8, 0, 1, 0xC1, 0, 0, 0, 0, 0 },
+        };
+        int[] pids = { 0, 0x30, 0x40, 0x11, 0x101, 0x201, 0x202, 0x300 };
+        var data = new byte[pids.Length * 188];
+        for (int i = 0; i < pids.Length; i++)
+        {
+            data[i * 188] = 0x47; data[i * 188 + 1] = (byte)((i < 4 ? 0x40 : 0) | pids[i] >> 8); data[i * 188 + 2] = (byte)pids[i];
+            data[i * 188 + 3] = 0x10;
+            for (int j = 4; j < 188; j++)
+                data[i * 188 + j] = i < 4 ? (byte)0xFF : (byte)j;
+            if (i < 4)
+            {
+                data[i * 188 + 4] = 0;
+                sections[i].CopyTo(data, i * 188 + 5);
+            }
+        }
+        string path = Path.Combine(Dir, "ps" + svcId + ".ts");
+        File.WriteAllBytes(path, data);
+        var gen = stackalloc TsGenerator[1];
+        Module1.TsGeneratorCreate(gen);
+        Module1.TsGeneratorOpenFile(gen, Ansi(path), 0, 0);
+        Module1.FileRmxSetPartialStream(gen->m_pFileRmx, svcId, newTsId);
+        byte[] b = Read(gen, pids.Length);
+        Module1.TsGeneratorDestroy(gen);
+        return b;
+    }
+
+    [Fact]
+    public void PartialStreamExtractsOneServiceUnderTheNewTsId()
+    {
+        byte[] b = PartialStream(22, 5);
+        Assert.Equal(new[] { 0, 8191, 0x40, 8191, 8191, 0x201, 0x202, 8191 }, Pids(b));
+        // The PAT lists service 22 alone in TS 5; its CRC-32 over the whole section gives 0.
+        Assert.Equal(new byte[] { 0, 0xB0, 13, 0, 5, 0xC1, 0, 0, 0, 22, 0xE0, 0x40 }, b.Skip(5).Take(12));
+        uint crc = uint.MaxValue;
+        foreach (byte v in b.Skip(5).Take(16))
+            for (int bit = 7; bit >= 0; bit--)
+                crc = (crc >> 31 ^ (uint)(v >> bit & 1)) != 0 ? crc << 1 ^ 0x04C11DB7 : crc << 1;
+        Assert.Equal(0u, crc);
+        Assert.Equal(0xFF, b[5 + 16]);
+    }
+
+    [Fact]
+    public void PartialStreamOfCommonDataKeepsTheSiPids()
+    {
+        Assert.Equal(new[] { 8191, 8191, 8191, 0x11, 8191, 8191, 8191, 8191 }, Pids(PartialStream(-1, -1)));
     }
 
     [Fact]

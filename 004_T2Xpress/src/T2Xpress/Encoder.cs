@@ -166,7 +166,10 @@ namespace T2Xpress
             else if (source is TPlpInFile file)
                 OpenFile(generator, file.TsFile, file.TsFileRate, file.PlpTsRate);
             else if (source is TPlpPsInFile psFile)
+            {
                 OpenFile(generator, psFile.TsFile, psFile.TsFileRate, psFile.PlpTsRate);
+                Module1.FileRmxSetPartialStream(generator->m_pFileRmx, psFile.SvcId, psFile.NewTsId);
+            }
             else if (source is TPlpVvModel vvModel)
                 OpenVvModel(generator, plp.PlpId, vvModel, allPlps);
         }
