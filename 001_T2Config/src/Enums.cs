@@ -48,21 +48,21 @@ namespace T2Config
     }
 
     /// <summary>
-    /// Two sets of names that are not aliases of each other. The converter's names are the
-    /// driver's MISO modes (codes 1 to 4). The encoder's names choose which transmitter signals
-    /// are written (Tx1, Tx2, both as two outputs, or their sum), so they get values of their own.
+    /// The encoder's names (Tx1, Tx2, Both, Sum) and the converter's names (MisoOff ... MisoSM2)
+    /// are the same four MISO modes, driver codes 1 to 4; Both and Sum give two signals per RF
+    /// channel. The encoder's names come first: they are the ones the XML carries.
     /// </summary>
     public enum tMiso
     {
         MISO_NONE = 0,
-        MisoOff = 1,
-        MisoOn = 2,
-        MisoSM1 = 3,
-        MisoSM2 = 4,
-        Tx1 = 5,
-        Tx2 = 6,
-        Both = 7,
-        Sum = 8,
+        Tx1 = 1,
+        Tx2 = 2,
+        Both = 3,
+        Sum = 4,
+        MisoOff = Tx1,
+        MisoOn = Tx2,
+        MisoSM1 = Both,
+        MisoSM2 = Sum,
         NoMiso = MISO_NONE,
         None = MISO_NONE,
     }
@@ -163,11 +163,11 @@ namespace T2Config
     }
 
     /// <summary>
-    /// Two sets of names that are not aliases of each other. The encoder's names (Iq16Bit ...
-    /// VirtualOutput) are output targets: a file format, T2-MI, or a device. The converter's names
-    /// (I16Q16Hw ... IqAuto) are the device sample formats and gain modes. Both switch on the same
-    /// property, so every name has a value of its own. The model's default names I/Q samples and is
-    /// the plain 16-bit I/Q file.
+    /// The encoder's names (Iq16Bit ... VirtualOutput) and the converter's names (I16Q16Hw ...
+    /// IqAuto) name the same seven outputs, group to group: Iq16Bit, Iq32Bit, Iq16BitHexText and
+    /// VirtualOutput take I/Q samples from the driver; T2MiTs, DtaOutput and DtaIpOutput do not.
+    /// The encoder's names come first; the model's default IqPhaseQuadrature is the plain 16-bit
+    /// I/Q file.
     /// </summary>
     public enum tIqFormat
     {
@@ -178,13 +178,13 @@ namespace T2Config
         DtaOutput = 4,
         DtaIpOutput = 5,
         VirtualOutput = 6,
-        I16Q16Hw = 7,
-        I14Q14Hw = 8,
-        I12Q12Hw = 9,
-        I2Q2 = 10,
-        Iq0dB = 11,
-        IqAuto0dB = 12,
-        IqAuto = 13,
+        I16Q16Hw = Iq16Bit,
+        I14Q14Hw = Iq32Bit,
+        I12Q12Hw = Iq16BitHexText,
+        I2Q2 = VirtualOutput,
+        Iq0dB = T2MiTs,
+        IqAuto0dB = DtaOutput,
+        IqAuto = DtaIpOutput,
         IqPhaseQuadrature = Iq16Bit,
     }
 

@@ -230,9 +230,8 @@ namespace T2Controls
             otherPlpNode = otherNode as EvdariaPlpNode;
             if (otherPlpNode != null)
             {
-                // ~(-1) is 0, so this returns 0 when the other node is also a PLP node and -1 for
-                // any other node type.
-                retval = ~retval;
+                // PLP rows compare by their PLP ids; a PLP row sorts before any other node type.
+                retval = PlpParams.PlpId.CompareTo(otherPlpNode.PlpParams.PlpId);
             }
 
             return retval;

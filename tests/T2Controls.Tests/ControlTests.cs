@@ -31,7 +31,7 @@ public class ControlTests
         plps.MoveDownItem();
         plps.MoveUpItem();
         plps.SortItems();
-        Assert.Equal(new[] { 0, 3, 1, 2 }, plps.GetPlpConfig().Cast<TT2PlpParams>().Select(p => p.PlpId));
+        Assert.Equal(new[] { 0, 1, 2, 3 }, plps.GetPlpConfig().Cast<TT2PlpParams>().Select(p => p.PlpId));
         plps.RemoveItem();
         tree.SelectedNode = null;
         plps.MoveDownItem();                             // nothing selected: no move

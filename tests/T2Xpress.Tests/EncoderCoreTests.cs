@@ -50,7 +50,7 @@ public unsafe class EncoderCoreTests
     [Fact]
     public void ParsConverterRoundTrip()
     {
-        var t2 = new TDvbT2Params { Miso = tMiso.MisoOn, NumRfChans = 2, T2SystemId = 7, NumDataSyms = 40 };
+        var t2 = new TDvbT2Params { Miso = tMiso.Both, NumRfChans = 2, T2SystemId = 7, NumDataSyms = 40 };
         t2.RfChanFreqs[0] = 474000000; t2.RfChanFreqs[1] = 482000000;
         t2.PaprConfig.TrEnable = true; t2.PaprConfig.TrVclip = 2.5; t2.PaprConfig.TrMaxIter = 9;
         t2.TxSigConfig.TxSigFefId1 = 3;
@@ -65,7 +65,11 @@ public unsafe class EncoderCoreTests
         pars->m_Component.m_PlpConfigs = (DtDvbT2PlpPars*)Marshal.AllocHGlobal(2 * sizeof(DtDvbT2PlpPars));
         pars->m_FefComponents = (DtDvbT2ComponentPars*)Marshal.AllocHGlobal(sizeof(DtDvbT2ComponentPars));
         pars->m_FefComponents[0].m_PlpConfigs = (DtDvbT2PlpPars*)Marshal.AllocHGlobal(sizeof(DtDvbT2PlpPars));
-        T2ParsConverter.T2ParamsToApiParams(t2, new TIqOutput(), pars);
+        T2ParsConverter.T2ParamsToApiParams(t2, new TIqOutput { IqFormat = tIqFormat.T2MiTs }, pars);
+        Assert.Equal(0, pars->m_GenIq);
+        T2ParsConverter.T2ParamsToApiParams(t2, new TIqOutput { IqFormat = tIqFormat.Iq16Bit }, pars);
+        Assert.Equal(1, pars->m_GenIq);
+        Assert.Equal(3, pars->m_Component.m_Miso);
         Assert.Equal(1, pars->m_Component.m_PlpConfigs[0].m_OtherInBand);
         Assert.Equal(1, pars->m_Component.m_PlpConfigs[0].m_OtherPlps[0]);
         Assert.Equal(0, pars->m_Component.m_PlpConfigs[1].m_OtherInBand);

@@ -115,6 +115,9 @@ namespace T2Xpress
             m_IqFormat.DropDownStyle = ComboBoxStyle.DropDownList;
             m_IqFormat.Width = 200;
             m_IqFormat.Items.AddRange(Enum.GetValues(typeof(tIqFormat)).Cast<object>().Distinct().ToArray());
+            // Each format shows its first name, the one the XML carries.
+            m_IqFormat.FormattingEnabled = true;
+            m_IqFormat.Format += delegate (object sender, ListControlConvertEventArgs e) { e.Value = typeof(tIqFormat).GetFields().First(f => f.IsLiteral && f.GetValue(null).Equals(e.ListItem)).Name; };
             m_NumSuperFrames.Maximum = int.MaxValue;
             m_AppendFiles.Init(false, "Append to existing files");
             m_AppendFiles.Size = new Size(250, 20);
