@@ -454,10 +454,6 @@ namespace T2Config
             {
                 return this.m_T2miTimestamping;
             }
-            set
-            {
-                this.m_T2miTimestamping = value;
-            }
         }
 
         public int T2miTimeoffset
@@ -625,10 +621,6 @@ namespace T2Config
             get
             {
                 return this.m_OutpIpProtocol;
-            }
-            set
-            {
-                this.m_OutpIpProtocol = value;
             }
         }
 

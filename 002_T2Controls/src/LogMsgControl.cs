@@ -1,7 +1,6 @@
 /*
- * Shows log lines, oldest first, keeping the newest MaxNumLines. SendLogMsg takes one or more
- * lines separated by newlines; it may be called from any thread and hands the lines to the UI
- * thread itself.
+ * Shows log lines, oldest first. SendLogMsg takes one or more lines separated by newlines; it
+ * may be called from any thread and hands the lines to the UI thread itself.
  */
 using System;
 using System.ComponentModel;
@@ -21,11 +20,6 @@ namespace T2Controls
     /// </summary>
     public class LogMsgControl : UserControl
     {
-        /// <summary>
-        /// The oldest lines are dropped beyond this count.
-        /// </summary>
-        public const int MaxNumLines = 1000;
-
         #region Fields
         private System.Windows.Forms.ListBox listBox1;
         private System.ComponentModel.Container components;
@@ -84,8 +78,6 @@ namespace T2Controls
                 if (line != "")
                     listBox1.Items.Add(line);
             }
-            while (listBox1.Items.Count > MaxNumLines)
-                listBox1.Items.RemoveAt(0);
             listBox1.EndUpdate();
             if (listBox1.Items.Count > 0)
                 listBox1.TopIndex = listBox1.Items.Count - 1;

@@ -275,7 +275,7 @@ namespace T2Controls
 
             var itemstyle = new LidorSystems.IntegralUI.Lists.Style.ListItemColorStyle();
             itemstyle.BackColor = BackGroundColor;
-            itemstyle.FillStyle = FillStyle.Solid;
+            itemstyle.FillStyle = FillStyle.SolidFill;
             treeListView1.ColorStyle = itemstyle;
 
             // Private attributes

@@ -734,7 +734,7 @@ private void DisposeComponents () {
 				SvcId = ((TsSvcIdPair)m_SvcIds[idx]).SvcId;
 		}
 		///////////////////////////////////////////////////////////////////////////
-		// Reads the services (service id with its PMT PID) and the bit rate of a TS file; false if
+		// Reads the services (service id with its TS id) and the bit rate of a TS file; false if
 		// the file holds no transport stream.
 		private bool AnalyseTsFile(string fileName, ref System.Collections.ArrayList svcIds, ref int tsRate) {
 			System.Collections.Generic.SortedList<int, int> services = new System.Collections.Generic.SortedList<int, int>();
@@ -758,7 +758,7 @@ private void DisposeComponents () {
 			SvcId = -1;
 			foreach (TsSvcIdPair svc in svcIds) {
 				m_SvcIds.Add(svc);
-				cbSvcSelPsd.Items.Add(svc.SvcId.ToString() + " (PMT PID " + svc.TsId.ToString() + ")");
+				cbSvcSelPsd.Items.Add(svc.SvcId.ToString() + " (TS ID " + svc.TsId.ToString() + ")");
 				if (svc.SvcId == selSvcId)
 					cbSvcSelPsd.SelectedIndex = cbSvcSelPsd.Items.Count - 1;
 			}

@@ -22,8 +22,9 @@ namespace TsUtils
         private const long PcrWrap = (1L << 33) * 300;
 
         /// <summary>
-        /// Fills services (service id to PMT PID) and bitRate (0 if the file has fewer than two
-        /// PCRs). Returns false if the file cannot be read or holds no transport stream.
+        /// Fills services (service id to the transport_stream_id of the PAT that lists it) and
+        /// bitRate (0 if the file has fewer than two PCRs). Returns false if the file cannot be
+        /// read or holds no transport stream.
         /// </summary>
         public static bool Analyse(string fileName, SortedList<int, int> services, ref int bitRate)
         {
@@ -63,7 +64,7 @@ namespace TsUtils
 
             Dictionary<int, int> pmtPids = new Dictionary<int, int>();        // service id -> PMT PID
             Dictionary<int, List<byte>> sections = new Dictionary<int, List<byte>>();
-            int pcrPid = -1;
+            int pcrPid = -1, tsId = 0;
             long lastPcr = 0, pcrTicks = 0, firstPcrPacket = 0, lastPcrPacket = 0;
 
             for (long pos = start, packet = 0; pos + size <= data.Length; pos += size, packet++)
@@ -120,6 +121,7 @@ namespace TsUtils
                 int length = 3 + (((section[1] & 0x0F) << 8) | section[2]);
                 if (pid == 0 && section[0] == 0x00)
                 {
+                    tsId = (section[3] << 8) | section[4];
                     for (int i = 8; i + 4 <= length - 4; i += 4)
                     {
                         int svcId = (section[i] << 8) | section[i + 1];
@@ -132,7 +134,7 @@ namespace TsUtils
                     int svcId = (section[3] << 8) | section[4];
                     int pmtPid;
                     if (pmtPids.TryGetValue(svcId, out pmtPid) && pmtPid == pid)
-                        services[svcId] = pid;
+                        services[svcId] = tsId;
                 }
             }
 

@@ -34,7 +34,7 @@ namespace Dtapi
 
     public struct DtDvbT2RbmEvent
     {
-        public int m_PlpIdx, m_PlpId;
+        public int m_PlpId;
         public long m_FrameNr;
         public int m_MissingBytes;              // data the PLP lacked for the frame
     }
@@ -65,7 +65,6 @@ namespace Dtapi
     public class DtOutpChannel
     {
         public bool IsAttached { get; private set; }
-        public bool IsVirtual { get; private set; }
 
         public int AttachToPort(DtDevice dvc, int port)
         {
@@ -77,7 +76,7 @@ namespace Dtapi
 
         public int AttachVirtual()
         {
-            IsAttached = IsVirtual = true;
+            IsAttached = true;
             return DtResult.Ok;
         }
 
@@ -85,7 +84,7 @@ namespace Dtapi
         {
             if (!IsAttached)
                 return DtResult.NotAttached;
-            IsAttached = IsVirtual = false;
+            IsAttached = false;
             return DtResult.Ok;
         }
     }

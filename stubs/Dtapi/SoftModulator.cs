@@ -71,8 +71,6 @@ namespace Dtapi
             }
         }
 
-        public int NumPlps { get { return m_PlpData.Length; } }
-
         public void SetVirtualOutCallback(void* opaque, VirtualOutFunc func)
         {
             m_OutOpaque = opaque;
@@ -158,7 +156,6 @@ namespace Dtapi
             if (m_RbmFunc == null)
                 return;
             DtDvbT2RbmEvent ev = new DtDvbT2RbmEvent();
-            ev.m_PlpIdx = plp;
             ev.m_PlpId = m_PlpIds[plp];
             ev.m_FrameNr = m_FrameNr;
             ev.m_MissingBytes = missingBytes;

@@ -72,7 +72,7 @@ namespace LidorSystems.IntegralUI.Style
 
     public enum LineStyle { Dotted }
 
-    public enum FillStyle { Solid }
+    public enum FillStyle { Solid, SolidFill = Solid }
 
     public enum CornerShape { Rounded }
 

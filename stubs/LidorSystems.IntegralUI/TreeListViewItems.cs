@@ -363,11 +363,5 @@ namespace LidorSystems.IntegralUI.Lists
             ((TreeListViewColumn)item).m_Tree = m_Tree;
             m_Tree.ContentChanged();
         }
-
-        protected override void OnRemoved(object item)
-        {
-            ((TreeListViewColumn)item).m_Tree = null;
-            m_Tree.ContentChanged();
-        }
     }
 }

@@ -68,9 +68,10 @@ public class ControlTests
     {
         var plps = Ui.Host(new PlpParams());
         Assert.Throws<ApplicationException>(() => plps.SetPlpConfig(new ArrayList { new TT2PlpParams(1), new TT2PlpParams(1) }));
-        plps.SetPlpConfig(new ArrayList { new TT2PlpParams(5) });
+        plps.SetPlpConfig(new ArrayList(Enumerable.Range(5, 40).Select(id => new TT2PlpParams(id)).ToArray()));
         Assert.Equal(5, ((TT2PlpParams)plps.GetPlpConfig()[0]).PlpId);
-        Assert.Equal(0, Ui.Field<int>(Ui.Find<MyTreeListView2>(plps), "m_SuspendCount"));
+        // The grid lays out again: 40 rows do not fit, so it shows its vertical scroll bar.
+        Assert.True(Ui.Find<MyTreeListView2>(plps).IsVScrollVisible());
     }
 
     [Fact]
@@ -102,7 +103,7 @@ public class ControlTests
         var dlg = Ui.Host(new PlpSourceDialog("PLP"));
         dlg.SetPlpSource(new TPlpPsInFile(file, 1, 2, 9, 0), true);
         var services = Ui.Field<ComboBox>(dlg, "cbSvcSelPsd");
-        Assert.Equal(2, services.Items.Count);
+        Assert.Equal(new object[] { "1 (TS ID 1)", "2 (TS ID 1)" }, services.Items.Cast<object>());
         Assert.Equal(1, services.SelectedIndex);
 
         Ui.AnswerFileDialog(file);
@@ -236,19 +237,5 @@ public class ControlTests
         Assert.Null(value);
         Ui.Call(Ui.Find<CheckBox>(cb), "OnClick", EventArgs.Empty);
         Assert.Equal(false, value);
-    }
-
-    [Fact]
-    public void LogMsgControl_KeepsNewest1000Lines()
-    {
-        var log = Ui.Host(new LogMsgControl());
-        log.SendLogMsg(string.Join(Environment.NewLine, Enumerable.Range(1, 1005)) + Environment.NewLine);
-        var t = new Thread(() => log.SendLogMsg("from thread\n"));
-        t.Start(); t.Join();
-        Application.DoEvents();
-        var lines = Ui.Find<ListBox>(log).Items.Cast<string>().ToArray();
-        Assert.Equal(1000, lines.Length);
-        Assert.Equal("7", lines[0]);
-        Assert.Equal("from thread", lines[999]);
     }
 }
