@@ -7,9 +7,9 @@
  * DtFileRmx (2,536,536): buffer 0; byte* read 2454528; byte* write 2454536; FILE* 2454544;
  *   int packet size 2454572; int loop offset 2454576; byte flag 2454580; byte[8192] resync CC
  *   2454581; int[8192] last CC 2462776; int[8192] CC offset 2495544; byte[8192] PCR seen 2528312;
- *   PckTime file packets 2536504; PckTime PLP packets 2536520. TsGeneratorOpenFile's own DtFileRmx
- *   (2,544,744) adds the partial stream: byte filter on 2536536; int service id 2536540; int new TS id
- *   2536544; int PMT PID 2536548; byte[8192] service PIDs 2536552.
+ *   PckTime file packets 2536504; PckTime PLP packets 2536520. TsGeneratorOpenFile's own
+ *   DtFileRmx (2,544,744) adds the partial stream: byte filter on 2536536; int service id 2536540;
+ *   int new TS id 2536544; int PMT PID 2536548; byte[8192] service PIDs 2536552.
  * DtO151Gen (2,455,080): int packet size 2454536; DtO151PckGen 2454540; int data packets 2455064;
  *   int null packets 2455068; int Q 2455072; int P 2455076.
  * DtVvModelGen (2,455,144): packet size and DtO151PckGen as DtO151Gen; V&V state int[16] 2455064;

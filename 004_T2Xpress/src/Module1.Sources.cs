@@ -277,7 +277,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Marks the PCR PID and the elementary stream PIDs of service svcId's PMT, which starts in the packet.
+    /// Marks the PCR PID and the elementary stream PIDs of service svcId's PMT, which starts in
+    /// the packet.
     /// </summary>
     private static unsafe void PmtAddPids(byte* packet, int svcId, byte* svcPids)
     {
