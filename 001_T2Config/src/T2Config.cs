@@ -147,9 +147,8 @@ namespace T2Config
                 return false;
             }
             TPlpVvModel vvModel = (TPlpVvModel) config;
-            // The run lengths are compared as sets, not as sequences. Order is ignored, and a
-            // value only has to appear somewhere in the other array. With equal lengths, {3,1,2}
-            // matches {1,2,3}, and {1,1,2} also matches {1,2,2}.
+            // The run lengths are compared as sequences: chapter i of one model must have the same
+            // run length as chapter i of the other, so {3,1,2} does not match {1,2,3}.
             int[] runLengths = this.m_RunLengths;
             int[] otherRunLengths = vvModel.m_RunLengths;
             // If either array is null, the result is false, even when both are null. Two otherwise
@@ -162,25 +161,15 @@ namespace T2Config
             {
                 return false;
             }
-            // This checks both directions so that every value on each side exists on the other.
-            // One direction alone would let {1,1} match {1,2}.
-            foreach (int value in runLengths)
+            for (int i = 0; i < runLengths.Length; i++)
             {
-                if (Array.IndexOf(otherRunLengths, value) < 0)
+                if (runLengths[i] != otherRunLengths[i])
                 {
                     return false;
                 }
             }
-            foreach (int value in otherRunLengths)
-            {
-                if (Array.IndexOf(runLengths, value) < 0)
-                {
-                    return false;
-                }
-            }
-            // The repetition counts use the same order-free set comparison as the run lengths.
-            // They are not matched to the run lengths by position, so swapping pairs between the
-            // two arrays leaves the result unchanged.
+            // The repetition counts are compared by position too, so each chapter keeps its own
+            // pairing of run length and repetition count.
             int[] numReps = this.m_NumRepetitions;
             int[] otherNumReps = vvModel.m_NumRepetitions;
             if ((numReps == null) || (otherNumReps == null))
@@ -191,16 +180,9 @@ namespace T2Config
             {
                 return false;
             }
-            foreach (int value in numReps)
+            for (int i = 0; i < numReps.Length; i++)
             {
-                if (Array.IndexOf(otherNumReps, value) < 0)
-                {
-                    return false;
-                }
-            }
-            foreach (int value in otherNumReps)
-            {
-                if (Array.IndexOf(numReps, value) < 0)
+                if (numReps[i] != otherNumReps[i])
                 {
                     return false;
                 }

@@ -357,10 +357,10 @@ namespace T2Config
 			m_fefS2 = @params.m_fefS2;
 			m_fefSignal = @params.m_fefSignal;
 			m_fefType = @params.m_fefType;
-			// These two settings objects are shared by reference, not duplicated, so changing one
-			// through either copy changes both.
-			m_paprConfig = @params.m_paprConfig;
-			m_txSigConfig = @params.m_txSigConfig;
+			// These two settings objects are copied into new ones, so either copy can be changed
+			// alone.
+			m_paprConfig = new T2Config.TPaprParams().op_Assign(@params.m_paprConfig);
+			m_txSigConfig = new T2Config.TTxSigParams().op_Assign(@params.m_txSigConfig);
 			m_auxNumStreams = @params.m_auxNumStreams;
 			// Each data pipe is copied into a new object, so the two lists and their entries can
 			// be changed independently.

@@ -979,7 +979,8 @@ public void SetChanModSettings(TChanModParams settings)
 // Setting Checked on the boxes below raises their CheckedChanged handlers. This flag makes those
 // handlers return early, so the control state is rebuilt once by the explicit calls that follow.
 PreventRecursion = true;
-
+try
+{
 cbChSimEnable.Checked       = settings.Enabled;
 cbAwgnEnable.Enabled        = cbChSimEnable.Checked;
 gbAwgn.Enabled              = cbChSimEnable.Checked;
@@ -1008,8 +1009,11 @@ UpdatePathInfo();
 // The change event is raised while PreventRecursion is still set, so subscribers that write back
 // into this control do not trigger the handlers again.
 if (ChModParamsChanged != null) ChModParamsChanged(this, EventArgs.Empty);
-
+}
+finally
+{
 PreventRecursion = false;
+}
 }
 
 ///--------------------------------------------------------------------------

@@ -421,6 +421,7 @@ namespace T2Controls
             // Rows after idx shifted up by one, so their stripe parity flipped.
             UpdateColors(idx);
             UpdatePathNums();
+            UpdateDelayLimits();
 
             treeListView1.ResumeUpdate();
             treeListView1.SelectedNode = nextNode; //Force refresh of selected list item
@@ -708,6 +709,9 @@ namespace T2Controls
 
         private void InsertItem(EvdariaConfigNode node)
         {
+            // A full list takes no new path, as with the Insert key.
+            if (treeListView1.Nodes.Count >= MaxNumPaths)
+                return;
             if ((node != null) && (node.GetType() == typeof(EvdariaChModNode)))
             {
                 int idx = treeListView1.Nodes.IndexOf(node);
@@ -753,8 +757,9 @@ namespace T2Controls
                 } //for i
             } //for j
 
-            // Rows are renumbered but not recolored after sorting.
+            // Rows are renumbered and recoloured after sorting.
             UpdatePathNums();
+            UpdateColors(0);
             treeListView1.Focus();
             treeListView1.ResumeUpdate();
             treeListView1.SelectedNode = node; //Force refresh of selected list item

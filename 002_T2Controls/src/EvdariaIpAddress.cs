@@ -460,10 +460,10 @@ namespace T2Controls
             // If all selected then do not limit to 3 digits.  Just process like normal char.
             if (ipTextBox1.SelectionLength != ipTextBox1.Text.Length)
             {
-                // Two characters and no full selection mean this key would be the third. With the
-                // whole text selected, the TextBox replaces it, so no limit is needed and
-                // MaxLength 3 caps normal input.
-                if (ipTextBox1.Text.Length == 2)
+                // Two characters and no selection mean this key would be the third, typed at the
+                // caret. With a digit or the whole text selected, the TextBox replaces it, so no
+                // limit is needed and MaxLength 3 caps normal input.
+                if (ipTextBox1.Text.Length == 2 && ipTextBox1.SelectionLength == 0)
                 {
                     // Backspace is not marked handled, so the TextBox's own deletion still
                     // happens.
@@ -474,7 +474,7 @@ namespace T2Controls
                     else // the field is full and another number was typed so process,
                     {
                         // Check it's value
-                        if (!IsValid(ipTextBox1.Text + e.KeyChar.ToString()))
+                        if (!IsValid(ipTextBox1.Text.Insert(ipTextBox1.SelectionStart, e.KeyChar.ToString())))
                         {
                             // Example: "25" plus '6' gives "256", which byte.Parse rejects, so the
                             // key is dropped and the text is selected so that the next digit
@@ -486,7 +486,7 @@ namespace T2Controls
                         {
                             // Example: "25" plus '5' passes. The text is set here and the key
                             // marked handled, so the TextBox does not insert it a second time.
-                            ipTextBox1.Text = ipTextBox1.Text + e.KeyChar;
+                            ipTextBox1.Text = ipTextBox1.Text.Insert(ipTextBox1.SelectionStart, e.KeyChar.ToString());
                             // Leaving this box raises its Validated event, which checks all four
                             // boxes and may offer the address to the host before typing goes on in
                             // the next box.
@@ -551,7 +551,7 @@ namespace T2Controls
             // If all selected then do not limit to 3 digits.  Just process like normal char.
             if (ipTextBox2.SelectionLength != ipTextBox2.Text.Length)
             {
-                if (ipTextBox2.Text.Length == 2)
+                if (ipTextBox2.Text.Length == 2 && ipTextBox2.SelectionLength == 0)
                 {
                     if (e.KeyChar == 8) // Backspace
                     {
@@ -560,14 +560,14 @@ namespace T2Controls
                     else // the field is full and another number was typed so process,
                     {
                         // Check it's value
-                        if (!IsValid(ipTextBox2.Text + e.KeyChar.ToString()))
+                        if (!IsValid(ipTextBox2.Text.Insert(ipTextBox2.SelectionStart, e.KeyChar.ToString())))
                         {
                             ipTextBox2.SelectAll();
                             e.Handled = true;
                         }
                         else // Field OK so display is and go to next.
                         {
-                            ipTextBox2.Text = ipTextBox2.Text + e.KeyChar;
+                            ipTextBox2.Text = ipTextBox2.Text.Insert(ipTextBox2.SelectionStart, e.KeyChar.ToString());
                             ipTextBox3.Focus();
                             e.Handled = true;
                         }
@@ -641,7 +641,7 @@ namespace T2Controls
             // If all selected then do not limit to 3 digits.  Just process like normal char.
             if (ipTextBox3.SelectionLength != ipTextBox3.Text.Length)
             {
-                if (ipTextBox3.Text.Length == 2)
+                if (ipTextBox3.Text.Length == 2 && ipTextBox3.SelectionLength == 0)
                 {
                     if (e.KeyChar == 8) // Backspace
                     {
@@ -650,14 +650,14 @@ namespace T2Controls
                     else // the field is full and another number was typed so process,
                     {
                         // Check it's value
-                        if (!IsValid(ipTextBox3.Text + e.KeyChar.ToString()))
+                        if (!IsValid(ipTextBox3.Text.Insert(ipTextBox3.SelectionStart, e.KeyChar.ToString())))
                         {
                             ipTextBox3.SelectAll();
                             e.Handled = true;
                         }
                         else // Field OK so display is and go to next.
                         {
-                            ipTextBox3.Text = ipTextBox3.Text + e.KeyChar;
+                            ipTextBox3.Text = ipTextBox3.Text.Insert(ipTextBox3.SelectionStart, e.KeyChar.ToString());
                             ipTextBox4.Focus();
                             e.Handled = true;
                         }
@@ -715,7 +715,7 @@ namespace T2Controls
             // If there are two numbers and there's not a select all then we have a good value unless the key is backspace
             if (ipTextBox4.SelectionLength != ipTextBox4.Text.Length)
             {
-                if (ipTextBox4.Text.Length == 2)
+                if (ipTextBox4.Text.Length == 2 && ipTextBox4.SelectionLength == 0)
                 {
                     if (e.KeyChar == 8) // Backspace
                     {
@@ -724,7 +724,7 @@ namespace T2Controls
                     else // the field is full and another number was typed so process,
                     {
                         // Check it's value
-                        if (!IsValid(ipTextBox4.Text + e.KeyChar.ToString()))
+                        if (!IsValid(ipTextBox4.Text.Insert(ipTextBox4.SelectionStart, e.KeyChar.ToString())))
                         {
                             ipTextBox4.SelectAll();
                             e.Handled = true;
@@ -733,7 +733,7 @@ namespace T2Controls
                         {
                             // Example: "19" plus '2' sets "192". With no next box, focus stays, so
                             // no Validated runs until Enter is pressed or focus leaves this box.
-                            ipTextBox4.Text = ipTextBox4.Text + e.KeyChar;
+                            ipTextBox4.Text = ipTextBox4.Text.Insert(ipTextBox4.SelectionStart, e.KeyChar.ToString());
                             e.Handled = true;
                         }
                     }

@@ -355,7 +355,7 @@ namespace T2Controls
                     , "In-band signalling information");
 
                 //subitem12b
-                SubItemOtherInBand = new EvdariaSubItemCheckBox(this, PlpParams.InBandASig, 37
+                SubItemOtherInBand = new EvdariaSubItemCheckBox(this, PlpParams.AllOtherPlpInBand, 37
                     , "Other PLPs");
                 //12b enabled if 12a set
                 SubItemOtherInBand.Enabled = SubItemInBandA.CheckState;
@@ -542,6 +542,8 @@ namespace T2Controls
             {
                 int plpId = plp.PlpId;
                 PlpIds.AllocPlpId(PlpParams.PlpId);
+                // The cells show the rejected values; they are set back to this node's own.
+                SetPlpParams(PlpParams);
                 throw (new ApplicationException("PLP in use" + plpId.ToString()));
             }
 

@@ -153,10 +153,10 @@ namespace T2Controls
         protected void SetParams(Decimal minStep, Decimal maxStep, Boolean invertStep,
                                Decimal minValue, Decimal maxValue, Decimal value, int stepAccuracy)
         {
-            // The cell text is not rebuilt here, so it keeps showing the old value until something
-            // else refreshes it.
+            // The cell text is rebuilt here, so it shows the new value.
             m_Value = value;
             m_EvdariaNumUpDown.SetParams(minStep, maxStep, invertStep, minValue, maxValue, value, stepAccuracy);
+            this.Text = GetTextForSubItem();
         }
         /// <summary>
         /// Will be called, when the number in the numeric box has been changed.

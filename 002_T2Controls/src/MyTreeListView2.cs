@@ -238,12 +238,12 @@ namespace T2Controls
     {
       // Tab crosses row ends and opens the target cell. At the very end it closes the current cell
       // instead of staying.
-      return NextSubItem(true, true, false);
+      return NextSubItem(true, false, false);
     }
 
     public bool HandleKeyShiftTab()
     {
-      return PrevSubItem(true, true, false);
+      return PrevSubItem(true, false, false);
     }
 
     public bool HandleKeySpace()

@@ -877,6 +877,9 @@ namespace T2Controls
         private void InsertItem(EvdariaConfigNode node)
         {
             EvdariaPlpNode n;
+            // A full list takes no new PLP, as with the menu and the Insert key.
+            if (treeListView1.Nodes.Count >= MaxNumPlps)
+                return;
             // With a PLP row selected, the new row is inserted above it. Otherwise it is appended.
             if ((node != null) && (node.GetType() == typeof(EvdariaPlpNode)))
             {

@@ -285,9 +285,11 @@ private void DisposeComponents () {
 		public int NewTsId
 		{
 			get {
+				int value;
 				if (tbNewTsIdPsd.Text == "")
 					return -1;
-				return int.Parse(tbNewTsIdPsd.Text, System.Globalization.NumberStyles.Any);
+				// Text that is no number reads as -1 too, which OK refuses with its range error.
+				return int.TryParse(tbNewTsIdPsd.Text, System.Globalization.NumberStyles.Any, null, out value) ? value : -1;
 			}
 			set {
 				if (value >= 0)
@@ -453,6 +455,8 @@ private void DisposeComponents () {
 					"Error",
 					System.Windows.Forms.MessageBoxButtons.OK,
 					System.Windows.Forms.MessageBoxIcon.Hand);
+			} finally {
+				dlg.Dispose();
 			}
 		}
 //////////////////////////////////////////////////////////////////////////////

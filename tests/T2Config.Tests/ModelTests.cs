@@ -91,6 +91,10 @@ public class ModelTests
         Assert.Equal(1.5, ((TChModPathParams)model.ChanModParams0.TxmitPaths[1]).DelayUs);
         Assert.IsType<TPlpInPrbs>(Plp(model.DvbT2Params, 0).PlpSource);
         Assert.False(copy.Equals(model));
+        copy.DvbT2Params.PaprConfig.L1ExtLength = 9;
+        copy.DvbT2Params.TxSigConfig.TxSigFefId2 = 1;
+        Assert.Equal(3, model.DvbT2Params.PaprConfig.L1ExtLength);
+        Assert.Equal(5, model.DvbT2Params.TxSigConfig.TxSigFefId2);
     }
 
     [Fact]
@@ -103,5 +107,10 @@ public class ModelTests
         Assert.True(reloaded.Equals(common));
         Assert.False(reloaded.Equals(new TPlpInPrbs(1, 0, 0, 100)));
         Assert.True(common.MyClone().Equals(common));
+        // Chapter i pairs run length i with repetition count i: order and pairing count.
+        Assert.False(new TPlpVvModel(new[] { 1, 2 }, new[] { 3, 4 }, 2, 1, 5, 100, "c.ts", 200).Equals(
+                     new TPlpVvModel(new[] { 2, 1 }, new[] { 3, 4 }, 2, 1, 5, 100, "c.ts", 200)));
+        Assert.False(new TPlpVvModel(new[] { 1, 2 }, new[] { 3, 4 }, 2, 1, 5, 100, "c.ts", 200).Equals(
+                     new TPlpVvModel(new[] { 1, 2 }, new[] { 4, 3 }, 2, 1, 5, 100, "c.ts", 200)));
     }
 }

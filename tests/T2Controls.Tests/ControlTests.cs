@@ -51,6 +51,25 @@ public class ControlTests
         Assert.Equal(tPlpModulation.QAM256, got[0].Modulation);
         Assert.Equal(4, got[0].TimeIlLength);
         Assert.True(got[0].Mute);
+
+        plps.SetPlpConfig(new ArrayList(Enumerable.Range(0, 255).Select(id => new TT2PlpParams(id)).ToArray()));
+        plps.AddItem();                                  // the Add button on a full list adds nothing
+        Assert.Equal(255, plps.GetPlpConfig().Count);
+    }
+
+    [Fact]
+    public void PlpParams_TabCrossesRowEnds()
+    {
+        var plps = Ui.Host(new PlpParams());
+        var tree = Ui.Find<MyTreeListView2>(plps);
+        plps.SetPlpConfig(new ArrayList { new TT2PlpParams(0), new TT2PlpParams(1) });
+        var row = tree.Nodes[0];
+        var last = Enumerable.Range(0, row.SubItems.Count).Select(i => row.SubItems[i]).Last(c => c.GetType() != typeof(TreeListViewSubItem));
+        tree.OpenSubItem(last, false);
+        plps.ProcessSpecialKey(Keys.Tab);
+        Assert.Same(tree.Nodes[1], tree.GetCurrentSubItem()?.Parent);
+        plps.ProcessSpecialKey(Keys.Shift | Keys.Tab);
+        Assert.Same(last, tree.GetCurrentSubItem());
     }
 
     [Fact]
@@ -68,6 +87,8 @@ public class ControlTests
     {
         var plps = Ui.Host(new PlpParams());
         Assert.Throws<ApplicationException>(() => plps.SetPlpConfig(new ArrayList { new TT2PlpParams(1), new TT2PlpParams(1) }));
+        // The refused row shows its own id again, not the 1 it was refused.
+        Assert.Equal(((TT2PlpParams)plps.GetPlpConfig()[1]).PlpId.ToString(), Ui.Find<MyTreeListView2>(plps).Nodes[1].SubItems[0].Text);
         plps.SetPlpConfig(new ArrayList(Enumerable.Range(5, 40).Select(id => new TT2PlpParams(id)).ToArray()));
         Assert.Equal(5, ((TT2PlpParams)plps.GetPlpConfig()[0]).PlpId);
         // The grid lays out again: 40 rows do not fit, so it shows its vertical scroll bar.
@@ -112,6 +133,10 @@ public class ControlTests
         var got = (TPlpPsInFile)dlg.GetPlpSource();
         Assert.Equal(2000000, got.TsFileRate);
         Assert.Equal(1, got.SvcId);
+        var newTsId = Ui.Field<TextBox>(dlg, "tbNewTsIdPsd");
+        newTsId.Text = "abc";
+        Ui.Field<Button>(dlg, "OkButton").PerformClick();    // refused with the range error
+        Assert.Equal("Valid TS ID range: 0..65535", Ui.Field<ErrorProvider>(dlg, "errorProvider1").GetError(newTsId));
         dlg.Close();
     }
 
@@ -162,6 +187,7 @@ public class ControlTests
         grid.AddItem();                                                     // inserted above path 2
         Assert.Equal(20, grid.GetChModPath(1).AttenDb);
         grid.MoveDownItem();
+        grid.MoveUpItem();
         tree.SelectedNode = null;
         grid.MoveDownItem();                                                // nothing selected: no move
         Assert.Equal(new[] { "1", "2", "3", "4" }, Enumerable.Range(0, 4).Select(i => tree.Nodes[i].SubItems[0].Text));
@@ -171,6 +197,7 @@ public class ControlTests
         grid.SetChModParams(new ArrayList(Enumerable.Range(0, 32).Select(i => Path(tCmType.uqCONSTANT_DELAY, i, 0, 0)).ToArray()));
         tree.SelectedNode = null;
         Ui.Key(tree, Keys.Insert);
+        grid.AddItem();                                                     // the Add button
         Assert.Equal(32, grid.GetNumPaths());
     }
 
@@ -224,6 +251,16 @@ public class ControlTests
         box4.Text = "9"; Ui.Call(box4, "OnValidated", EventArgs.Empty);
         ip.GetIpAddress(ref addr);
         Assert.Equal("192.168.1.9", addr);
+
+        var box1 = Ui.Field<TextBox>(ip, "ipTextBox1");
+        box1.Text = "12"; box1.Select(0, 0);
+        Ui.Call(box1, "OnKeyPress", new KeyPressEventArgs('1'));          // typed at the caret
+        Assert.Equal("112", box1.Text);
+        box1.Text = "12"; box1.Select(0, 1);
+        var key = new KeyPressEventArgs('3');
+        Ui.Call(box1, "OnKeyPress", key);                                 // replaces the selected digit: left to the box
+        Assert.False(key.Handled);
+        Assert.Equal("12", box1.Text);
     }
 
     [Fact]
