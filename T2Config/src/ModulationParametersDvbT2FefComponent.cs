@@ -80,7 +80,7 @@ namespace T2Config
 		}
 		
 		[System.Xml.Serialization.XmlElementAttribute("Rf", Form=System.Xml.Schema.XmlSchemaForm.Qualified)]
-		public Rf RfElement {
+		public Rf _Rf {
 			get {
 				return this.__Rf;
 			}
@@ -126,7 +126,7 @@ namespace T2Config
 		}
 		
 		[System.Xml.Serialization.XmlElementAttribute("TxSig", Form=System.Xml.Schema.XmlSchemaForm.Qualified)]
-		public TxSig TxSigElement {
+		public TxSig _TxSig {
 			get {
 				return this.__TxSig;
 			}
@@ -149,7 +149,7 @@ namespace T2Config
 		}
 		
 		[System.Xml.Serialization.XmlElementAttribute("Fef", Form=System.Xml.Schema.XmlSchemaForm.Qualified)]
-		public Fef FefElement {
+		public Fef _Fef {
 			get {
 				return this.__Fef;
 			}
@@ -172,7 +172,7 @@ namespace T2Config
 		}
 		
 		[System.Xml.Serialization.XmlElementAttribute("Aux", Form=System.Xml.Schema.XmlSchemaForm.Qualified)]
-		public Aux AuxElement {
+		public Aux _Aux {
 			get {
 				return this.__Aux;
 			}
@@ -195,7 +195,7 @@ namespace T2Config
 		}
 		
 		[System.Xml.Serialization.XmlElementAttribute("Plp", Form=System.Xml.Schema.XmlSchemaForm.Qualified)]
-		public Plp[] PlpElements {
+		public Plp[] _Plp {
 			get {
 				return PlpCollection.ToArray(this.__Plp);
 			}

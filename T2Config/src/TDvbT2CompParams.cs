@@ -734,12 +734,12 @@ namespace T2Config
 			TestPointFromXmlParams(extParams.TestPoint);
 			FefFromXmlParams(extParams.Fef);
 			// Aux is optional; when it is absent, the stream count keeps its default of 0.
-			T2Config.Aux aux = extParams.AuxElement;
+			T2Config.Aux aux = extParams._Aux;
 			if (aux != null) {
 				m_auxNumStreams = aux.num_streams;
 			}
 			PaprFromXmlParams(extParams._Papr);
-			TxSigFromXmlParams(extParams.TxSigElement);
+			TxSigFromXmlParams(extParams._TxSig);
 			PlpsFromXmlParams(extParams.Plp);
 			// The L1 extension length and data type are read from the General element but stored
 			// on the PAPR object. They must be set after PaprFromXmlParams, which replaces that
