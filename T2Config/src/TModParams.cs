@@ -54,25 +54,21 @@ namespace T2Config
 			}
 			m_dvbT2Params = null;
 			if (@params.m_dvbT2Params != null) {
-				T2Config.TDvbT2Params tDvbT2Params = new T2Config.TDvbT2Params();
-				m_dvbT2Params = tDvbT2Params;
-				tDvbT2Params.op_Assign(@params.m_dvbT2Params);
+				m_dvbT2Params = new T2Config.TDvbT2Params();
+				m_dvbT2Params.op_Assign(@params.m_dvbT2Params);
 			}
 			m_chanModParams0 = null;
 			if (@params.m_chanModParams0 != null) {
-				T2Config.TChanModParams tChanModParams = new T2Config.TChanModParams();
-				m_chanModParams0 = tChanModParams;
-				tChanModParams.op_Assign(@params.m_chanModParams0);
+				m_chanModParams0 = new T2Config.TChanModParams();
+				m_chanModParams0.op_Assign(@params.m_chanModParams0);
 			}
 			m_chanModParams1 = null;
 			if (@params.m_chanModParams1 != null) {
-				T2Config.TChanModParams tChanModParams2 = new T2Config.TChanModParams();
-				m_chanModParams1 = tChanModParams2;
-				tChanModParams2.op_Assign(@params.m_chanModParams1);
+				m_chanModParams1 = new T2Config.TChanModParams();
+				m_chanModParams1.op_Assign(@params.m_chanModParams1);
 			}
-			T2Config.TIqOutput tIqOutput = new T2Config.TIqOutput();
-			m_iqOutput = tIqOutput;
-			tIqOutput.op_Assign(@params.m_iqOutput);
+			m_iqOutput = new T2Config.TIqOutput();
+			m_iqOutput.op_Assign(@params.m_iqOutput);
 			return this;
 		}
 
@@ -81,50 +77,40 @@ namespace T2Config
 		{
 			// Two parts are equal when both are null, both are the same object, or both are set
 			// and compare equal; one null and one set counts as unequal.
-			T2Config.TDvbT2Params tDvbT2Params = m_dvbT2Params;
-			T2Config.TDvbT2Params tDvbT2Params2 = config.m_dvbT2Params;
-			if (tDvbT2Params != tDvbT2Params2) {
-				if (tDvbT2Params == null) {
+			if (m_dvbT2Params != config.m_dvbT2Params) {
+				if (m_dvbT2Params == null) {
 					return false;
 				}
-				if (tDvbT2Params2 == null) {
+				if (config.m_dvbT2Params == null) {
 					return false;
 				}
-				T2Config.TDvbT2Params other = tDvbT2Params2;
-				if (!tDvbT2Params.Equals(other)) {
+				if (!m_dvbT2Params.Equals(config.m_dvbT2Params)) {
 					return false;
 				}
 			}
-			T2Config.TChanModParams tChanModParams = m_chanModParams0;
-			T2Config.TChanModParams tChanModParams2 = config.m_chanModParams0;
-			if (tChanModParams != tChanModParams2) {
-				if (tChanModParams == null) {
+			if (m_chanModParams0 != config.m_chanModParams0) {
+				if (m_chanModParams0 == null) {
 					return false;
 				}
-				if (tChanModParams2 == null) {
+				if (config.m_chanModParams0 == null) {
 					return false;
 				}
-				T2Config.TChanModParams other2 = tChanModParams2;
-				if (!tChanModParams.Equals(other2)) {
+				if (!m_chanModParams0.Equals(config.m_chanModParams0)) {
 					return false;
 				}
 			}
-			T2Config.TChanModParams tChanModParams3 = m_chanModParams1;
-			T2Config.TChanModParams tChanModParams4 = config.m_chanModParams1;
-			if (tChanModParams3 != tChanModParams4) {
-				if (tChanModParams3 == null) {
+			if (m_chanModParams1 != config.m_chanModParams1) {
+				if (m_chanModParams1 == null) {
 					return false;
 				}
-				if (tChanModParams4 == null) {
+				if (config.m_chanModParams1 == null) {
 					return false;
 				}
-				T2Config.TChanModParams other3 = tChanModParams4;
-				if (!tChanModParams3.Equals(other3)) {
+				if (!m_chanModParams1.Equals(config.m_chanModParams1)) {
 					return false;
 				}
 			}
-			T2Config.TIqOutput tIqOutput = config.m_iqOutput;
-			return m_iqOutput.Equals(tIqOutput);
+			return m_iqOutput.Equals(config.m_iqOutput);
 		}
 
 		/// <summary>
@@ -147,25 +133,21 @@ namespace T2Config
 		{
 			m_dvbT2Params = null;
 			if (extParams._DvbT2 != null) {
-				T2Config.TDvbT2Params tDvbT2Params = new T2Config.TDvbT2Params();
-				m_dvbT2Params = tDvbT2Params;
-				tDvbT2Params.FromXmlParams(extParams.DvbT2);
+				m_dvbT2Params = new T2Config.TDvbT2Params();
+				m_dvbT2Params.FromXmlParams(extParams.DvbT2);
 			}
 			m_chanModParams0 = null;
 			m_chanModParams1 = null;
 			if (extParams.ChannelModelling.Count >= 1) {
-				T2Config.TChanModParams tChanModParams = new T2Config.TChanModParams();
-				m_chanModParams0 = tChanModParams;
-				tChanModParams.FromXmlParams(extParams.ChannelModelling[0]);
+				m_chanModParams0 = new T2Config.TChanModParams();
+				m_chanModParams0.FromXmlParams(extParams.ChannelModelling[0]);
 			}
 			if (extParams.ChannelModelling.Count >= 2) {
-				T2Config.TChanModParams tChanModParams2 = new T2Config.TChanModParams();
-				m_chanModParams1 = tChanModParams2;
-				tChanModParams2.FromXmlParams(extParams.ChannelModelling[1]);
+				m_chanModParams1 = new T2Config.TChanModParams();
+				m_chanModParams1.FromXmlParams(extParams.ChannelModelling[1]);
 			}
-			T2Config.TIqOutput tIqOutput = new T2Config.TIqOutput();
-			m_iqOutput = tIqOutput;
-			tIqOutput.FromXmlParams(extParams.IqOutput);
+			m_iqOutput = new T2Config.TIqOutput();
+			m_iqOutput.FromXmlParams(extParams.IqOutput);
 		}
 
 		/// <summary>
@@ -176,21 +158,15 @@ namespace T2Config
 		{
 			T2Config.ModulationParameters modulationParameters = new T2Config.ModulationParameters();
 			if (m_dvbT2Params != null) {
-				T2Config.TDvbT2Params tDvbT2Params = m_dvbT2Params;
-				modulationParameters.DvbT2 = tDvbT2Params.ToXmlParams();
+				modulationParameters.DvbT2 = m_dvbT2Params.ToXmlParams();
 			}
 			if (m_chanModParams0 != null) {
-				T2Config.TChanModParams tChanModParams = m_chanModParams0;
-				T2Config.ModulationParametersChannelModelling item = tChanModParams.ToXmlParams();
-				modulationParameters.ChannelModelling.Add(item);
+				modulationParameters.ChannelModelling.Add(m_chanModParams0.ToXmlParams());
 			}
 			if (m_chanModParams1 != null) {
-				T2Config.TChanModParams tChanModParams2 = m_chanModParams1;
-				T2Config.ModulationParametersChannelModelling item2 = tChanModParams2.ToXmlParams();
-				modulationParameters.ChannelModelling.Add(item2);
+				modulationParameters.ChannelModelling.Add(m_chanModParams1.ToXmlParams());
 			}
-			T2Config.TIqOutput tIqOutput = m_iqOutput;
-			modulationParameters.IqOutput = tIqOutput.ToXmlParams();
+			modulationParameters.IqOutput = m_iqOutput.ToXmlParams();
 			return modulationParameters;
 		}
 	}
