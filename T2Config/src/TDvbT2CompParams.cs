@@ -335,8 +335,7 @@ namespace T2Config
 			m_rbmValidation = @params.m_rbmValidation;
 			// Test points get a fresh array, so a later change to the source's array does not show
 			// through in the copy.
-			int[] testPoints = (int[])@params.m_testPoints.Clone();
-			m_testPoints = testPoints;
+			m_testPoints = (int[])@params.m_testPoints.Clone();
 			m_componentStartTime = @params.m_componentStartTime;
 			m_numRfChans = @params.m_numRfChans;
 			m_startRfIdx = @params.m_startRfIdx;
@@ -446,26 +445,22 @@ namespace T2Config
 			}
 			// Test points must match in both length and order; the same values in a different
 			// order count as unequal.
-			int[] otherTestPoints = config.m_testPoints;
-			int[] testPoints = m_testPoints;
-			int testPointCount = testPoints.Length;
-			if (testPointCount != otherTestPoints.Length) {
+			if (m_testPoints.Length != config.m_testPoints.Length) {
 				return false;
 			}
 			int i = 0;
-			if (0 < testPointCount) {
+			if (0 < m_testPoints.Length) {
 				do {
-					if (testPoints[i] != otherTestPoints[i]) {
+					if (m_testPoints[i] != config.m_testPoints[i]) {
 						return false;
 					}
 					i++;
-				} while (i < testPointCount);
+				} while (i < m_testPoints.Length);
 			}
 			if (m_componentStartTime != config.m_componentStartTime) {
 				return false;
 			}
-			int numRfChans = m_numRfChans;
-			if (numRfChans != config.m_numRfChans) {
+			if (m_numRfChans != config.m_numRfChans) {
 				return false;
 			}
 			if (m_startRfIdx != config.m_startRfIdx) {
@@ -474,15 +469,13 @@ namespace T2Config
 			// Only the first m_numRfChans frequencies are compared, so leftover values in unused
 			// slots never make two objects unequal.
 			int j = 0;
-			if (0 < numRfChans) {
-				int[] otherFreqs = config.m_rfChanFreqs;
-				int[] freqs = m_rfChanFreqs;
+			if (0 < m_numRfChans) {
 				do {
-					if (freqs[j] != otherFreqs[j]) {
+					if (m_rfChanFreqs[j] != config.m_rfChanFreqs[j]) {
 						return false;
 					}
 					j++;
-				} while (j < numRfChans);
+				} while (j < m_numRfChans);
 			}
 			if (m_fefEnable != config.m_fefEnable) {
 				return false;
@@ -508,12 +501,10 @@ namespace T2Config
 			if (m_auxNumStreams != config.m_auxNumStreams) {
 				return false;
 			}
-			T2Config.TPaprParams tPaprParams = config.m_paprConfig;
-			if (!m_paprConfig.Equals(tPaprParams)) {
+			if (!m_paprConfig.Equals(config.m_paprConfig)) {
 				return false;
 			}
-			T2Config.TTxSigParams tTxSigParams = config.m_txSigConfig;
-			if (!m_txSigConfig.Equals(tTxSigParams)) {
+			if (!m_txSigConfig.Equals(config.m_txSigConfig)) {
 				return false;
 			}
 			if (m_plpConfigs.Count != config.m_plpConfigs.Count) {
@@ -567,8 +558,7 @@ namespace T2Config
 			m_numSubslices = 1;
 			m_componentStartTime = 0;
 			m_rbmValidation = false;
-			int[] array = new int[0];
-			m_testPoints = array;
+			m_testPoints = new int[0];
 			// The defaults form one layout: 8 MHz extended bandwidth, 32K FFT, guard interval
 			// 1/128, 59 data symbols and 2 frames.
 			m_numDataSyms = 59;
@@ -576,9 +566,8 @@ namespace T2Config
 			m_startRfIdx = 0;
 			// Seven slots with a single active channel. Slot 0 is set to 1 so the one counted
 			// channel has a non-zero value.
-			int[] array2 = new int[7];
-			m_rfChanFreqs = array2;
-			array2[0] = 1;
+			m_rfChanFreqs = new int[7];
+			m_rfChanFreqs[0] = 1;
 			m_fefEnable = false;
 			m_fefType = 0;
 			m_fefS1 = 2;
@@ -643,8 +632,7 @@ namespace T2Config
 			int i = 0;
 			if (0 < extParams.Channel.Count) {
 				do {
-					T2Config.RfChannel rfChannel = extParams.Channel[i];
-					m_rfChanFreqs[i] = rfChannel.freq;
+					m_rfChanFreqs[i] = extParams.Channel[i].freq;
 					i++;
 				} while (i < extParams.Channel.Count);
 			}
@@ -656,14 +644,11 @@ namespace T2Config
 		/// </summary>
 		private void TestPointFromXmlParams(T2Config.TestPointCollection testPoints)
 		{
-			int i;
 			m_testPoints = new int[testPoints.Count];
-			i = 0;
+			int i = 0;
 			if (0 < testPoints.Count) {
-				T2Config.TestPoint testPoint;
 				do {
-					testPoint = testPoints[i];
-					m_testPoints[i] = testPoint.test_point;
+					m_testPoints[i] = testPoints[i].test_point;
 					i++;
 				} while (i < testPoints.Count);
 			}
@@ -693,16 +678,14 @@ namespace T2Config
 		/// </summary>
 		private void PaprFromXmlParams(T2Config.Papr papr)
 		{
-			T2Config.TPaprParams tPaprParams = new T2Config.TPaprParams();
-			m_paprConfig = tPaprParams;
-			tPaprParams.FromXmlParams(papr);
+			m_paprConfig = new T2Config.TPaprParams();
+			m_paprConfig.FromXmlParams(papr);
 		}
 
 		private void TxSigFromXmlParams(T2Config.TxSig txsig)
 		{
-			T2Config.TTxSigParams tTxSigParams = new T2Config.TTxSigParams();
-			m_txSigConfig = tTxSigParams;
-			tTxSigParams.FromXmlParams(txsig);
+			m_txSigConfig = new T2Config.TTxSigParams();
+			m_txSigConfig.FromXmlParams(txsig);
 		}
 
 		private void PlpsFromXmlParams(T2Config.PlpCollection plps)
@@ -710,11 +693,10 @@ namespace T2Config
 			m_plpConfigs = new System.Collections.ArrayList();
 			int i = 0;
 			if (0 < plps.Count) {
-				T2Config.TT2PlpParams tT2PlpParams;
 				do {
-					tT2PlpParams = new T2Config.TT2PlpParams(0);
-					tT2PlpParams.FromXmlParams(plps[i], plps.Count);
-					m_plpConfigs.Add(tT2PlpParams);
+					T2Config.TT2PlpParams plpParams = new T2Config.TT2PlpParams(0);
+					plpParams.FromXmlParams(plps[i], plps.Count);
+					m_plpConfigs.Add(plpParams);
 					i++;
 				} while (i < plps.Count);
 			}
@@ -856,14 +838,12 @@ namespace T2Config
 
 		public void PaprToXmlParams(ref T2Config.Papr papr)
 		{
-			T2Config.TPaprParams tPaprParams = m_paprConfig;
-			papr = tPaprParams.ToXmlParams();
+			papr = m_paprConfig.ToXmlParams();
 		}
 
 		public void TxSigToXmlParams(ref T2Config.TxSig txsig)
 		{
-			T2Config.TTxSigParams tTxSigParams = m_txSigConfig;
-			txsig = tTxSigParams.ToXmlParams();
+			txsig = m_txSigConfig.ToXmlParams();
 		}
 
 		/// <summary>
@@ -885,8 +865,7 @@ namespace T2Config
 			if (0 < m_plpConfigs.Count) {
 				do {
 					T2Config.TT2PlpParams plpConfig = (T2Config.TT2PlpParams)m_plpConfigs[j];
-					T2Config.Plp item = plpConfig.ToXmlParams(plpIds);
-					plps.Add(item);
+					plps.Add(plpConfig.ToXmlParams(plpIds));
 					j++;
 				} while (j < m_plpConfigs.Count);
 			}
@@ -905,17 +884,13 @@ namespace T2Config
 			TestPointsToXmlParams(modulationParametersDvbT.TestPoint);
 			FefToXmlParams(modulationParametersDvbT.Fef);
 			modulationParametersDvbT.Aux.num_streams = m_auxNumStreams;
-			T2Config.Papr papr = m_paprConfig.ToXmlParams();
-			modulationParametersDvbT.Papr = papr;
-			T2Config.TxSig txSig = m_txSigConfig.ToXmlParams();
-			modulationParametersDvbT.TxSig = txSig;
+			modulationParametersDvbT.Papr = m_paprConfig.ToXmlParams();
+			modulationParametersDvbT.TxSig = m_txSigConfig.ToXmlParams();
 			PlpsToXmlParams(modulationParametersDvbT.Plp);
 			// The L1 extension fields are copied back from the PAPR object into General, mirroring
 			// how FromXmlParams reads them.
-			T2Config.TPaprParams tPaprParams = m_paprConfig;
-			modulationParametersDvbT.General.l1_ext_len = tPaprParams.L1ExtLength;
-			T2Config.TPaprParams tPaprParams2 = m_paprConfig;
-			modulationParametersDvbT.General.l1_ext_data_type = tPaprParams2.L1ExtDataType;
+			modulationParametersDvbT.General.l1_ext_len = m_paprConfig.L1ExtLength;
+			modulationParametersDvbT.General.l1_ext_data_type = m_paprConfig.L1ExtDataType;
 			return modulationParametersDvbT;
 		}
 
@@ -933,15 +908,11 @@ namespace T2Config
 			TestPointsToXmlParams(modulationParametersDvbT2FefComponent.TestPoint);
 			FefToXmlParams(modulationParametersDvbT2FefComponent.Fef);
 			modulationParametersDvbT2FefComponent.Aux.num_streams = m_auxNumStreams;
-			T2Config.Papr papr = m_paprConfig.ToXmlParams();
-			modulationParametersDvbT2FefComponent.Papr = papr;
-			T2Config.TxSig txSig = m_txSigConfig.ToXmlParams();
-			modulationParametersDvbT2FefComponent.TxSig = txSig;
+			modulationParametersDvbT2FefComponent.Papr = m_paprConfig.ToXmlParams();
+			modulationParametersDvbT2FefComponent.TxSig = m_txSigConfig.ToXmlParams();
 			PlpsToXmlParams(modulationParametersDvbT2FefComponent.Plp);
-			T2Config.TPaprParams tPaprParams = m_paprConfig;
-			modulationParametersDvbT2FefComponent.General.l1_ext_len = tPaprParams.L1ExtLength;
-			T2Config.TPaprParams tPaprParams2 = m_paprConfig;
-			modulationParametersDvbT2FefComponent.General.l1_ext_data_type = tPaprParams2.L1ExtDataType;
+			modulationParametersDvbT2FefComponent.General.l1_ext_len = m_paprConfig.L1ExtLength;
+			modulationParametersDvbT2FefComponent.General.l1_ext_data_type = m_paprConfig.L1ExtDataType;
 			return modulationParametersDvbT2FefComponent;
 		}
 	}

@@ -114,8 +114,7 @@ namespace T2Config
 			if (0 < m_fefComponents.Count) {
 				do {
 					T2Config.TDvbT2CompParams component = (T2Config.TDvbT2CompParams)m_fefComponents[i];
-					T2Config.ModulationParametersDvbT2FefComponent item = component.ToXmlParams2();
-					modulationParametersDvbT.FefComponent.Add(item);
+					modulationParametersDvbT.FefComponent.Add(component.ToXmlParams2());
 					i++;
 				} while (i < m_fefComponents.Count);
 			}
