@@ -207,13 +207,11 @@ namespace T2Config
             }
             // The string comparison is ordinal and case-sensitive. Two null file names are equal,
             // and null never equals "".
-            string str = vvModel.m_TsFile;
-            if (this.m_TsFile != str)
+            if (this.m_TsFile != vvModel.m_TsFile)
             {
                 return false;
             }
-            int otherFileRate = vvModel.m_TsFileRate;
-            return this.m_TsFileRate == otherFileRate;
+            return this.m_TsFileRate == vvModel.m_TsFileRate;
         }
 
         /// <summary>
@@ -637,8 +635,7 @@ namespace T2Config
         [return: MarshalAs(UnmanagedType.U1)]
         public bool Equals(TIqOutput config)
         {
-            string str = config.m_Basename;
-            if (this.m_Basename != str)
+            if (this.m_Basename != config.m_Basename)
             {
                 return false;
             }
@@ -750,8 +747,7 @@ namespace T2Config
             {
                 return false;
             }
-            int otherFecMode = config.m_OutpIpFecMode;
-            return this.m_OutpIpFecMode == otherFecMode;
+            return this.m_OutpIpFecMode == config.m_OutpIpFecMode;
         }
 
         public TIqOutput()
@@ -1297,8 +1293,7 @@ namespace T2Config
             {
                 return false;
             }
-            int otherNumCells = config.m_NumBiasBalancingCells;
-            return this.m_NumBiasBalancingCells == otherNumCells;
+            return this.m_NumBiasBalancingCells == config.m_NumBiasBalancingCells;
         }
 
         public TPaprParams()
@@ -1598,8 +1593,7 @@ namespace T2Config
             {
                 return false;
             }
-            int otherFefId2 = config.m_TxSigFefId2;
-            return this.m_TxSigFefId2 == otherFefId2;
+            return this.m_TxSigFefId2 == config.m_TxSigFefId2;
         }
 
         public TTxSigParams()
@@ -1682,21 +1676,15 @@ namespace T2Config
             // and reload.
             if (this.m_TxSigAuxEnable)
             {
-                int auxId = this.m_TxSigAuxId;
-                sig.TxSigAux.TxId = auxId;
-                int auxP = this.m_TxSigAuxP;
-                sig.TxSigAux.P = auxP;
-                int auxQ = this.m_TxSigAuxQ;
-                sig.TxSigAux.Q = auxQ;
-                int auxR = this.m_TxSigAuxR;
-                sig.TxSigAux.R = auxR;
+                sig.TxSigAux.TxId = this.m_TxSigAuxId;
+                sig.TxSigAux.P = this.m_TxSigAuxP;
+                sig.TxSigAux.Q = this.m_TxSigAuxQ;
+                sig.TxSigAux.R = this.m_TxSigAuxR;
             }
             if (this.m_TxSigFefEnable)
             {
-                int fefId1 = this.m_TxSigFefId1;
-                sig.TxSigFef.Id1 = fefId1;
-                int fefId2 = this.m_TxSigFefId2;
-                sig.TxSigFef.Id2 = fefId2;
+                sig.TxSigFef.Id1 = this.m_TxSigFefId1;
+                sig.TxSigFef.Id2 = this.m_TxSigFefId2;
             }
             return sig;
         }
