@@ -515,9 +515,9 @@ namespace T2Config
 			int k = 0;
 			if (0 < config.m_plpConfigs.Count) {
 				do {
-					T2Config.TT2PlpParams tT2PlpParams = (T2Config.TT2PlpParams)m_plpConfigs[k];
-					T2Config.TT2PlpParams tT2PlpParams2 = (T2Config.TT2PlpParams)config.m_plpConfigs[k];
-					if (!tT2PlpParams.Equals(tT2PlpParams2)) {
+					T2Config.TT2PlpParams plpParams = (T2Config.TT2PlpParams)m_plpConfigs[k];
+					T2Config.TT2PlpParams otherPlpParams = (T2Config.TT2PlpParams)config.m_plpConfigs[k];
+					if (!plpParams.Equals(otherPlpParams)) {
 						return false;
 					}
 					k++;
@@ -877,28 +877,28 @@ namespace T2Config
 		/// </summary>
 		public T2Config.ModulationParametersDvbT2 ToXmlParams()
 		{
-			T2Config.ModulationParametersDvbT2 modulationParametersDvbT = new T2Config.ModulationParametersDvbT2();
-			GeneralToXmlParams(modulationParametersDvbT.General);
-			T2FrameToXmlParams(modulationParametersDvbT.T2Frame);
-			RfChannelToXmlParams(modulationParametersDvbT.Rf);
-			TestPointsToXmlParams(modulationParametersDvbT.TestPoint);
-			FefToXmlParams(modulationParametersDvbT.Fef);
-			modulationParametersDvbT.Aux.num_streams = m_auxNumStreams;
-			modulationParametersDvbT.Papr = m_paprConfig.ToXmlParams();
-			modulationParametersDvbT.TxSig = m_txSigConfig.ToXmlParams();
-			PlpsToXmlParams(modulationParametersDvbT.Plp);
+			T2Config.ModulationParametersDvbT2 modulationParametersDvbT2 = new T2Config.ModulationParametersDvbT2();
+			GeneralToXmlParams(modulationParametersDvbT2.General);
+			T2FrameToXmlParams(modulationParametersDvbT2.T2Frame);
+			RfChannelToXmlParams(modulationParametersDvbT2.Rf);
+			TestPointsToXmlParams(modulationParametersDvbT2.TestPoint);
+			FefToXmlParams(modulationParametersDvbT2.Fef);
+			modulationParametersDvbT2.Aux.num_streams = m_auxNumStreams;
+			modulationParametersDvbT2.Papr = m_paprConfig.ToXmlParams();
+			modulationParametersDvbT2.TxSig = m_txSigConfig.ToXmlParams();
+			PlpsToXmlParams(modulationParametersDvbT2.Plp);
 			// The L1 extension fields are copied back from the PAPR object into General, mirroring
 			// how FromXmlParams reads them.
-			modulationParametersDvbT.General.l1_ext_len = m_paprConfig.L1ExtLength;
-			modulationParametersDvbT.General.l1_ext_data_type = m_paprConfig.L1ExtDataType;
-			return modulationParametersDvbT;
+			modulationParametersDvbT2.General.l1_ext_len = m_paprConfig.L1ExtLength;
+			modulationParametersDvbT2.General.l1_ext_data_type = m_paprConfig.L1ExtDataType;
+			return modulationParametersDvbT2;
 		}
 
 		/// <summary>
 		/// Same as ToXmlParams, but builds the future-extension component form, which also carries
 		/// the start time.
 		/// </summary>
-		public T2Config.ModulationParametersDvbT2FefComponent ToXmlParams2()
+		public T2Config.ModulationParametersDvbT2FefComponent ToXmlFefComponent()
 		{
 			T2Config.ModulationParametersDvbT2FefComponent modulationParametersDvbT2FefComponent = new T2Config.ModulationParametersDvbT2FefComponent();
 			modulationParametersDvbT2FefComponent.start_time = m_componentStartTime;

@@ -38,9 +38,9 @@ namespace T2Config
 			int i = 0;
 			if (0 < @params.m_fefComponents.Count) {
 				do {
-					T2Config.TDvbT2CompParams tDvbT2CompParams = new T2Config.TDvbT2CompParams();
-					tDvbT2CompParams.op_Assign((T2Config.TDvbT2CompParams)@params.m_fefComponents[i]);
-					m_fefComponents.Add(tDvbT2CompParams);
+					T2Config.TDvbT2CompParams component = new T2Config.TDvbT2CompParams();
+					component.op_Assign((T2Config.TDvbT2CompParams)@params.m_fefComponents[i]);
+					m_fefComponents.Add(component);
 					i++;
 				} while (i < @params.m_fefComponents.Count);
 			}
@@ -96,9 +96,9 @@ namespace T2Config
 			int i = 0;
 			if (0 < extParams.FefComponent.Count) {
 				do {
-					T2Config.TDvbT2CompParams tDvbT2CompParams = new T2Config.TDvbT2CompParams();
-					tDvbT2CompParams.FromXmlParams(extParams.FefComponent[i]);
-					m_fefComponents.Add(tDvbT2CompParams);
+					T2Config.TDvbT2CompParams component = new T2Config.TDvbT2CompParams();
+					component.FromXmlParams(extParams.FefComponent[i]);
+					m_fefComponents.Add(component);
 					i++;
 				} while (i < extParams.FefComponent.Count);
 			}
@@ -109,16 +109,16 @@ namespace T2Config
 		/// </summary>
 		public T2Config.ModulationParametersDvbT2 ToXmlParams()
 		{
-			T2Config.ModulationParametersDvbT2 modulationParametersDvbT = base.ToXmlParams();
+			T2Config.ModulationParametersDvbT2 modulationParametersDvbT2 = base.ToXmlParams();
 			int i = 0;
 			if (0 < m_fefComponents.Count) {
 				do {
 					T2Config.TDvbT2CompParams component = (T2Config.TDvbT2CompParams)m_fefComponents[i];
-					modulationParametersDvbT.FefComponent.Add(component.ToXmlParams2());
+					modulationParametersDvbT2.FefComponent.Add(component.ToXmlFefComponent());
 					i++;
 				} while (i < m_fefComponents.Count);
 			}
-			return modulationParametersDvbT;
+			return modulationParametersDvbT2;
 		}
 	}
 }
