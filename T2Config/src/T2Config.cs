@@ -776,8 +776,7 @@ namespace T2Config
             this.m_T2miPmtPid = -1;
             this.m_T2miRate = 0;
             this.m_T2miTimestamping = tT2Timestamping.None;
-            // 0xc350 is 50000.
-            this.m_T2miTimeoffset = 0xc350;
+            this.m_T2miTimeoffset = 50000;
             this.m_T2miTrefEnable = false;
             this.m_T2miEncodeFef = true;
             this.m_OutpSerial = -1L;
@@ -785,12 +784,11 @@ namespace T2Config
             this.m_OutpRfChannel = 0.0;
             this.m_OutpRfLevel = -27.0;
             // The four octets default to 192.168.1.100.
-            this.m_OutpIp0 = 0xc0;
-            this.m_OutpIp1 = 0xa8;
+            this.m_OutpIp0 = 192;
+            this.m_OutpIp1 = 168;
             this.m_OutpIp2 = 1;
             this.m_OutpIp3 = 100;
-            // 0x4d2 is port 1234.
-            this.m_OutpIpPort = 0x4d2;
+            this.m_OutpIpPort = 1234;
             this.m_OutpIpTtl = 1;
             this.m_OutpIpProtocol = tIpProtocol.UdpIp;
             this.m_OutpIpTppIp = 7;
