@@ -210,9 +210,9 @@ Dispose();
 // Destructor
 //
 [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
-protected override void Dispose( bool A_0 )
+protected override void Dispose( bool disposing )
 {
-        if( A_0 )
+        if( disposing )
         {
                 try
                 {
@@ -223,12 +223,12 @@ protected override void Dispose( bool A_0 )
       }
       finally
       {
-        base.Dispose( A_0 );
+        base.Dispose( disposing );
       }
     }
         else
         {
-          base.Dispose( A_0 );
+          base.Dispose( disposing );
         }
 }
 

@@ -644,11 +644,11 @@ namespace T2Controls
 
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
         protected override void Dispose(
-            [MarshalAs(UnmanagedType.U1)] bool A_0)
+            [MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             // Managed components are released only on explicit disposal; base disposal runs in the
             // finally so it happens even if releasing components throws.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
