@@ -13,7 +13,7 @@ namespace T2Controls
     public class TxSigControl : System.Windows.Forms.UserControl
     {
         private System.Windows.Forms.GroupBox gbTxSigFef;
-        private System.Windows.Forms.Label lbMaxIter;
+        private System.Windows.Forms.Label lbId2;
         private System.Windows.Forms.CheckBox cbTxSigFefEnable;
         private EvdariaNumUpDown nudId2Fef;
         private System.Windows.Forms.GroupBox gbTxSigAux;
@@ -66,7 +66,7 @@ namespace T2Controls
             gbTxSigFef = new System.Windows.Forms.GroupBox();
             this.nudId2Fef = new T2Controls.EvdariaNumUpDown();
             this.nudId1Fef = new T2Controls.EvdariaNumUpDown();
-            this.lbMaxIter = new System.Windows.Forms.Label();
+            this.lbId2 = new System.Windows.Forms.Label();
             this.lblTxSigFefUse = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
             this.cbTxSigFefEnable = new System.Windows.Forms.CheckBox();
@@ -92,7 +92,7 @@ namespace T2Controls
             this.gbTxSigFef.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             this.gbTxSigFef.Controls.Add(this.nudId2Fef);
             this.gbTxSigFef.Controls.Add(this.nudId1Fef);
-            this.gbTxSigFef.Controls.Add(this.lbMaxIter);
+            this.gbTxSigFef.Controls.Add(this.lbId2);
             this.gbTxSigFef.Controls.Add(this.lblTxSigFefUse);
             this.gbTxSigFef.Controls.Add(this.label3);
             this.gbTxSigFef.Controls.Add(this.cbTxSigFefEnable);
@@ -119,14 +119,14 @@ namespace T2Controls
             this.nudId1Fef.TabIndex = 2;
             this.nudId1Fef.ToolTipText = null;
             // 
-            // lbMaxIter
+            // lbId2
             // 
-            this.lbMaxIter.AutoSize = true;
-            this.lbMaxIter.Location = new System.Drawing.Point(174, 22);
-            this.lbMaxIter.Name = "lbMaxIter";
-            this.lbMaxIter.Size = new System.Drawing.Size(27, 13);
-            this.lbMaxIter.TabIndex = 3;
-            this.lbMaxIter.Text = "ID2:";
+            this.lbId2.AutoSize = true;
+            this.lbId2.Location = new System.Drawing.Point(174, 22);
+            this.lbId2.Name = "lbId2";
+            this.lbId2.Size = new System.Drawing.Size(27, 13);
+            this.lbId2.TabIndex = 3;
+            this.lbId2.Text = "ID2:";
             // 
             // lblTxSigFefUse
             // 
