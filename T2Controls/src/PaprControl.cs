@@ -459,7 +459,7 @@ namespace T2Controls {
         /// The delegate is copied to a local first so a handler removed between the null check and
         /// the call cannot leave a null to invoke.
         /// </summary>
-        protected void raise_PaprParamsChanged(object sender, EventArgs e) {
+        protected void RaisePaprParamsChanged(object sender, EventArgs e) {
             EventHandler handler = PaprParamsChanged;
             if (handler != null)
                 handler(sender, e);
@@ -639,7 +639,7 @@ namespace T2Controls {
                 else {
                     e.Accepted = true;
                     this.CurrentPapr.AceVclip = val;
-                    this.raise_PaprParamsChanged(this, new EventArgs());
+                    this.RaisePaprParamsChanged(this, new EventArgs());
                 }
             }
         }
@@ -652,7 +652,7 @@ namespace T2Controls {
                 else {
                     e.Accepted = true;
                     this.CurrentPapr.AceG = val;
-                    this.raise_PaprParamsChanged(this, new EventArgs());
+                    this.RaisePaprParamsChanged(this, new EventArgs());
                 }
             }
         }
@@ -665,7 +665,7 @@ namespace T2Controls {
                 else {
                     e.Accepted = true;
                     this.CurrentPapr.AceL = val;
-                    this.raise_PaprParamsChanged(this, new EventArgs());
+                    this.RaisePaprParamsChanged(this, new EventArgs());
                 }
             }
         }
@@ -681,7 +681,7 @@ namespace T2Controls {
                 else {
                     e.Accepted = true;
                     this.CurrentPapr.AceInterpFactor = val;
-                    this.raise_PaprParamsChanged(this, new EventArgs());
+                    this.RaisePaprParamsChanged(this, new EventArgs());
                 }
             }
         }
@@ -695,7 +695,7 @@ namespace T2Controls {
                 else {
                     e.Accepted = true;
                     this.CurrentPapr.TrVclip = val;
-                    this.raise_PaprParamsChanged(this, new EventArgs());
+                    this.RaisePaprParamsChanged(this, new EventArgs());
                 }
             }
         }
@@ -708,7 +708,7 @@ namespace T2Controls {
                 else {
                     e.Accepted = true;
                     this.CurrentPapr.TrMaxIter = val;
-                    this.raise_PaprParamsChanged(this, new EventArgs());
+                    this.RaisePaprParamsChanged(this, new EventArgs());
                 }
             }
         }
@@ -719,7 +719,7 @@ namespace T2Controls {
             if (!PreventRecursion) {
                 e.Accepted = true;
                 this.CurrentPapr.TrAlgorithm = (T2Config.tPaprTrAlgorithm)e.Value;
-                this.raise_PaprParamsChanged(this, new EventArgs());
+                this.RaisePaprParamsChanged(this, new EventArgs());
             }
         }
 
@@ -732,7 +732,7 @@ namespace T2Controls {
                 else {
                     e.Accepted = true;
                     this.CurrentPapr.L1AceCMax = val;
-                    this.raise_PaprParamsChanged(this, new EventArgs());
+                    this.RaisePaprParamsChanged(this, new EventArgs());
                 }
             }
         }
@@ -741,7 +741,7 @@ namespace T2Controls {
             if (!PreventRecursion) {
                 e.Accepted = true;
                 this.CurrentPapr.BiasBalancing = (T2Config.tBiasBalancing)e.Value;
-                this.raise_PaprParamsChanged(this, new EventArgs());
+                this.RaisePaprParamsChanged(this, new EventArgs());
             }
         }
 
@@ -754,7 +754,7 @@ namespace T2Controls {
                 else {
                     e.Accepted = true;
                     this.CurrentPapr.NumBiasBalancingCells = val;
-                    this.raise_PaprParamsChanged(this, new EventArgs());
+                    this.RaisePaprParamsChanged(this, new EventArgs());
                 }
             }
         }
@@ -767,7 +767,7 @@ namespace T2Controls {
                 else {
                     e.Accepted = true;
                     this.CurrentPapr.L1ExtLength = val;
-                    this.raise_PaprParamsChanged(this, new EventArgs());
+                    this.RaisePaprParamsChanged(this, new EventArgs());
                 }
             }
         }
@@ -813,7 +813,7 @@ namespace T2Controls {
             // matches the input even for values the controls' handlers would have filtered.
             this.CurrentPapr.op_Assign(papr);
 
-            this.raise_PaprParamsChanged(this, new EventArgs());
+            this.RaisePaprParamsChanged(this, new EventArgs());
         }
 
         /// <summary>
@@ -830,7 +830,7 @@ namespace T2Controls {
             if (!PreventRecursion) {
                 this.EnableAceControls(this.cbAceEnable.Checked);
                 this.CurrentPapr.AceEnable = this.cbAceEnable.Checked;
-                this.raise_PaprParamsChanged(this, new EventArgs());
+                this.RaisePaprParamsChanged(this, new EventArgs());
             }
         }
 
@@ -838,7 +838,7 @@ namespace T2Controls {
             if (!PreventRecursion) {
                 this.EnableTrControls(this.cbTrEnable.Checked);
                 this.CurrentPapr.TrEnable = this.cbTrEnable.Checked;
-                this.raise_PaprParamsChanged(this, new EventArgs());
+                this.RaisePaprParamsChanged(this, new EventArgs());
             }
         }
 
@@ -853,7 +853,7 @@ namespace T2Controls {
                     this.cbTrEnable.Enabled = this.cbTrP2Only.Checked;
                     this.EnableTrControls(this.cbTrEnable.Checked && this.cbTrP2Only.Checked);
                 }
-                this.raise_PaprParamsChanged(this, new EventArgs());
+                this.RaisePaprParamsChanged(this, new EventArgs());
             }
         }
 
@@ -864,7 +864,7 @@ namespace T2Controls {
         private void cbL1AceEnable_CheckedChanged(object sender, EventArgs e) {
             if (!PreventRecursion) {
                 this.CurrentPapr.L1AceEnable = this.cbL1AceEnable.Checked;
-                this.raise_PaprParamsChanged(this, new EventArgs());
+                this.RaisePaprParamsChanged(this, new EventArgs());
 
                 // CMax stays greyed when the checkbox itself is disabled, even if it is ticked.
                 this.nudL1AceCMax.Enabled = this.cbL1AceEnable.Enabled && this.cbL1AceEnable.Checked;
@@ -875,7 +875,7 @@ namespace T2Controls {
         private void cbL1Scrambling_CheckedChanged(object sender, EventArgs e) {
             if (!PreventRecursion) {
                 this.CurrentPapr.L1Scrambling = cbL1Scrambling.Checked;
-                this.raise_PaprParamsChanged(this, new EventArgs());
+                this.RaisePaprParamsChanged(this, new EventArgs());
             }
         }
 
