@@ -216,7 +216,7 @@ namespace T2Controls
             this.ipTextBox3.Text = "122";
             this.ipTextBox3.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.ipTextBox3.Validated += new System.EventHandler(this.ipTextBox_Validated);
-            this.ipTextBox3.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox3_KeyPress);
+            this.ipTextBox3.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.ipTextBox3_KeyPress);
             this.ipTextBox3.Enter += new System.EventHandler(this.ipTextBox_Enter);
             // 
             // ipTextBox2
@@ -230,7 +230,7 @@ namespace T2Controls
             this.ipTextBox2.Text = "122";
             this.ipTextBox2.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.ipTextBox2.Validated += new System.EventHandler(this.ipTextBox_Validated);
-            this.ipTextBox2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox2_KeyPress);
+            this.ipTextBox2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.ipTextBox2_KeyPress);
             this.ipTextBox2.Enter += new System.EventHandler(this.ipTextBox_Enter);
             // 
             // ipTextBox1
@@ -244,7 +244,7 @@ namespace T2Controls
             this.ipTextBox1.Text = "1";
             this.ipTextBox1.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.ipTextBox1.Validated += new System.EventHandler(this.ipTextBox_Validated);
-            this.ipTextBox1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox1_KeyPress);
+            this.ipTextBox1.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.ipTextBox1_KeyPress);
             this.ipTextBox1.Enter += new System.EventHandler(this.ipTextBox_Enter);
             // 
             // ipTextBox4
@@ -258,7 +258,7 @@ namespace T2Controls
             this.ipTextBox4.Text = "122";
             this.ipTextBox4.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.ipTextBox4.Validated += new System.EventHandler(this.ipTextBox_Validated);
-            this.ipTextBox4.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.textBox4_KeyPress);
+            this.ipTextBox4.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.ipTextBox4_KeyPress);
             this.ipTextBox4.Enter += new System.EventHandler(this.ipTextBox_Enter);
             // 
             // textBox1
@@ -400,7 +400,7 @@ namespace T2Controls
         }
         #endregion method getIpAddress
 
-        #region Method: textBox1_KeyPress
+        #region Method: ipTextBox1_KeyPress
         /// <summary>
         /// Processes key presses in the IP left most octet. 
         /// </summary>
@@ -410,7 +410,7 @@ namespace T2Controls
         /// <param name="e">
         /// Information about the keypress event. 
         /// </param>
-        private void textBox1_KeyPress(object sender, KeyPressEventArgs e)
+        private void ipTextBox1_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Handle the Enter key combos first
             if (e.KeyChar == '\n' || e.KeyChar == '\r')
@@ -498,9 +498,9 @@ namespace T2Controls
             }
             //  just process like normal char.		
         }
-        #endregion method textBox1_KeyPress
+        #endregion method ipTextBox1_KeyPress
 
-        #region Method: textBox2_KeyPress
+        #region Method: ipTextBox2_KeyPress
         /// <summary>
         /// Processes key presses in the IP second from left octet. 
         /// </summary>
@@ -510,7 +510,7 @@ namespace T2Controls
         /// <param name="e">
         /// Information about the keypress event. 
         /// </param>
-        private void textBox2_KeyPress(object sender, KeyPressEventArgs e)
+        private void ipTextBox2_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Handle the Enter key combos first
             if (e.KeyChar == '\n' || e.KeyChar == '\r')
@@ -589,9 +589,9 @@ namespace T2Controls
             }
             //  just process like normal								
         }
-        #endregion method textBox2_KeyPress
+        #endregion method ipTextBox2_KeyPress
 
-        #region Method: textBox3_KeyPress
+        #region Method: ipTextBox3_KeyPress
         /// <summary>
         /// Processes key presses in the IP second from the rightmost octet. 
         /// </summary>
@@ -601,7 +601,7 @@ namespace T2Controls
         /// <param name="e">
         /// Information about the keypress event. 
         /// </param>
-        private void textBox3_KeyPress(object sender, KeyPressEventArgs e)
+        private void ipTextBox3_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Handle the Enter key combos first
             if (e.KeyChar == '\n' || e.KeyChar == '\r')
@@ -677,9 +677,9 @@ namespace T2Controls
             //  just process like normal			
 
         }
-        #endregion method textBox3_KeyPress
+        #endregion method ipTextBox3_KeyPress
 
-        #region Method: textBox4_KeyPress
+        #region Method: ipTextBox4_KeyPress
         /// <summary>
         /// Processes key presses in the IP rightmost octet. 
         /// </summary>
@@ -689,7 +689,7 @@ namespace T2Controls
         /// <param name="e">
         /// Information about the keypress event. 
         /// </param>
-        private void textBox4_KeyPress(object sender, KeyPressEventArgs e)
+        private void ipTextBox4_KeyPress(object sender, KeyPressEventArgs e)
         {
             // Handle the Enter key combos first
             if (e.KeyChar == '\n' || e.KeyChar =='\r')
@@ -750,7 +750,7 @@ namespace T2Controls
                 }
             }			
         }
-        #endregion method textBox4_KeyPress
+        #endregion method ipTextBox4_KeyPress
 
         #region Method: ipTextBox_Enter
         /// <summary>
