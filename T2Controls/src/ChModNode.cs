@@ -30,11 +30,11 @@ namespace T2Controls
     public class EvdariaSubItemCheckBox : EvdariaSubItemWithCheckBoxImage
     {
         public new bool CheckState { get { return base.Checked; } set { base.Checked = value; } }
-        public EvdariaSubItemCheckBox(TreeListViewNode parent, bool logging, int width, string toolTipTxt)
+        public EvdariaSubItemCheckBox(TreeListViewNode parent, bool initChecked, int width, string toolTipTxt)
         {
             try
             {
-                Init(parent, logging);
+                Init(parent, initChecked);
 
             }
             catch
@@ -48,22 +48,22 @@ namespace T2Controls
     public class EvdariaSubItemUpDownNum : EvdariaSubItemWithNumUpDown
     {
         private int m_MinValue, m_MaxValue;
-        private EvdariaNumUpDown.DecToTextConvertor m_DecToText1, m_DecToText2;
+        private EvdariaNumUpDown.DecToTextConvertor m_DecToText, m_DecToDisplayText;
 
         /// <summary>
         /// Decimal.ToInt32 truncates any fraction. The setter converts the int exactly.
         /// </summary>
         public int Number { get { return Decimal.ToInt32(Value); } set { Decimal dec = (Decimal)value; Value = dec; } }
 
-        public EvdariaSubItemUpDownNum(TreeListViewNode parent, int initVal, int minVal, int maxVal, int width, string toolTipTxt, EvdariaNumUpDown.DecToTextConvertor decToText1, EvdariaNumUpDown.DecToTextConvertor decToText2)
+        public EvdariaSubItemUpDownNum(TreeListViewNode parent, int initVal, int minVal, int maxVal, int width, string toolTipTxt, EvdariaNumUpDown.DecToTextConvertor decToText, EvdariaNumUpDown.DecToTextConvertor decToDisplayText)
         {
             int step = 1;
             try
             {
                 m_MinValue = minVal;
                 m_MaxValue = maxVal;
-                m_DecToText1 = decToText1;
-                m_DecToText2 = decToText2;
+                m_DecToText = decToText;
+                m_DecToDisplayText = decToDisplayText;
                 Decimal inc, maxIncType, minInc, maxInc, val;
                 val = (Decimal)initVal;
                 maxInc = (Decimal)maxVal;
@@ -86,8 +86,8 @@ namespace T2Controls
             {
                 m_MinValue = minVal;
                 m_MaxValue = maxVal;
-                m_DecToText1 = decToText;
-                m_DecToText2 = null;
+                m_DecToText = decToText;
+                m_DecToDisplayText = null;
                 Decimal inc, maxIncType, minInc, maxInc, val;
                 val = (Decimal)initVal;
                 maxInc = (Decimal)maxVal;
@@ -110,8 +110,8 @@ namespace T2Controls
             {
                 m_MinValue = minVal;
                 m_MaxValue = maxVal;
-                m_DecToText1 = null;
-                m_DecToText2 = null;
+                m_DecToText = null;
+                m_DecToDisplayText = null;
                 Decimal inc, maxIncType, minInc, maxInc, val;
                 val = (Decimal)initVal;
                 maxInc = (Decimal)maxVal;
@@ -132,7 +132,7 @@ namespace T2Controls
         {
             // Negative numbers are always shown as "-", and no converter is called for them.
             if (dec < 0) { txt = "-"; return true; }
-            if (m_DecToText1 != null) return m_DecToText1(dec, ref txt);
+            if (m_DecToText != null) return m_DecToText(dec, ref txt);
             txt = dec.ToString("#,###,####,##0");
             return true;
         }
@@ -148,16 +148,16 @@ namespace T2Controls
                 // The second converter, when given, is used only for display text and takes
                 // priority over the first. The editing text always goes through DecimalToText,
                 // which uses only the first.
-                if (m_DecToText2 != null)
+                if (m_DecToDisplayText != null)
                 {
                     Decimal dec = (Decimal)Number;
-                    m_DecToText2(dec, ref txt);
+                    m_DecToDisplayText(dec, ref txt);
                 }
 
-                else if (m_DecToText1 != null)
+                else if (m_DecToText != null)
                 {
                     Decimal dec = (Decimal)Number;
-                    m_DecToText1(dec, ref txt);
+                    m_DecToText(dec, ref txt);
                 }
                 else
                 { 
@@ -423,9 +423,9 @@ namespace T2Controls
                     // Items are always taken from index 0 until the collection is empty, so no
                     // index shifts are missed. Each removed item is disposed after it leaves the
                     // collection.
-                    TreeListViewSubItem node1 = SubItems[0];
+                    TreeListViewSubItem subItem = SubItems[0];
                     SubItems.RemoveAt(0);
-                    if (null != node1) ((IDisposable)node1).Dispose();
+                    if (null != subItem) ((IDisposable)subItem).Dispose();
 
                 } while (0 < SubItems.Count);
 
