@@ -53,7 +53,7 @@ namespace T2Controls
         /// <summary>
         /// Decimal.ToInt32 truncates any fraction. The setter converts the int exactly.
         /// </summary>
-        public int Number { get { return Decimal.ToInt32(Value); } set { Decimal dec = (Decimal)value; Value = dec; } }
+        public int Number { get { return Decimal.ToInt32(Value); } set { Value = value; } }
 
         public EvdariaSubItemUpDownNum(TreeListViewNode parent, int initVal, int minVal, int maxVal, int width, string toolTipTxt, EvdariaNumUpDown.DecToTextConvertor decToText, EvdariaNumUpDown.DecToTextConvertor decToDisplayText)
         {
@@ -64,13 +64,7 @@ namespace T2Controls
                 m_MaxValue = maxVal;
                 m_DecToText = decToText;
                 m_DecToDisplayText = decToDisplayText;
-                Decimal inc, maxIncType, minInc, maxInc, val;
-                val = (Decimal)initVal;
-                maxInc = (Decimal)maxVal;
-                minInc = (Decimal)minVal;
-                maxIncType = (Decimal)step;
-                inc = (Decimal)step;
-                Init(parent, inc, maxIncType, false, minInc, maxInc, val, 1, TextToDecimal, DecimalToText, width, toolTipTxt);
+                Init(parent, step, step, false, minVal, maxVal, initVal, 1, TextToDecimal, DecimalToText, width, toolTipTxt);
             }
             catch
             {
@@ -88,13 +82,7 @@ namespace T2Controls
                 m_MaxValue = maxVal;
                 m_DecToText = decToText;
                 m_DecToDisplayText = null;
-                Decimal inc, maxIncType, minInc, maxInc, val;
-                val = (Decimal)initVal;
-                maxInc = (Decimal)maxVal;
-                minInc = (Decimal)minVal;
-                maxIncType = (Decimal)step;
-                inc = (Decimal)step;
-                Init(parent, inc, maxIncType, false, minInc, maxInc, val, 1, TextToDecimal, DecimalToText, width, toolTipTxt);
+                Init(parent, step, step, false, minVal, maxVal, initVal, 1, TextToDecimal, DecimalToText, width, toolTipTxt);
             }
             catch
             {
@@ -112,13 +100,7 @@ namespace T2Controls
                 m_MaxValue = maxVal;
                 m_DecToText = null;
                 m_DecToDisplayText = null;
-                Decimal inc, maxIncType, minInc, maxInc, val;
-                val = (Decimal)initVal;
-                maxInc = (Decimal)maxVal;
-                minInc = (Decimal)minVal;
-                maxIncType = (Decimal)step;
-                inc = (Decimal)step;
-                Init(parent, inc, maxIncType, false, minInc, maxInc, val, 1, TextToDecimal, DecimalToText, width, toolTipTxt);
+                Init(parent, step, step, false, minVal, maxVal, initVal, 1, TextToDecimal, DecimalToText, width, toolTipTxt);
             }
             catch
             {
@@ -150,19 +132,16 @@ namespace T2Controls
                 // which uses only the first.
                 if (m_DecToDisplayText != null)
                 {
-                    Decimal dec = (Decimal)Number;
-                    m_DecToDisplayText(dec, ref txt);
+                    m_DecToDisplayText(Number, ref txt);
                 }
 
                 else if (m_DecToText != null)
                 {
-                    Decimal dec = (Decimal)Number;
-                    m_DecToText(dec, ref txt);
+                    m_DecToText(Number, ref txt);
                 }
                 else
                 { 
-                    int int32 = Number;
-                    txt = int32.ToString("#,###,####,##0");
+                    txt = Number.ToString("#,###,####,##0");
                 }
                 return txt;
 
@@ -174,28 +153,24 @@ namespace T2Controls
     public class EvdariaSubItemUpDownDouble : EvdariaSubItemWithNumUpDown
     {
         private decimal m_MinValue, m_MaxValue;
-        public double Level { get { return Decimal.ToDouble(Value); } set { Decimal dec = new Decimal (value); Value = dec; } }
+        public double Level { get { return Decimal.ToDouble(Value); } set { Value = new Decimal (value); } }
 
         public EvdariaSubItemUpDownDouble(TreeListViewNode parent, double initVal, double minVal, double maxVal, int width, string toolTipTxt)
         {
             try
             {
-                Decimal val, maxIncType, inc, minVal1, maxVal1;
+                Decimal val, maxInc, inc;
                 // The double limits are converted to Decimal. A double outside Decimal's range
                 // throws OverflowException, and the sub-item is then disposed and the exception
                 // rethrown.
-                Decimal dec1 = new Decimal(minVal);
-                m_MinValue = dec1;
-                Decimal dec2 = new Decimal(maxVal);
-                m_MaxValue = dec2;
+                m_MinValue = new Decimal(minVal);
+                m_MaxValue = new Decimal(maxVal);
                 val = new Decimal(initVal);
-                maxIncType = new Decimal (10);
+                maxInc = new Decimal (10);
                 // Steps of 0.01 with 100 as the scale factor passed to Init, the same values that
                 // SetParams repeats.
                 inc = new Decimal(0.01);
-                minVal1 = m_MinValue;
-                maxVal1 = m_MaxValue;
-                Init(parent, inc, maxIncType, false, minVal1, maxVal1, val, 100, TextToDecimal,
+                Init(parent, inc, maxInc, false, m_MinValue, m_MaxValue, val, 100, TextToDecimal,
                      DecimalToText, width, toolTipTxt);
             }
             catch
@@ -208,15 +183,13 @@ namespace T2Controls
 
         public void SetParams(double initVal, double minVal, double maxVal)
         {
-            Decimal val, maxIncType, inc;
-            Decimal dec1 = new Decimal(minVal);
-            m_MinValue = dec1;
-            Decimal dec2 = new Decimal(maxVal);
-            m_MaxValue = dec2;
+            Decimal val, maxInc, inc;
+            m_MinValue = new Decimal(minVal);
+            m_MaxValue = new Decimal(maxVal);
             val = new Decimal(initVal);
-            maxIncType = new Decimal(10);
+            maxInc = new Decimal(10);
             inc = new Decimal(0.01);
-            SetParams(inc, maxIncType, false, m_MinValue, m_MaxValue, val, 100);
+            SetParams(inc, maxInc, false, m_MinValue, m_MaxValue, val, 100);
         }
 
         private bool DecimalToText(decimal dec, ref string txt)
@@ -230,19 +203,16 @@ namespace T2Controls
                 double lg10abs = Math.Log10(Math.Abs(val));
                 if (lg10abs < -2 || lg10abs >= 3)
                 {
-                    double val1 = val;
-                    txt = val1.ToString("0.0#e+0");
+                    txt = val.ToString("0.0#e+0");
                 }
                 else
                 {
-                    double val2 = val;
-                    txt = val2.ToString("#0.##");
+                    txt = val.ToString("#0.##");
                 }
             }
             else
             {
-                double val3 = val;
-                txt = val3.ToString("#0.##");
+                txt = val.ToString("#0.##");
             }
             return true;
         }
@@ -379,8 +349,7 @@ namespace T2Controls
                     // The path number is one-based and comes from the node's position.
                     // UpdatePathNum and UpdateSubItems recompute it, so it follows the node when
                     // it moves.
-                    int pidInt = Index + 1;
-                    SubItemPathId = new EvdariaSubItemItemInfo(this, pidInt.ToString(), 35);
+                    SubItemPathId = new EvdariaSubItemItemInfo(this, (Index + 1).ToString(), 35);
                     SubItemCmPathType = new EvdariaSubItemCmPathType(this, tCmType.uqCONSTANT_DELAY, 200,
                         "Type of simulated transmission path");
                     SubItemCmPathType.ShowControl = false;
@@ -476,8 +445,7 @@ namespace T2Controls
 
         public void UpdatePathNum()
         {
-            int pidInt = Index + 1;
-            SubItemPathId.ItemInfo = pidInt.ToString();
+            SubItemPathId.ItemInfo = (Index + 1).ToString();
         }
 
         double m_MinPathsDelay, m_MaxPathsDelay;
@@ -488,13 +456,12 @@ namespace T2Controls
 
         public void UpdateSubItems()
         {
-            double newVal, minVal, maxVal, minInt, maxInt, val, sr, rf;
+            double newVal, minVal, minInt, maxInt, sr, rf;
             tCmType type;
             bool resync = false;
             double doppler;
 
-            int pidInt = Index + 1;
-            SubItemPathId.ItemInfo = pidInt.ToString();
+            SubItemPathId.ItemInfo = (Index + 1).ToString();
 
             // Each cell is rewritten only when it differs from the stored parameters. Any such
             // difference in type, attenuation, delay or phase sets resync.
@@ -560,7 +527,7 @@ namespace T2Controls
             // A zero sample rate leaves the offset at 0 rather than dividing by zero. Example: at
             // 100000 samples/s the offset is 8.192e9 / 100000 = 81920.
             if (sr != 0)
-                minVal = (double)(8.192e9 / sr);
+                minVal = 8.192e9 / sr;
 
             // The two delay limits are derived from the delay values passed to
             // SetMinMaxPathDelays, shifted by that offset and rounded outward to whole
@@ -597,16 +564,14 @@ namespace T2Controls
                     if (type == tCmType.uqRAYLEIGH_GAUSSIAN)
                     {
                         sr = m_SwmSampRate;
-                        val = m_SwmRfFreq;
-                        minVal = (sr * 0.0324) / (val);
-                        maxInt = (sr * 32400000) / (val);
+                        minVal = (sr * 0.0324) / (rf);
+                        maxInt = (sr * 32400000) / (rf);
                     }
                     else if (type == tCmType.uqCONSTANT_DOPPLER || type == tCmType.uqRAYLEIGH_JAKES)
                     {
                         sr = m_SwmSampRate;
-                        val = m_SwmRfFreq;
-                        minVal = (sr * 0.216) / (val);
-                        maxInt = (sr * 108000000) / (val);
+                        minVal = (sr * 0.216) / (rf);
+                        maxInt = (sr * 108000000) / (rf);
                     }
                     // Pushes the lower limit up to a whole hundredth, matching the 0.01 step of
                     // the up-down control. Example: 0.0216 gives Round(2.16 + 0.5) / 100 = 0.03.
@@ -637,19 +602,16 @@ namespace T2Controls
                     double lg10abs = (int)Math.Log10(Math.Abs(doppler));
                     if (lg10abs < -2 || lg10abs >= 3)
                     {
-                        double val1 = doppler;
-                        txt = val1.ToString("0.0#e+0");
+                        txt = doppler.ToString("0.0#e+0");
                     }
                     else
                     {
-                        double val2 = doppler;
-                        txt = val2.ToString("#0.0#");
+                        txt = doppler.ToString("#0.0#");
                     }
                 }
                 else
                 {
-                    double val3 = doppler;
-                    txt = val3.ToString("#0.0#");
+                    txt = doppler.ToString("#0.0#");
                 }
                 SubItemDoppler.ItemInfo = txt;
             }
