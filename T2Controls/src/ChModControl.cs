@@ -732,7 +732,7 @@ CmSnr = 0.0;
 nudSnr.Init(   (Decimal)0.1,
 (Decimal)0.5,
 false,
-(Decimal)0,
+0,
 (Decimal)60.0,
 (Decimal)CmSnr,
 100,
@@ -986,8 +986,7 @@ cbAwgnEnable.Enabled        = cbChSimEnable.Checked;
 gbAwgn.Enabled              = cbChSimEnable.Checked;
 cbAwgnEnable.Checked        = settings.SnrDbEnabled;
 CmSnr                       = settings.SnrDb;
-Decimal snr                 = (decimal)CmSnr;
-nudSnr.SetValue(snr);
+nudSnr.SetValue((decimal)CmSnr);
 cbPathsEnable.Enabled       = cbChSimEnable.Checked;
 gbPaths.Enabled             = cbChSimEnable.Checked;
 cbPathsEnable.Checked       = settings.PathsEnabled;
@@ -1160,7 +1159,7 @@ return;
 }
 catch( Exception ex)
 {
-MessageBox.Show(ex.Message.ToString(),
+MessageBox.Show(ex.Message,
 "Error",MessageBoxButtons.OK, MessageBoxIcon.Error);
 }
 }
@@ -1184,8 +1183,7 @@ filename = fd.Browse( "Channel Simulator File (*.chmx)" + "|*.chmx" +
 "|All Types (*.*)|*.*" , false );
 if( filename != "" )
 {
-TChanModParams settings = null;
-settings = GetChanModSettings();
+TChanModParams settings = GetChanModSettings();
 
 SaveCmParsToFile(filename , settings);
 tbProfile.Text = Path.GetFileName(filename);
@@ -1193,7 +1191,7 @@ tbProfile.Text = Path.GetFileName(filename);
 }
 catch( Exception ex)
 {
-MessageBox.Show(ex.Message.ToString(),
+MessageBox.Show(ex.Message,
 "Error",MessageBoxButtons.OK, MessageBoxIcon.Error);
 }
 }

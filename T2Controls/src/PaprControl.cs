@@ -597,7 +597,7 @@ namespace T2Controls {
             if (max == -1)
                 this.lbValidBiasRange.Text = "";
             else
-                this.lbValidBiasRange.Text = "Valid range: 1 .. " + ((max)).ToString();
+                this.lbValidBiasRange.Text = "Valid range: 1 .. " + max.ToString();
         }
 
         private void EnableAceControls(bool enable) {
