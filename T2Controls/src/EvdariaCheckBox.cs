@@ -237,7 +237,7 @@ namespace T2Controls
             ValueChangedEventArgs args = new ValueChangedEventArgs();
             args.Accepted = false;
             args.Value = checkBox1.Checked;
-            raise_ValueChanged(this, args);
+            RaiseValueChanged(this, args);
         }
         #endregion method checkBox1_CheckedChanged
     }

@@ -179,7 +179,7 @@ namespace T2Controls
             ValueChangedEventArgs args = new ValueChangedEventArgs();
             args.Accepted = false;
             args.Value = ((Entry)comboBox1.SelectedItem).Item;
-            raise_ValueChanged(this, args);
+            RaiseValueChanged(this, args);
             if (args.Accepted)
             {
                 m_SelectedIndex = comboBox1.SelectedIndex;

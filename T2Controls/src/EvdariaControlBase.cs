@@ -53,12 +53,12 @@ namespace T2Controls
         public event ValueChangedEventHandler ValueChanged;
 
         /// <summary>
-        /// value0 is passed to handlers as the sender. Nothing happens when no handler is attached.
+        /// sender is passed on to the handlers. Nothing happens when no handler is attached.
         /// </summary>
-        protected void raise_ValueChanged(object value0, T2Controls.ValueChangedEventArgs value1)
+        protected void RaiseValueChanged(object sender, T2Controls.ValueChangedEventArgs e)
         {
             if ((ValueChanged != null))
-                ValueChanged(value0, value1);
+                ValueChanged(sender, e);
         }
 
         protected ToolTip m_ToolTip;

@@ -902,12 +902,12 @@ namespace T2Controls
                 
                 // Signal the end user app it may update and save to the system
                 ValueChangedEventArgs args = new ValueChangedEventArgs();
-                // Accepted starts false and is read after raise_ValueChanged returns, so the
+                // Accepted starts false and is read after RaiseValueChanged returns, so the
                 // address is committed only if a handler sets it to true during that call. Value
                 // carries the new IpAddress.
                 args.Accepted = false;
                 args.Value = ipValue;
-                raise_ValueChanged(this, args);
+                RaiseValueChanged(this, args);
                 if (args.Accepted)
                 {
                     // Update shadow values

@@ -246,7 +246,7 @@ namespace T2Controls
                 ValueChangedEventArgs args = new ValueChangedEventArgs();
                 args.Accepted = false;
                 args.Value = value;
-                raise_ValueChanged(this, args);
+                RaiseValueChanged(this, args);
                 if (args.Accepted)
                     m_Value = value;
             }

@@ -124,7 +124,7 @@ namespace T2Controls
             ValueChangedEventArgs args = new ValueChangedEventArgs();
             args.Accepted = false;
             args.Value = textBox1.Text;
-            raise_ValueChanged(this, args);
+            RaiseValueChanged(this, args);
             if (args.Accepted)
                 m_Text = textBox1.Text;
             else
