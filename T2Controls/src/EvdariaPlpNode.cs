@@ -1181,10 +1181,10 @@ namespace T2Controls
         //"Closeable" configs get passed to us as raw pointers
         //So the following memebers of IDispose are required
 
-        protected virtual void Dispose(bool A_0)
+        protected virtual void Dispose(bool disposing)
         {
             // Work is done only on an explicit dispose. With false, nothing is touched.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

@@ -107,7 +107,7 @@ namespace T2Controls
             EvdariaComboBox cb = new EvdariaComboBox();
             cb.Size = new Size(width - 6, cb.Size.Height);
             cb.Init(selItems, selItemNames, initSel, toolTipTxt);
-            cb.ValueChanged += new ValueChangedEventHandler(this.OnValueValueChanged);
+            cb.ValueChanged += new ValueChangedEventHandler(this.OnComboBoxValueChanged);
             this.Control = cb;
 
             // Set through the field; the combo box already has the initial selection from its own
@@ -129,7 +129,7 @@ namespace T2Controls
         /// <summary>
         /// Will be called, when the selection index in the ComboBox has been changed.
         /// </summary>
-        private void OnValueValueChanged(Object sender, ValueChangedEventArgs e)
+        private void OnComboBoxValueChanged(Object sender, ValueChangedEventArgs e)
         {
             // The new selection is kept only when a listener sets Accepted; with no listener it is
             // always refused.
@@ -167,10 +167,10 @@ namespace T2Controls
         }
         #endregion
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose(bool A_0)
+        protected virtual void Dispose(bool disposing)
         {
             // Only the managed path releases anything; a false argument does nothing.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

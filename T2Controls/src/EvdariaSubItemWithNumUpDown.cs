@@ -132,7 +132,7 @@ namespace T2Controls
             // Six pixels narrower than the column, leaving a margin inside the cell.
             m_EvdariaNumUpDown.Size = new Size(width - 6, m_EvdariaNumUpDown.Size.Height);
             m_EvdariaNumUpDown.Init(minStep, maxStep, invertStep, minValue, maxValue, initValue, stepAccuracy, textToDec, decToText, toolTipTxt);
-            m_EvdariaNumUpDown.ValueChanged += new ValueChangedEventHandler(this.OnValueValueChanged);
+            m_EvdariaNumUpDown.ValueChanged += new ValueChangedEventHandler(this.OnNumUpDownValueChanged);
             this.Control = m_EvdariaNumUpDown;
 
             // set inital value and disp default stuff
@@ -161,7 +161,7 @@ namespace T2Controls
         /// <summary>
         /// Will be called, when the number in the numeric box has been changed.
         /// </summary>
-        private void OnValueValueChanged(Object sender, ValueChangedEventArgs e)
+        private void OnNumUpDownValueChanged(Object sender, ValueChangedEventArgs e)
         {
             // Handles a spinner change: the value is converted, listeners decide, and only then is
             // it stored.
@@ -230,10 +230,10 @@ namespace T2Controls
         }
         #endregion
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose(bool A_0)
+        protected virtual void Dispose(bool disposing)
         {
             // Only the managed path releases anything; a false argument does nothing.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

@@ -98,7 +98,7 @@ namespace T2Controls
                 // Starts the textbox with "-"; the real value is pushed by UpdateShownText when
                 // Enabled is set just below.
                 m_EvdariaTextBox.Init("-", maxLength, txtAlign, toolTipTxt);
-                m_EvdariaTextBox.ValueChanged += new ValueChangedEventHandler(this.OnValueValueChanged);
+                m_EvdariaTextBox.ValueChanged += new ValueChangedEventHandler(this.OnTextBoxValueChanged);
                 this.Control = m_EvdariaTextBox;
 
                 // set inital value and disp default stuff
@@ -135,7 +135,7 @@ namespace T2Controls
         /// <summary>
         /// Will be called, when the textbox content has been changed.
         /// </summary>
-        private void OnValueValueChanged(Object sender, ValueChangedEventArgs e)
+        private void OnTextBoxValueChanged(Object sender, ValueChangedEventArgs e)
         {
             // Handles an edit in the textbox: the text is converted, listeners decide whether to
             // take it, and only then is it stored.
@@ -216,10 +216,10 @@ namespace T2Controls
         }
         #endregion
         [HandleProcessCorruptedStateExceptions]
-        protected virtual void Dispose(bool A_0)
+        protected virtual void Dispose(bool disposing)
         {
             // Only the managed path releases anything; a false argument does nothing.
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
