@@ -350,8 +350,8 @@ namespace T2Controls
 
             treeListView1.Footer = false;
 
-            EvdariaImages t = new EvdariaImages();
-            treeListView1.ImageList = t.EvdariaImageList;
+            EvdariaImages images = new EvdariaImages();
+            treeListView1.ImageList = images.EvdariaImageList;
             treeListView1.DragDropReorder = false;
             treeListView1.AllowDrag = false;
             treeListView1.AllowDrop = false;
@@ -360,8 +360,8 @@ namespace T2Controls
 
             // Image 1 of the Evdaria image list is used as the unchecked box and image 0 as the
             // checked box, so the list needs at least two images.
-            checkBoxStyle.UncheckedImage = t.EvdariaImageList.Images[1] as Image;
-            checkBoxStyle.CheckedImage = t.EvdariaImageList.Images[0] as Image;
+            checkBoxStyle.UncheckedImage = images.EvdariaImageList.Images[1] as Image;
+            checkBoxStyle.CheckedImage = images.EvdariaImageList.Images[0] as Image;
             checkBoxStyle.ButtonSize = new System.Drawing.Size(13, 13); 
             treeListView1.CheckBoxStyle = checkBoxStyle;
 
@@ -613,10 +613,10 @@ namespace T2Controls
             int split;
             split = this.PointToScreen(treeListView1.Location).X; // Window position
             split -= treeListView1.GetScrollPos().X; // Scroll position
-            int split2 = this.PointToScreen(new Point (e.X, e.Y)).X;
+            int mousePointX = this.PointToScreen(new Point (e.X, e.Y)).X;
             for (cnt = 0;
                  ((cnt < treeListView1.Columns.Count) &&
-                 (split2 >= split + treeListView1.Columns[cnt].Width));
+                 (mousePointX >= split + treeListView1.Columns[cnt].Width));
             cnt++)
             {
                 split = split + treeListView1.Columns[cnt].Width;
@@ -723,10 +723,10 @@ namespace T2Controls
                 split -= treeListView1.GetScrollPos().X; // Scroll position
                 // DoubleClick carries no position, so the current screen position of the cursor is
                 // used for the column and row tests.
-                int split2 = Control.MousePosition.X;
+                int mousePointX = Control.MousePosition.X;
                 for (cnt = 0;
                     ((cnt < treeListView1.Columns.Count) &&
-                    (split2 >= split + treeListView1.Columns[cnt].Width));
+                    (mousePointX >= split + treeListView1.Columns[cnt].Width));
                 cnt++)
                 {
                     split = split + treeListView1.Columns[cnt].Width;
@@ -846,10 +846,10 @@ namespace T2Controls
             int split;
             split = this.PointToScreen(treeListView1.Location).X; // Window position
             split -= treeListView1.GetScrollPos().X; // Scroll position
-            int split2 = Control.MousePosition.X;
+            int mousePointX = Control.MousePosition.X;
             for (cnt = 0;
                 ((cnt < treeListView1.Columns.Count) &&
-                (split2 >= split + treeListView1.Columns[cnt].Width));
+                (mousePointX >= split + treeListView1.Columns[cnt].Width));
             cnt++)
             {
                 split = split + treeListView1.Columns[cnt].Width;

@@ -329,11 +329,11 @@ namespace T2Controls
                 SubItemILType = new EvdariaSubItemILType(this, PlpParams.TimeIlType, 38, "Type of time interleaving");
                 SubItemILType.ShowControl = false;
 
-                String ilLtst = "if IL Type=0; The number of TI blocks per IL frame";
-                ilLtst += "\nif IL Type=1; The number of T2 frames to which each IL frame is mapped";
+                String ilLengthToolTip = "if IL Type=0; The number of TI blocks per IL frame";
+                ilLengthToolTip += "\nif IL Type=1; The number of T2 frames to which each IL frame is mapped";
 
                 SubItemILLength = new EvdariaSubItemUpDownNum(this, PlpParams.TimeIlLength, 0, 255
-                    , 47, ilLtst);
+                    , 47, ilLengthToolTip);
                 SubItemILLength.ShowControl = false;
 
                 // Frame interval starts at 1, unlike the other counters, so 0 can never be
@@ -609,12 +609,12 @@ namespace T2Controls
             {
                 // In the other profiles, 4/5 and 5/6 are the entries shown as "-", and 1/3 and 2/5
                 // become selectable.
-                object[] IXC2ExtCodes = { tPlpCodeRate.PlpCR1_2, tPlpCodeRate.PlpCR2_3, tPlpCodeRate.PlpCR3_4
+                object[] OtherCodes = { tPlpCodeRate.PlpCR1_2, tPlpCodeRate.PlpCR2_3, tPlpCodeRate.PlpCR3_4
                                             , tPlpCodeRate.PlpCR3_5, tPlpCodeRate.PlpCR1_3, tPlpCodeRate.PlpCR2_5
                                             , tPlpCodeRate.PlpCR4_5, tPlpCodeRate.PlpCR5_6 };
-                string[] SIXC2ExtCodeRates = { "1/2", "2/3", "3/4", "3/5", "1/3", "2/5", "-", "-" };
+                string[] SOtherCodeRates = { "1/2", "2/3", "3/4", "3/5", "1/3", "2/5", "-", "-" };
 
-                SubItemPlpCod.SetNewList(IXC2ExtCodes, SIXC2ExtCodeRates, this.PlpParams.CodeRate);
+                SubItemPlpCod.SetNewList(OtherCodes, SOtherCodeRates, this.PlpParams.CodeRate);
 
                 //16K and  -
                 object[] SFecTypes = { tFecType.FEC16K, tFecType.FEC64K };

@@ -15,11 +15,11 @@ namespace T2Controls
         {
             get
             {
-                object obj=null;
-                ConvertToMyType(this.TextValue, ref obj);
-                // Throws if the stored text does not convert, since obj then stays null when it is
+                object number=null;
+                ConvertToMyType(this.TextValue, ref number);
+                // Throws if the stored text does not convert, since number then stays null when it is
                 // unboxed.
-                return (Int32)obj;
+                return (Int32)number;
             }
             set
             {

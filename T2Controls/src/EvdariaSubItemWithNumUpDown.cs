@@ -166,19 +166,19 @@ namespace T2Controls
             // Handles a spinner change: the value is converted, listeners decide, and only then is
             // it stored.
             decimal val;
-            decimal obj;
+            decimal converted;
 
             val = (decimal)e.Value;
-            obj = 0;
+            converted = 0;
             e.Accepted = false;
-            if (this.ConvertToMyType(val, ref obj))
+            if (this.ConvertToMyType(val, ref converted))
             {   // allowed and converted
                 ValueChangedEventArgs argSub;
                 argSub = new ValueChangedEventArgs();
                 argSub.Accepted = false;
                 // Listeners get the converted value, while the unconverted val is what gets
                 // stored.
-                argSub.Value = obj;
+                argSub.Value = converted;
                 // inform super class
                 ValueChangedEventHandler handler = this.ValueChanged;
                 // With no handler, Accepted stays false and every change is refused.

@@ -140,21 +140,21 @@ namespace T2Controls
             // Handles an edit in the textbox: the text is converted, listeners decide whether to
             // take it, and only then is it stored.
             string val;
-            object obj = null;
+            object converted = null;
 
             val = (string)e.Value;
             // Rejected unless conversion succeeds and a listener sets Accepted on the forwarded
             // event.
             e.Accepted = false;
-            obj = null;
-            if (this.ConvertToMyType(val, ref obj))
+            converted = null;
+            if (this.ConvertToMyType(val, ref converted))
             {   // allowed and converted
                 ValueChangedEventArgs argSub;
                 argSub = new ValueChangedEventArgs();
                 argSub.Accepted = false;
                 // Listeners receive the converted value; the raw text is what is stored
                 // afterwards.
-                argSub.Value = obj;
+                argSub.Value = converted;
                 // inform super class
                 ValueChangedEventHandler handler = this.ValueChanged;
                 // If no handler is registered, Accepted stays false and every edit is refused.

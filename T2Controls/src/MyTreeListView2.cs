@@ -335,33 +335,33 @@ namespace T2Controls
       if ((tempSubItem != null) && (!IsOrphan(tempSubItem)))
       {
         int lastEntryIdx = m_CurrentSelectedSubItem.Index;
-        TreeListViewSubItem temp1 = m_CurrentSelectedSubItem;
-        int temp2 = temp1.Index;
+        TreeListViewSubItem candidate = m_CurrentSelectedSubItem;
+        int temp2 = candidate.Index;
         // Walks forward cell by cell through following rows until one has the same Index, which
         // keeps the same column. If no later row has a cell in that column, nothing moves, but
         // true is still returned so the key is consumed.
-        temp1 = GetNextSubItemOfNode(temp1.Parent, temp2 + 1, false);
+        candidate = GetNextSubItemOfNode(candidate.Parent, temp2 + 1, false);
 
-        if (temp1 != null)
+        if (candidate != null)
         {
           do
           {
-            if (temp1.Index == lastEntryIdx)
+            if (candidate.Index == lastEntryIdx)
             {
               // Found subitem in the same column
               break;
             }
             else 
             {
-              temp2 = temp1.Index;
-              temp1 = GetNextSubItemOfNode(temp1.Parent, temp2 + 1, false);
+              temp2 = candidate.Index;
+              candidate = GetNextSubItemOfNode(candidate.Parent, temp2 + 1, false);
             }
 
-          } while (temp1 != null);
+          } while (candidate != null);
 
-          if (temp1 != null)
+          if (candidate != null)
           {
-            bool retVal = OpenSubItem(temp1, !m_Timer2Running && show);
+            bool retVal = OpenSubItem(candidate, !m_Timer2Running && show);
             
             if (m_Timer2Running && show)
             {
@@ -389,32 +389,32 @@ namespace T2Controls
       if ((tempSubItem != null) && (!IsOrphan(tempSubItem)))
       {
         int lastEntryIdx = m_CurrentSelectedSubItem.Index;
-        TreeListViewSubItem temp1 = m_CurrentSelectedSubItem;
-        int temp2 = temp1.Index;
+        TreeListViewSubItem candidate = m_CurrentSelectedSubItem;
+        int temp2 = candidate.Index;
         // This mirrors BelowSubItem, walking backwards to the nearest earlier row with a cell at
         // the same Index.
-        temp1 = GetPrevSubItemOfNode(temp1.Parent, temp2 - 1, false);
+        candidate = GetPrevSubItemOfNode(candidate.Parent, temp2 - 1, false);
 
-        if (temp1 != null)
+        if (candidate != null)
         {
           do
           {
-            if (temp1.Index == lastEntryIdx)
+            if (candidate.Index == lastEntryIdx)
             {
               // Found subitem in the same column
               break;
             }
             else 
             {
-              temp2 = temp1.Index;
-              temp1 = GetPrevSubItemOfNode(temp1.Parent, temp2 - 1, false);
+              temp2 = candidate.Index;
+              candidate = GetPrevSubItemOfNode(candidate.Parent, temp2 - 1, false);
             }
 
-          } while (temp1 != null);
+          } while (candidate != null);
 
-          if (temp1 != null)
+          if (candidate != null)
           {
-            bool retVal = OpenSubItem(temp1, !m_Timer2Running && show);
+            bool retVal = OpenSubItem(candidate, !m_Timer2Running && show);
             
             if (m_Timer2Running && show)
             {

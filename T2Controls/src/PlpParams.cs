@@ -421,8 +421,8 @@ namespace T2Controls
 
                 // Indexed in step with the grid rows, so plps must hold at least as many elements
                 // as there are rows, in the same order. Extra elements are ignored.
-                T2Config.TT2PlpParams TT2PlpPars = (T2Config.TT2PlpParams)plps[i];
-                n.SetTDesign(TT2PlpPars.IssyTDesign); 
+                T2Config.TT2PlpParams plpParams = (T2Config.TT2PlpParams)plps[i];
+                n.SetTDesign(plpParams.IssyTDesign); 
             }
             treeListView1.ResumeUpdate();
         }
@@ -548,22 +548,22 @@ namespace T2Controls
             // appear.
             if (node != null && node.GetType() == typeof(EvdariaPlpNode) && (treeListView1.Nodes.Count < MaxNumPlps))
             {
-                ToolStripMenuItem menuItemAdd = new ToolStripMenuItem();
-                menuItemAdd.Text = "Insert PLP above";
-                menuItemAdd.Click += new EventHandler(OnInsertPlpAboveClick);
-                contextMenuStrip.Items.Add(menuItemAdd);
+                ToolStripMenuItem menuItemInsertAbove = new ToolStripMenuItem();
+                menuItemInsertAbove.Text = "Insert PLP above";
+                menuItemInsertAbove.Click += new EventHandler(OnInsertPlpAboveClick);
+                contextMenuStrip.Items.Add(menuItemInsertAbove);
 
-                ToolStripMenuItem menuItemInsert = new ToolStripMenuItem();
-                menuItemInsert.Text = "Insert PLP below";
-                menuItemInsert.Click += new EventHandler(OnInsertPlpBelowClick);
-                contextMenuStrip.Items.Add(menuItemInsert);
+                ToolStripMenuItem menuItemInsertBelow = new ToolStripMenuItem();
+                menuItemInsertBelow.Text = "Insert PLP below";
+                menuItemInsertBelow.Click += new EventHandler(OnInsertPlpBelowClick);
+                contextMenuStrip.Items.Add(menuItemInsertBelow);
             }
             else if (treeListView1.Nodes.Count < MaxNumPlps)
             {
-                ToolStripMenuItem menuItemInsert = new ToolStripMenuItem();
-                menuItemInsert.Text = "Add PLP";
-                menuItemInsert.Click += new EventHandler(OnAddPlpClick);
-                contextMenuStrip.Items.Add(menuItemInsert);
+                ToolStripMenuItem menuItemAdd = new ToolStripMenuItem();
+                menuItemAdd.Text = "Add PLP";
+                menuItemAdd.Click += new EventHandler(OnAddPlpClick);
+                contextMenuStrip.Items.Add(menuItemAdd);
             }
 
             // Always present, even when the list is empty. The handler asks for confirmation
@@ -920,8 +920,8 @@ namespace T2Controls
                     EvdariaConfigNode n0 = (EvdariaConfigNode)treeListView1.Nodes[j - 1];
                     // Check states are saved before the swap and written back after reinsertion,
                     // so each node keeps its own state.
-                    bool check0 = n1.Checked;
-                    bool check1 = n0.Checked;
+                    bool check1 = n1.Checked;
+                    bool check0 = n0.Checked;
                     // Rows are swapped only when strictly greater, so equal entries keep their
                     // relative order.
                     if (n0.CompareTo(n1) > 0)
@@ -932,8 +932,8 @@ namespace T2Controls
                         treeListView1.Nodes.RemoveAt(j - 1);
                         treeListView1.Nodes.Insert(j - 1, n1);
                         treeListView1.Nodes.Insert(j, n0);
-                        n1.Checked = check0;
-                        n0.Checked = check1;
+                        n1.Checked = check1;
+                        n0.Checked = check0;
                     }
                 }
             }

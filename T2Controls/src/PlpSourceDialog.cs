@@ -116,7 +116,7 @@ private void DisposeComponents () {
 							if (AnalyseTsFile(TsFile, ref svcIds, ref tsRate)) {
 								PopulateSvcSelComboBox(svcIds, SvcId);
 							} else {
-								SetNoProgsInScvSelComboBox();
+								SetNoProgsInSvcSelComboBox();
 							}
 						}
 					}
@@ -362,17 +362,17 @@ private void DisposeComponents () {
 		}
 		//////////////////////////////////////////////////////////////////////////
 		private string SequenceToString (int[] seq) {
-			string Text="";
+			string text="";
 			if (seq!=null && seq.Length>0) {
 				int i;
 				if (0<seq.Length) {
-					Text+=seq[0].ToString();
+					text+=seq[0].ToString();
 				}
 				for (i=1; i<seq.Length; i++) {
-					Text+=", "+seq[i].ToString();
+					text+=", "+seq[i].ToString();
 				}
 			}
-			return Text;
+			return text;
 		} //SequenceToString ()
 		///////////////////////////////////////////////////////////////////////////
 		private bool ParseSequence (string text, out int[] seq) {
@@ -687,7 +687,7 @@ private void DisposeComponents () {
 							TsFileRate = tsRate;
 						PopulateSvcSelComboBox(svcIds, SvcId);
 					} else {
-						SetNoProgsInScvSelComboBox();
+						SetNoProgsInSvcSelComboBox();
 					}
 				} else {
 					tbTsFile.Text = System.String.Empty;
@@ -725,7 +725,7 @@ private void DisposeComponents () {
 				if (AnalyseTsFile(TsFile, ref svcIds, ref tsRate))
 					PopulateSvcSelComboBox(svcIds, SvcId);
 				else
-					SetNoProgsInScvSelComboBox();
+					SetNoProgsInSvcSelComboBox();
 			}
 			EnableControls(rbPrbs.Checked, file && tsMode == TsMode_FullTs, file && tsMode == TsMode_DataPsTs,
 				file && tsMode == TsMode_CommonPsTs, vv && vvMode == VvMode_DataPlp, vv && vvMode == VvMode_CommonPlp,
@@ -754,7 +754,7 @@ private void DisposeComponents () {
 		// selected.
 		private void PopulateSvcSelComboBox(System.Collections.ArrayList svcIds, int selSvcId) {
 			if (svcIds.Count == 0) {
-				SetNoProgsInScvSelComboBox();
+				SetNoProgsInSvcSelComboBox();
 				return;
 			}
 			cbSvcSelPsd.Items.Clear();
@@ -768,7 +768,7 @@ private void DisposeComponents () {
 			}
 		}
 		///////////////////////////////////////////////////////////////////////////
-		private void SetNoProgsInScvSelComboBox() {
+		private void SetNoProgsInSvcSelComboBox() {
 			cbSvcSelPsd.Items.Clear();
 			m_SvcIds.Clear();
 			cbSvcSelPsd.Items.Add("No services found");
