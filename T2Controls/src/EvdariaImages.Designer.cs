@@ -47,10 +47,9 @@ namespace T2Controls
 
     private void DisposeComponents()
     {
-      IContainer container = components;
-      if (container == null)
+      if (components == null)
         return;
-      container.Dispose();
+      components.Dispose();
     }
 
     private void InitializeComponent()

@@ -165,10 +165,9 @@ namespace T2Controls
         else
         {
           // Call DoubleClicked
-          TreeListViewSubItem listViewItem = m_CurrentSelectedSubItem;
           // Cells without an editor forward Enter to the node as a double-click at this subitem's
           // position.
-          int subItemIndex = listViewItem.Parent.SubItems.IndexOf(listViewItem);
+          int subItemIndex = m_CurrentSelectedSubItem.Parent.SubItems.IndexOf(m_CurrentSelectedSubItem);
           EvdariaConfigNode node = m_CurrentSelectedSubItem.Parent as EvdariaConfigNode;
           if ((subItemIndex >= 0) && (node != null))
           {
@@ -253,8 +252,7 @@ namespace T2Controls
       if (!IsOrphan(m_CurrentSelectedSubItem))
       {
         // Call Toggle
-        TreeListViewSubItem listViewItem = m_CurrentSelectedSubItem;
-        int subItemIndex = listViewItem.Parent.SubItems.IndexOf(listViewItem);
+        int subItemIndex = m_CurrentSelectedSubItem.Parent.SubItems.IndexOf(m_CurrentSelectedSubItem);
         EvdariaConfigNode node = m_CurrentSelectedSubItem.Parent as EvdariaConfigNode;
         if ((subItemIndex >= 0) && (node != null))
         {
@@ -330,17 +328,14 @@ namespace T2Controls
 
     public bool BelowSubItem(bool show)
     {
-      TreeListViewSubItem tempSubItem = m_CurrentSelectedSubItem;
-
-      if ((tempSubItem != null) && (!IsOrphan(tempSubItem)))
+      if ((m_CurrentSelectedSubItem != null) && (!IsOrphan(m_CurrentSelectedSubItem)))
       {
         int lastEntryIdx = m_CurrentSelectedSubItem.Index;
         TreeListViewSubItem candidate = m_CurrentSelectedSubItem;
-        int temp2 = candidate.Index;
         // Walks forward cell by cell through following rows until one has the same Index, which
         // keeps the same column. If no later row has a cell in that column, nothing moves, but
         // true is still returned so the key is consumed.
-        candidate = GetNextSubItemOfNode(candidate.Parent, temp2 + 1, false);
+        candidate = GetNextSubItemOfNode(candidate.Parent, candidate.Index + 1, false);
 
         if (candidate != null)
         {
@@ -353,8 +348,7 @@ namespace T2Controls
             }
             else 
             {
-              temp2 = candidate.Index;
-              candidate = GetNextSubItemOfNode(candidate.Parent, temp2 + 1, false);
+              candidate = GetNextSubItemOfNode(candidate.Parent, candidate.Index + 1, false);
             }
 
           } while (candidate != null);
@@ -384,16 +378,13 @@ namespace T2Controls
 
     private bool AboveSubItem(bool show)
     {
-      TreeListViewSubItem tempSubItem = m_CurrentSelectedSubItem;
-
-      if ((tempSubItem != null) && (!IsOrphan(tempSubItem)))
+      if ((m_CurrentSelectedSubItem != null) && (!IsOrphan(m_CurrentSelectedSubItem)))
       {
         int lastEntryIdx = m_CurrentSelectedSubItem.Index;
         TreeListViewSubItem candidate = m_CurrentSelectedSubItem;
-        int temp2 = candidate.Index;
         // This mirrors BelowSubItem, walking backwards to the nearest earlier row with a cell at
         // the same Index.
-        candidate = GetPrevSubItemOfNode(candidate.Parent, temp2 - 1, false);
+        candidate = GetPrevSubItemOfNode(candidate.Parent, candidate.Index - 1, false);
 
         if (candidate != null)
         {
@@ -406,8 +397,7 @@ namespace T2Controls
             }
             else 
             {
-              temp2 = candidate.Index;
-              candidate = GetPrevSubItemOfNode(candidate.Parent, temp2 - 1, false);
+              candidate = GetPrevSubItemOfNode(candidate.Parent, candidate.Index - 1, false);
             }
 
           } while (candidate != null);

@@ -430,8 +430,6 @@ namespace T2Controls
         public void ResetTDesign()
         {
             treeListView1.SuspendUpdate();
-            // This list is never filled or read; every row simply gets a design value of 0.
-            ArrayList plps = new ArrayList(treeListView1.Nodes.Count);
             for (int i = 0; i < treeListView1.Nodes.Count; ++i)
             {
                 EvdariaPlpNode n = (EvdariaPlpNode)treeListView1.Nodes[i];
