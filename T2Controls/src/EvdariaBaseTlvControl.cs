@@ -360,8 +360,8 @@ namespace T2Controls
 
             // Image 1 of the Evdaria image list is used as the unchecked box and image 0 as the
             // checked box, so the list needs at least two images.
-            checkBoxStyle.UncheckedImage = images.EvdariaImageList.Images[1] as Image;
-            checkBoxStyle.CheckedImage = images.EvdariaImageList.Images[0] as Image;
+            checkBoxStyle.UncheckedImage = images.EvdariaImageList.Images[1];
+            checkBoxStyle.CheckedImage = images.EvdariaImageList.Images[0];
             checkBoxStyle.ButtonSize = new System.Drawing.Size(13, 13); 
             treeListView1.CheckBoxStyle = checkBoxStyle;
 
@@ -630,7 +630,7 @@ namespace T2Controls
                 return;
             }
 
-            TreeListViewNode current = treeListView1.SelectedNode as TreeListViewNode;
+            TreeListViewNode current = treeListView1.SelectedNode;
             EvdariaConfigNode evdariaNode = null;
 
             // test if cursor is on same row as selected item
@@ -738,7 +738,7 @@ namespace T2Controls
                     return;
                 }
 
-                TreeListViewNode current = treeListView1.SelectedNode as TreeListViewNode;
+                TreeListViewNode current = treeListView1.SelectedNode;
                 EvdariaConfigNode evdariaNode = null;
 
                 // test if cursor is on same row as selected item

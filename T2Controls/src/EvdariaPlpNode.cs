@@ -497,8 +497,8 @@ namespace T2Controls
                 SubItemTDesign.Enabled = true;
             }
 
-            SubItemIssyBufs.Number = (int)(plp.IssyBufs);
-            SubItemTDesign.Number = (int)(plp.IssyTDesign);
+            SubItemIssyBufs.Number = plp.IssyBufs;
+            SubItemTDesign.Number = plp.IssyTDesign;
             SubItemPlpMod.PlpModulation = plp.Modulation;
             SubItemNpd.CheckState = plp.Npd;
             SubItemNumBlocks.Number = plp.NumBlocks;
@@ -1144,7 +1144,7 @@ namespace T2Controls
                 ValueChangedEventArgs args = new ValueChangedEventArgs();
                 // The notification is sent even after Cancel, with Value holding the whole
                 // PlpParams object and Accepted set.
-                args.Value = (object)PlpParams;
+                args.Value = PlpParams;
                 args.Accepted = true;
                 e = args;
 

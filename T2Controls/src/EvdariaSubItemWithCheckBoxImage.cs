@@ -75,11 +75,11 @@ namespace T2Controls
             if (!m_Visible)                                 this.ImageIndex = -1;
             else
             {
-                if ((m_Enabled == false) && ((Boolean) m_Checked == true))    this.ImageIndex = 2;
+                if ((m_Enabled == false) && (m_Checked == true))              this.ImageIndex = 2;
                 else
-                    if ((m_Enabled == false) && ((Boolean) m_Checked == false))   this.ImageIndex = 3;
+                    if ((m_Enabled == false) && (m_Checked == false))             this.ImageIndex = 3;
                     else
-                        if ((Boolean) m_Checked == true)                              this.ImageIndex = 0;
+                        if (m_Checked == true)                                        this.ImageIndex = 0;
                         else                                                          this.ImageIndex = 1;
             }
         }

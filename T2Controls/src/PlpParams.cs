@@ -341,7 +341,7 @@ namespace T2Controls
                 // remaining nodes shift down after each removal.
                 do
                 {
-                    LidorSystems.IntegralUI.Lists.TreeListViewNode n = treeListView1.Nodes[0] as LidorSystems.IntegralUI.Lists.TreeListViewNode;
+                    LidorSystems.IntegralUI.Lists.TreeListViewNode n = treeListView1.Nodes[0];
                     treeListView1.Nodes.RemoveAt(0);
                     // Each node is taken out of the collection before it is disposed.
                     if (n != null)
@@ -607,7 +607,7 @@ namespace T2Controls
             {
                 if (node != null && node.GetType() == typeof(EvdariaPlpNode))
                 {
-                    RemovePlp((EvdariaPlpNode)node);
+                    RemovePlp(node);
                     RaisePlpParamsChanged();
                 }
                 // Delete is consumed even when the focused node is not a PLP row.
@@ -710,7 +710,7 @@ namespace T2Controls
                     // disposed once it is out of the collection.
                     do
                     {
-                        LidorSystems.IntegralUI.Lists.TreeListViewNode n = treeListView1.Nodes[0] as LidorSystems.IntegralUI.Lists.TreeListViewNode;
+                        LidorSystems.IntegralUI.Lists.TreeListViewNode n = treeListView1.Nodes[0];
                         treeListView1.Nodes.RemoveAt(0);
                         if (n != null)
                             n.Dispose();
@@ -733,7 +733,7 @@ namespace T2Controls
         {
             if (node != null && (node.GetType() == typeof(EvdariaPlpNode)))
             {
-                RemovePlp((EvdariaPlpNode)node);
+                RemovePlp(node);
                 RaisePlpParamsChanged();
             }
             DetermineControlsToEnable();

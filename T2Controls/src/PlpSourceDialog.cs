@@ -451,7 +451,7 @@ private void DisposeComponents () {
 					tbVvTsFile.Text = System.String.Empty;
 				}
 			} catch (System.Exception ex) {
-				System.Windows.Forms.MessageBox.Show(ex.Message.ToString(),
+				System.Windows.Forms.MessageBox.Show(ex.Message,
 					"Error",
 					System.Windows.Forms.MessageBoxButtons.OK,
 					System.Windows.Forms.MessageBoxIcon.Hand);
@@ -693,7 +693,7 @@ private void DisposeComponents () {
 					tbTsFile.Text = System.String.Empty;
 				}
 			} catch (System.Exception ex) {
-				System.Windows.Forms.MessageBox.Show(ex.Message.ToString(),
+				System.Windows.Forms.MessageBox.Show(ex.Message,
 					"Error",
 					System.Windows.Forms.MessageBoxButtons.OK,
 					System.Windows.Forms.MessageBoxIcon.Hand);
