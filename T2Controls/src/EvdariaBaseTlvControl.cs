@@ -360,8 +360,8 @@ namespace T2Controls
 
             // Image 1 of the Evdaria image list is used as the unchecked box and image 0 as the
             // checked box, so the list needs at least two images.
-            checkBoxStyle.UncheckedImage = images.EvdariaImageList.Images[1];
-            checkBoxStyle.CheckedImage = images.EvdariaImageList.Images[0];
+            checkBoxStyle.UncheckedImage = images.EvdariaImageList.Images[EvdariaImages.UnCheckedIdx];
+            checkBoxStyle.CheckedImage = images.EvdariaImageList.Images[EvdariaImages.CheckedIdx];
             checkBoxStyle.ButtonSize = new System.Drawing.Size(13, 13); 
             treeListView1.CheckBoxStyle = checkBoxStyle;
 

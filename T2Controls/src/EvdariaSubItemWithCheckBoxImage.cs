@@ -75,12 +75,12 @@ namespace T2Controls
             if (!m_Visible)                                 this.ImageIndex = -1;
             else
             {
-                if ((m_Enabled == false) && (m_Checked == true))              this.ImageIndex = 2;
+                if ((m_Enabled == false) && (m_Checked == true))              this.ImageIndex = EvdariaImages.CheckedDisabledIdx;
                 else
-                    if ((m_Enabled == false) && (m_Checked == false))             this.ImageIndex = 3;
+                    if ((m_Enabled == false) && (m_Checked == false))             this.ImageIndex = EvdariaImages.UnCheckedDisabledIdx;
                     else
-                        if (m_Checked == true)                                        this.ImageIndex = 0;
-                        else                                                          this.ImageIndex = 1;
+                        if (m_Checked == true)                                        this.ImageIndex = EvdariaImages.CheckedIdx;
+                        else                                                          this.ImageIndex = EvdariaImages.UnCheckedIdx;
             }
         }
         #endregion

@@ -64,8 +64,8 @@ private void DisposeComponents () {
 			PreventRecursion=true;
 			rbPrbs.Checked=true;
 			EnableControls(true, false,false,false, false,false,false,false);
-			cbTsMode.SelectedIndex=0;
-			cbVvModelMode.SelectedIndex=0;
+			cbTsMode.SelectedIndex=TsMode_FullTs;
+			cbVvModelMode.SelectedIndex=VvMode_DataPlp;
 			PreventRecursion=false;
 			m_SvcIds=new System.Collections.ArrayList();
 		}
@@ -97,7 +97,7 @@ private void DisposeComponents () {
 					PlpTsRate=((T2Config.TPlpInFile)plpSource).PlpTsRate;
 					TsFileRate=((T2Config.TPlpInFile)plpSource).TsFileRate;
 					fileSel=true;
-					cbTsMode.SelectedIndex = 0; // Complete Ts
+					cbTsMode.SelectedIndex = TsMode_FullTs; // Complete Ts
 				} else if (plpSource.GetType()==typeof(T2Config.TPlpPsInFile)) {
 					TsFile=((T2Config.TPlpPsInFile)plpSource).TsFile;
 					PlpTsRate=((T2Config.TPlpPsInFile)plpSource).PlpTsRate;
@@ -106,10 +106,10 @@ private void DisposeComponents () {
 					this.NewTsId = ((T2Config.TPlpPsInFile)plpSource).NewTsId;
 					if (this.SvcId < 0 && this.NewTsId < 0) {
 						pscSel = true;
-						cbTsMode.SelectedIndex = 2; // Common Data Only
+						cbTsMode.SelectedIndex = TsMode_CommonPsTs; // Common Data Only
 					} else {
 						psdSel = true;
-						cbTsMode.SelectedIndex = 1; // Partial Ts Data Extraction
+						cbTsMode.SelectedIndex = TsMode_DataPsTs; // Partial Ts Data Extraction
 						{
 							System.Collections.ArrayList svcIds = null;
 							int tsRate = 0;
@@ -131,24 +131,24 @@ private void DisposeComponents () {
 					VvTsFile = ((T2Config.TPlpVvModel)plpSource).TsFile;
 					VvTsFileRate = ((T2Config.TPlpVvModel)plpSource).TsFileRate;
 					if (((T2Config.TPlpVvModel)plpSource).ComSlotItv < 0) {	// Data PLP
-						cbVvModelMode.SelectedIndex = 0;
+						cbVvModelMode.SelectedIndex = VvMode_DataPlp;
 						RunLengths = ((T2Config.TPlpVvModel)plpSource).RunLengths;
 						vvSelData = true;
 					} else if (((T2Config.TPlpVvModel)plpSource).PlpIdInCommonPlp < 0) { // Common PLP
-						cbVvModelMode.SelectedIndex = 1;
+						cbVvModelMode.SelectedIndex = VvMode_CommonPlp;
 						NumRepetitions = ((T2Config.TPlpVvModel)plpSource).NumRepetitions;
 						ComSlotItv = ((T2Config.TPlpVvModel)plpSource).ComSlotItv;
 						NumEitPackets = ((T2Config.TPlpVvModel)plpSource).NumEitPackets;
 						vvSelCommon = true;
 					} else {																// Common PLP with Data Stream
 						if (((T2Config.TPlpVvModel)plpSource).TsFile == "") {				// PRBS
-							cbVvModelMode.SelectedIndex = 2;
+							cbVvModelMode.SelectedIndex = VvMode_DataPlpInCommonPlp;
 							NumRepetitions = ((T2Config.TPlpVvModel)plpSource).NumRepetitions;
 							ComSlotItv = ((T2Config.TPlpVvModel)plpSource).ComSlotItv;
 							PlpIdInCommonPlp = ((T2Config.TPlpVvModel)plpSource).PlpIdInCommonPlp;
 							vvSelDinC = true;
 						} else {															// TS-File
-							cbVvModelMode.SelectedIndex = 3;
+							cbVvModelMode.SelectedIndex = VvMode_TsFileInCommonPlp;
 							NumRepetitions = ((T2Config.TPlpVvModel)plpSource).NumRepetitions;
 							ComSlotItv = ((T2Config.TPlpVvModel)plpSource).ComSlotItv;
 							PlpIdInCommonPlp = ((T2Config.TPlpVvModel)plpSource).PlpIdInCommonPlp;
@@ -173,16 +173,16 @@ private void DisposeComponents () {
 			PreventRecursion=true;
 			try {
 				if (rbFile.Checked) {
-					if (cbTsMode.SelectedIndex == 0) { // Complete Ts
+					if (cbTsMode.SelectedIndex == TsMode_FullTs) { // Complete Ts
 						return new T2Config.TPlpInFile(
 							TsFile,
 							TsFileRate,
 							PlpTsRate);
-					} else if (cbTsMode.SelectedIndex == 1) { // Partial Ts Data Extraction
+					} else if (cbTsMode.SelectedIndex == TsMode_DataPsTs) { // Partial Ts Data Extraction
 						return new T2Config.TPlpPsInFile(
 							TsFile, TsFileRate,
 							this.SvcId, this.NewTsId,PlpTsRate);
-					} else if (cbTsMode.SelectedIndex == 2) { // Partial Ts Common Extraction
+					} else if (cbTsMode.SelectedIndex == TsMode_CommonPsTs) { // Partial Ts Common Extraction
 						return new T2Config.TPlpPsInFile(
 							TsFile, TsFileRate,
 							-1, -1,PlpTsRate);
@@ -196,7 +196,7 @@ private void DisposeComponents () {
 						return new T2Config.TPlpInPrbs(Pid,NpdP, NpdQ, 0);
 					}
 				} else if (rbVvModel.Checked) {
-					if (cbVvModelMode.SelectedIndex == 3) {
+					if (cbVvModelMode.SelectedIndex == VvMode_TsFileInCommonPlp) {
 						return new T2Config.TPlpVvModel(RunLengths, NumRepetitions, ComSlotItv, NumEitPackets, PlpIdInCommonPlp, 
 							PlpTsRate, VvTsFile, VvTsFileRate);
 					} else {
@@ -555,7 +555,7 @@ private void DisposeComponents () {
 			} else if (value>214000000) {
 				errorProvider1.SetError(tbPlpTsRate,"must be <= 214 Mb/s");
 				return;
-          } else if (rbFile.Checked && cbTsMode.SelectedIndex == 1) { // Partial Ts Data Ext... SelectedIndex == 1
+          } else if (rbFile.Checked && cbTsMode.SelectedIndex == TsMode_DataPsTs) { // Partial Ts Data Extraction
 				if (this.SvcId < 0) {
 					errorProvider1.SetError(cbSvcSelPsd, "No service selected");
 					return;
@@ -600,10 +600,10 @@ private void DisposeComponents () {
 					return;
 				}
 			} else if (rbVvModel.Checked) {
-				bool bDataPlp = (cbVvModelMode.SelectedIndex == 0);
-				bool bCommonPlp = (cbVvModelMode.SelectedIndex == 1);
-				bool bDinC = (cbVvModelMode.SelectedIndex == 2);
-				bool bTsinC = (cbVvModelMode.SelectedIndex == 3);
+				bool bDataPlp = (cbVvModelMode.SelectedIndex == VvMode_DataPlp);
+				bool bCommonPlp = (cbVvModelMode.SelectedIndex == VvMode_CommonPlp);
+				bool bDinC = (cbVvModelMode.SelectedIndex == VvMode_DataPlpInCommonPlp);
+				bool bTsinC = (cbVvModelMode.SelectedIndex == VvMode_TsFileInCommonPlp);
 
 				int [] seq=null;
 				if (bDataPlp && !ParseSequence(tbRunLengths.Text, out seq)) {
