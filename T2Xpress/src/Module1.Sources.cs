@@ -97,8 +97,8 @@ internal partial class Module1
         PckTime* outTime = (PckTime*)((ulong)self + 2536520uL);
         PckTimeReset(fileTime);
         PckTimeReset(outTime);
-        *(long*)((ulong)fileTime + 8uL) = 0L;
-        *(long*)((ulong)outTime + 8uL) = 0L;
+        fileTime->m_Increment = 0L;
+        outTime->m_Increment = 0L;
         if (InRate > 0 && RmxRate > 0)
         {
             PckTimeSetRate(fileTime, InRate);
@@ -157,7 +157,7 @@ internal partial class Module1
                     // A file faster than the PLP gets no credit for the packets it could not send.
                     if (!PckTimeIsAtOrAfter(fileTime, outTime))
                     {
-                        *(long*)fileTime = *(long*)outTime;
+                        fileTime->m_Now = outTime->m_Now;
                     }
                 }
                 else if (Unpaced)

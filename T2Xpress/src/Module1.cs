@@ -51,23 +51,23 @@ internal partial class Module1
 
     internal static unsafe void PckTimeReset(PckTime* self)
     {
-        *(long*)self = 0L;
+        self->m_Now = 0L;
     }
 
     internal static unsafe void PckTimeAdvance(PckTime* self)
     {
-        *(long*)self += *(long*)((ulong)self + 8uL);
+        self->m_Now += self->m_Increment;
     }
 
     internal static unsafe void PckTimeSetRate(PckTime* self, int Rate)
     {
-        *(long*)((ulong)self + 8uL) = (long)(6.459630813184E+18 / (double)Rate);
+        self->m_Increment = (long)(6.459630813184E+18 / Rate);
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool PckTimeIsAtOrAfter(PckTime* self, PckTime* Rhs)
     {
-        return *(long*)self - *(long*)Rhs >= 0L;
+        return self->m_Now - Rhs->m_Now >= 0L;
     }
 
     internal static unsafe long PckTimeDiff(PckTime* self, PckTime* Rhs)
