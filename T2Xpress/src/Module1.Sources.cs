@@ -22,25 +22,25 @@ internal partial class Module1
 
     internal static unsafe void TsGeneratorClose(TsGenerator* self)
     {
-        DtVvModelGen* vvModelGen = *(DtVvModelGen**)self;
+        DtVvModelGen* vvModelGen = self->m_pVvModelGen;
         if (vvModelGen != null)
         {
             VvModelGenFreeBuffers(vvModelGen);
             delete(vvModelGen);
         }
-        DtO151Gen* o151Gen = *(DtO151Gen**)((ulong)self + 8uL);
+        DtO151Gen* o151Gen = self->m_pO151Gen;
         if (o151Gen != null)
         {
             O151GenDestroy(o151Gen);
             delete(o151Gen);
         }
-        DtFileRmx* fileRmx = *(DtFileRmx**)((ulong)self + 16uL);
+        DtFileRmx* fileRmx = self->m_pFileRmx;
         if (fileRmx != null)
         {
             FileRmxDestroy(fileRmx);
             delete(fileRmx);
         }
-        DtVvModelTsFile* tsFile = *(DtVvModelTsFile**)((ulong)self + 24uL);
+        DtVvModelTsFile* tsFile = self->m_pVvModelTsFile;
         if (tsFile != null)
         {
             VvModelTsFileClose(tsFile);

@@ -454,10 +454,10 @@ internal partial class Module1
 
     internal static unsafe TsGenerator* TsGeneratorCreate(TsGenerator* self)
     {
-        *(long*)self = 0;
-        *(long*)((ulong)self + 8uL) = 0;
-        *(long*)((ulong)self + 16uL) = 0;
-        *(long*)((ulong)self + 24uL) = 0;
+        self->m_pVvModelGen = null;
+        self->m_pO151Gen = null;
+        self->m_pFileRmx = null;
+        self->m_pVvModelTsFile = null;
         return self;
     }
 
@@ -468,25 +468,25 @@ internal partial class Module1
 
     internal static unsafe int TsGeneratorRead(TsGenerator* self, byte* pBuffer, int MaxLength)
     {
-        ulong vvModelGen = *(ulong*)self;
-        if (vvModelGen != 0u)
+        DtVvModelGen* vvModelGen = self->m_pVvModelGen;
+        if (vvModelGen != null)
         {
-            return VvModelGenGetPackets((DtVvModelGen*)vvModelGen, pBuffer, MaxLength);
+            return VvModelGenGetPackets(vvModelGen, pBuffer, MaxLength);
         }
-        ulong o151Gen = *(ulong*)((ulong)self + 8uL);
-        if (o151Gen != 0u)
+        DtO151Gen* o151Gen = self->m_pO151Gen;
+        if (o151Gen != null)
         {
-            return O151GenGetPackets((DtO151Gen*)o151Gen, pBuffer, MaxLength);
+            return O151GenGetPackets(o151Gen, pBuffer, MaxLength);
         }
-        ulong fileRmx = *(ulong*)((ulong)self + 16uL);
-        if (fileRmx != 0u)
+        DtFileRmx* fileRmx = self->m_pFileRmx;
+        if (fileRmx != null)
         {
-            return FileRmxPartialStream((DtFileRmx*)fileRmx, pBuffer, FileRmxGetPackets((DtFileRmx*)fileRmx, pBuffer, MaxLength, false));
+            return FileRmxPartialStream(fileRmx, pBuffer, FileRmxGetPackets(fileRmx, pBuffer, MaxLength, false));
         }
-        ulong vvModelTsFile = *(ulong*)((ulong)self + 24uL);
-        if (vvModelTsFile != 0u)
+        DtVvModelTsFile* vvModelTsFile = self->m_pVvModelTsFile;
+        if (vvModelTsFile != null)
         {
-            return VvModelTsFileGetPackets((DtVvModelTsFile*)vvModelTsFile, pBuffer, MaxLength);
+            return VvModelTsFileGetPackets(vvModelTsFile, pBuffer, MaxLength);
         }
         return 0;
     }
@@ -521,7 +521,7 @@ internal partial class Module1
                 delete(memory);
             }
         }
-        *(long*)((ulong)self + 16uL) = (long)fileRmx;
+        self->m_pFileRmx = fileRmx;
         FileRmxOpen(fileRmx, Filename, InRate, RmxRate);
     }
 
@@ -550,7 +550,7 @@ internal partial class Module1
                 delete(memory);
             }
         }
-        *(long*)((ulong)self + 24uL) = (long)tsFile;
+        self->m_pVvModelTsFile = tsFile;
         VvModelTsFileOpen(tsFile, plpId, firstPlpId, numDataPlps, commonSlotIntv, numChapters, plpInCommonPlp, numRepsTable, runLengthsTable, Filename, InRate, RmxRate, dataPlpOnlyPids);
     }
 
@@ -610,7 +610,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool TsGeneratorIsActive(TsGenerator* self)
     {
-        return *(long*)self != 0 || *(long*)((ulong)self + 8uL) != 0 || *(long*)((ulong)self + 16uL) != 0 || *(long*)((ulong)self + 24uL) != 0;
+        return self->m_pVvModelGen != null || self->m_pO151Gen != null || self->m_pFileRmx != null || self->m_pVvModelTsFile != null;
     }
 
     internal static unsafe FifoSource* FifoSourceCreate(FifoSource* self)
