@@ -154,27 +154,27 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void TpWriterWrite(TpWriter* self, int TpIdx, int StreamIdx, void* Buffer, int Length, int Format, float Mult, int IsNewFrame)
     {
-        TestPointInfo* info = *(TestPointInfo**)self;
-        while (info != null && (*(int*)info != TpIdx || *(int*)((ulong)info + 4uL) != StreamIdx))
+        TestPointInfo* info = self->m_pFirst;
+        while (info != null && (info->m_TpIdx != TpIdx || info->m_StreamIdx != StreamIdx))
         {
-            info = *(TestPointInfo**)((ulong)info + 24uL);
+            info = info->m_pNext;
         }
         if (info == null)
         {
             info = TpWriterOpenFile(self, TpIdx, StreamIdx);
         }
-        _iobuf* file = *(_iobuf**)((ulong)info + 8uL);
-        sbyte* text = *(sbyte**)((ulong)self + 24uL);
+        _iobuf* file = info->m_pFile;
+        sbyte* text = self->m_pText;
         if (text == null)
         {
             text = (sbyte*)NewArray(65536u);
-            *(long*)((ulong)self + 24uL) = (long)text;
+            self->m_pText = text;
         }
         int pos = 0;
         if (IsNewFrame != 0)
         {
-            *(int*)((ulong)info + 20uL) += 1;
-            pos = TpWriterAppend(text, pos, "# frame " + *(int*)((ulong)info + 20uL) + "\n");
+            info->m_NumFrames += 1;
+            pos = TpWriterAppend(text, pos, "# frame " + info->m_NumFrames + "\n");
         }
         for (int i = 0; i < Length; i++)
         {
@@ -202,7 +202,7 @@ internal partial class Module1
             pos = TpWriterAppend(text, pos, line + "\n");
         }
         T2EncodeWriteFile(null, (byte*)text, pos, file);
-        *(int*)((ulong)info + 16uL) += Length;
+        info->m_NumValues += Length;
     }
 
     private static unsafe int TpWriterAppend(sbyte* text, int pos, string s)
@@ -216,11 +216,11 @@ internal partial class Module1
 
     private static unsafe TestPointInfo* TpWriterOpenFile(TpWriter* self, int TpIdx, int StreamIdx)
     {
-        sbyte* fileName = *(sbyte**)((ulong)self + 16uL);
+        sbyte* fileName = self->m_pFileName;
         if (fileName == null)
         {
             fileName = (sbyte*)NewArray(32u);
-            *(long*)((ulong)self + 16uL) = (long)fileName;
+            self->m_pFileName = fileName;
         }
         string name = "TP" + TpIdx.ToString("00", CultureInfo.InvariantCulture) + "_" + StreamIdx.ToString(CultureInfo.InvariantCulture) + ".txt";
         fileName[TpWriterAppend(fileName, 0, name)] = 0;
@@ -230,13 +230,13 @@ internal partial class Module1
             throw new ApplicationException("Cannot open file " + name + ".");
         }
         TestPointInfo* info = (TestPointInfo*)@new(32u);
-        *(int*)info = TpIdx;
-        *(int*)((ulong)info + 4uL) = StreamIdx;
-        *(long*)((ulong)info + 8uL) = (long)file;
-        *(int*)((ulong)info + 16uL) = 0;
-        *(int*)((ulong)info + 20uL) = 0;
-        *(long*)((ulong)info + 24uL) = *(long*)self;
-        *(long*)self = (long)info;
+        info->m_TpIdx = TpIdx;
+        info->m_StreamIdx = StreamIdx;
+        info->m_pFile = file;
+        info->m_NumValues = 0;
+        info->m_NumFrames = 0;
+        info->m_pNext = self->m_pFirst;
+        self->m_pFirst = info;
         return info;
     }
 }

@@ -1126,9 +1126,9 @@ internal partial class Module1
 
     internal static unsafe TpWriter* TpWriterCreate(TpWriter* self)
     {
-        *(long*)self = 0;
-        *(long*)((ulong)self + 16uL) = 0;
-        *(long*)((ulong)self + 24uL) = 0;
+        self->m_pFirst = null;
+        self->m_pFileName = null;
+        self->m_pText = null;
         return self;
     }
 
@@ -1139,36 +1139,36 @@ internal partial class Module1
 
     internal static unsafe void TpWriterClose(TpWriter* self)
     {
-        ulong buffer1 = *(ulong*)((ulong)self + 16uL);
-        if (buffer1 != 0u)
+        sbyte* fileName = self->m_pFileName;
+        if (fileName != null)
         {
-            DeleteArray((void*)buffer1);
+            DeleteArray(fileName);
         }
-        *(long*)((ulong)self + 16uL) = 0;
-        ulong buffer2 = *(ulong*)((ulong)self + 24uL);
-        if (buffer2 != 0u)
+        self->m_pFileName = null;
+        sbyte* text = self->m_pText;
+        if (text != null)
         {
-            DeleteArray((void*)buffer2);
+            DeleteArray(text);
         }
-        *(long*)((ulong)self + 24uL) = 0;
-        TestPointInfo* info = *(TestPointInfo**)self;
+        self->m_pText = null;
+        TestPointInfo* info = self->m_pFirst;
         if (info != null)
         {
             TestPointInfo* next;
             do
             {
-                next = *(TestPointInfo**)((ulong)info + 24uL);
-                ulong file = *(ulong*)((ulong)info + 8uL);
-                if (file != 0u)
+                next = info->m_pNext;
+                _iobuf* file = info->m_pFile;
+                if (file != null)
                 {
-                    fclose((_iobuf*)file);
+                    fclose(file);
                 }
                 delete(info, 32u);
                 info = next;
             }
             while (next != null);
         }
-        *(long*)self = 0;
+        self->m_pFirst = null;
     }
 
     internal static unsafe void TestPointCallback(void* pOpaque, int TpIdx, int StreamIdx, void* Buffer, int Length, int Format, float Mult, int IsNewFrame)
