@@ -266,9 +266,9 @@ internal partial class Module1
     internal static unsafe void O151PckGenInit(DtO151PckGen* self, int pid, int s)
     {
         O151PckGenInitTable(self);
-        *(int*)self = (int)O151PckGenSeedToRegister(self, (uint)(~s & 8388607));
-        *(int*)((ulong)self + 4uL) = pid;
-        *(int*)((ulong)self + 8uL) = 0;
+        self->m_Register = (int)O151PckGenSeedToRegister(self, (uint)(~s & 8388607));
+        self->m_Pid = pid;
+        self->m_Cc = 0;
     }
 
     internal static unsafe void O151PckGenSetRegister(DtO151PckGen* self, uint reg)
@@ -279,17 +279,17 @@ internal partial class Module1
     internal static unsafe void O151PckGenNextPacket(DtO151PckGen* self, byte* pData)
     {
         *pData = 71;
-        *(sbyte*)((ulong)pData + 1uL) = (sbyte)(*(int*)((ulong)self + 4uL) >> 8);
-        *(sbyte*)((ulong)pData + 2uL) = (sbyte)(*(int*)((ulong)self + 4uL));
-        *(sbyte*)((ulong)pData + 3uL) = (sbyte)((byte)(*(int*)((ulong)self + 8uL) | 16));
-        *(int*)((ulong)self + 8uL) = ((*(int*)((ulong)self + 8uL) + 1) & 15);
+        *(sbyte*)((ulong)pData + 1uL) = (sbyte)(self->m_Pid >> 8);
+        *(sbyte*)((ulong)pData + 2uL) = (sbyte)self->m_Pid;
+        *(sbyte*)((ulong)pData + 3uL) = (sbyte)(self->m_Cc | 16);
+        self->m_Cc = ((self->m_Cc + 1) & 15);
         int i = 0;
         byte* payload = (byte*)((ulong)pData + 4uL);
         do
         {
-            uint reg = (uint)(*(int*)self);
+            uint reg = (uint)self->m_Register;
             int index = (int)(reg >> 15) & 255;
-            *(int*)self = (int)(*(ushort*)((ulong)self + (ulong)((long)index * 2L) + 12uL)) ^ (int)(reg << 8);
+            self->m_Register = self->m_Table[index] ^ (int)(reg << 8);
             *(sbyte*)((ulong)payload + (ulong)((long)i)) = (sbyte)(~(byte)index);
             i++;
         }
@@ -299,7 +299,7 @@ internal partial class Module1
     internal static unsafe void O151PckGenInitTable(DtO151PckGen* self)
     {
         int i = 0;
-        short* table = (short*)((ulong)self + 12uL);
+        short* table = (short*)self->m_Table;
         do
         {
             uint value = (uint)i << 23;
@@ -370,13 +370,13 @@ internal partial class Module1
 
     internal static unsafe void O151GenInit(DtO151Gen* self, int pid, int plpnum, int p, int q)
     {
-        DtO151PckGen* pckGen = (DtO151PckGen* )((ulong)self + 2454540uL);
+        DtO151PckGen* pckGen = (DtO151PckGen*)((ulong)self + 2454540uL);
         O151PckGenInitTable(pckGen);
         uint seed = (uint)(~plpnum & 8388607);
-        *(int*)pckGen = (int)O151PckGenSeedToRegister(pckGen, seed);
-        *(int*)((ulong)pckGen + 4uL) = pid;
-        *(int*)((ulong)pckGen + 8uL) = 0;
-        *(int*)((ulong)self + 2454540uL) = (int)O151PckGenSeedToRegister((DtO151PckGen*)((ulong)self + 2454540uL), seed);
+        pckGen->m_Register = (int)O151PckGenSeedToRegister(pckGen, seed);
+        pckGen->m_Pid = pid;
+        pckGen->m_Cc = 0;
+        pckGen->m_Register = (int)O151PckGenSeedToRegister(pckGen, seed);
         *(int*)((ulong)self + 2455064uL) = 0;
         *(int*)((ulong)self + 2455068uL) = 0;
         *(int*)((ulong)self + 2455072uL) = q;
