@@ -24,7 +24,7 @@ internal partial class Module1
         cmPars->m_EnableAwgn = 0;
         cmPars->m_EnablePaths = 0;
         cmPars->m_Snr = 0.0;
-        if ((object)csimPars == null)
+        if (csimPars == null)
         {
             return;
         }

@@ -77,7 +77,7 @@ internal partial class Module1
 
     internal static unsafe int TpGetPid(byte* pTp)
     {
-        return (int)(*(byte*)((ulong)pTp + 1uL) & 31) * 256 + (int)(*(byte*)((ulong)pTp + 2uL));
+        return (*(byte*)((ulong)pTp + 1uL) & 31) * 256 + *(byte*)((ulong)pTp + 2uL);
     }
 
     internal static unsafe int TpGetCc(byte* pTp)
@@ -219,7 +219,7 @@ internal partial class Module1
             do
             {
                 byte* packet = pBuffer + index * *(int*)((ulong)self + 2454572uL);
-                int pid = (int)(*(byte*)((ulong)packet + 1uL) & 31) * 256 + (int)(*(byte*)((ulong)packet + 2uL));
+                int pid = (*(byte*)((ulong)packet + 1uL) & 31) * 256 + *(byte*)((ulong)packet + 2uL);
                 int cc = *(byte*)((ulong)packet + 3uL) & 15;
                 if (*(byte*)((ulong)self + (ulong)pid + 2454581uL) != 0)
                 {
@@ -290,7 +290,7 @@ internal partial class Module1
             uint reg = (uint)self->m_Register;
             int index = (int)(reg >> 15) & 255;
             self->m_Register = self->m_Table[index] ^ (int)(reg << 8);
-            *(sbyte*)((ulong)payload + (ulong)((long)i)) = (sbyte)(~(byte)index);
+            *(sbyte*)((ulong)payload + (ulong)i) = (sbyte)(~(byte)index);
             i++;
         }
         while (i < 184);
@@ -665,12 +665,12 @@ internal partial class Module1
                         if ((channel & 1) == 0)
                         {
                             T2EncodeInitChannelModel(self, csimPars1, cmPars, freq);
-                            *(sbyte*)((ulong)self + (ulong)((long)channel) + 273732uL) = (sbyte)(((object)csimPars1 != null && csimPars1.Enabled) ? 1 : 0);
+                            *(sbyte*)((ulong)self + (ulong)channel + 273732uL) = (sbyte)((csimPars1 != null && csimPars1.Enabled) ? 1 : 0);
                         }
                         else
                         {
                             T2EncodeInitChannelModel(self, csimPars2, cmPars, freq);
-                            *(sbyte*)((ulong)self + (ulong)((long)channel) + 273732uL) = (sbyte)(((object)csimPars2 != null && csimPars2.Enabled) ? 1 : 0);
+                            *(sbyte*)((ulong)self + (ulong)channel + 273732uL) = (sbyte)((csimPars2 != null && csimPars2.Enabled) ? 1 : 0);
                         }
                         break;
                     }
@@ -678,7 +678,7 @@ internal partial class Module1
                     {
                         int freq = t2Pars.RfChanFreqs[channel];
                         T2EncodeInitChannelModel(self, csimPars1, cmPars, freq);
-                        *(sbyte*)((ulong)self + (ulong)((long)channel) + 273732uL) = (sbyte)(((object)csimPars1 != null && csimPars1.Enabled) ? 1 : 0);
+                        *(sbyte*)((ulong)self + (ulong)channel + 273732uL) = (sbyte)((csimPars1 != null && csimPars1.Enabled) ? 1 : 0);
                         break;
                     }
                 }
@@ -726,7 +726,7 @@ internal partial class Module1
                     bytesPerSample = 0;
                     break;
             }
-            long numBytes = (long)iqOutp.NumSuperFrames * (long)bytesPerSample * tsf;
+            long numBytes = (long)iqOutp.NumSuperFrames * bytesPerSample * tsf;
             *(long*)((ulong)self + 274280uL) = numBytes;
             *(long*)((ulong)self + 274272uL) = numBytes;
             return;
@@ -780,7 +780,7 @@ internal partial class Module1
                 pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
                 *pHexIqSample = 120;
                 pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
-                sbyte nibble = (sbyte)((int)iValue >> 12 & 15);
+                sbyte nibble = (sbyte)(iValue >> 12 & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
@@ -791,7 +791,7 @@ internal partial class Module1
                     *pHexIqSample = (sbyte)(nibble + 48);
                     pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
                 }
-                nibble = (sbyte)((int)iValue >> 8 & 15);
+                nibble = (sbyte)(iValue >> 8 & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
@@ -802,7 +802,7 @@ internal partial class Module1
                     *pHexIqSample = (sbyte)(nibble + 48);
                     pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
                 }
-                nibble = (sbyte)((int)iValue >> 4 & 15);
+                nibble = (sbyte)(iValue >> 4 & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
@@ -813,7 +813,7 @@ internal partial class Module1
                     *pHexIqSample = (sbyte)(nibble + 48);
                     pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
                 }
-                nibble = (sbyte)((int)iValue & 15);
+                nibble = (sbyte)(iValue & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
@@ -830,7 +830,7 @@ internal partial class Module1
                 pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
                 *pHexIqSample = 120;
                 pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
-                nibble = (sbyte)((int)qValue >> 12 & 15);
+                nibble = (sbyte)(qValue >> 12 & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
@@ -841,7 +841,7 @@ internal partial class Module1
                     *pHexIqSample = (sbyte)(nibble + 48);
                     pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
                 }
-                nibble = (sbyte)((int)qValue >> 8 & 15);
+                nibble = (sbyte)(qValue >> 8 & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
@@ -852,7 +852,7 @@ internal partial class Module1
                     *pHexIqSample = (sbyte)(nibble + 48);
                     pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
                 }
-                nibble = (sbyte)((int)qValue >> 4 & 15);
+                nibble = (sbyte)(qValue >> 4 & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
@@ -863,7 +863,7 @@ internal partial class Module1
                     *pHexIqSample = (sbyte)(nibble + 48);
                     pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
                 }
-                nibble = (sbyte)((int)qValue & 15);
+                nibble = (sbyte)(qValue & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
@@ -884,7 +884,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool VirtualOutCallback(void* pOpaque, DtVirtualOutData* pVirtOut)
     {
-        int dataType = *(int*)pVirtOut;
+        int dataType = pVirtOut->m_DataType;
         if (dataType == 0)
         {
             T2EncodeWriteIqData((T2Encode*)pOpaque, pVirtOut->m_IqBuffers, pVirtOut->m_IqNumBytes, pVirtOut->m_IqNumChannels);
@@ -913,7 +913,7 @@ internal partial class Module1
             {
                 NumBytes = (int)remaining;
             }
-            *(long*)((ulong)self + 274272uL) = remaining - (long)NumBytes;
+            *(long*)((ulong)self + 274272uL) = remaining - NumBytes;
         }
         if (NumBytes == 0)
         {
@@ -949,7 +949,7 @@ internal partial class Module1
                         }
                     }
                 }
-                *(long*)((ulong)output + 4uL) += (long)NumBytes;
+                *(long*)((ulong)output + 4uL) += NumBytes;
                 channel++;
                 output = (byte*)((ulong)output + 24uL);
                 if (channel >= NumChannels)
@@ -1011,7 +1011,7 @@ internal partial class Module1
         pos++;
         if (iqFormat != tIqFormat.T2MiTs)
         {
-            fileName[pos] = (sbyte)((sbyte)chanNr + 48);
+            fileName[pos] = (sbyte)(chanNr + 48);
             pos++;
         }
         else
@@ -1022,7 +1022,7 @@ internal partial class Module1
             {
                 fileName[pos] = 95;
                 pos++;
-                fileName[pos] = (sbyte)((sbyte)numRfs + 47);
+                fileName[pos] = (sbyte)(numRfs + 47);
                 pos++;
             }
         }
