@@ -263,10 +263,10 @@ internal partial class Module1
         return (int)((long)dest - (long)pBuffer);
     }
 
-    internal static unsafe void O151PckGenInit(DtO151PckGen* self, int pid, int s)
+    internal static unsafe void O151PckGenInit(DtO151PckGen* self, int pid, int plpnum)
     {
         O151PckGenInitTable(self);
-        self->m_Register = (int)O151PckGenSeedToRegister(self, (uint)(~s & 8388607));
+        self->m_Register = (int)O151PckGenSeedToRegister(self, (uint)(~plpnum & 8388607));
         self->m_Pid = pid;
         self->m_Cc = 0;
     }
@@ -401,16 +401,16 @@ internal partial class Module1
 
     internal static unsafe void VvModelGenFreeBuffers(DtVvModelGen* self)
     {
-        ulong buffer1 = *(ulong*)((ulong)self + 2455128uL);
-        if (buffer1 != 0u)
+        ulong numReps = *(ulong*)((ulong)self + 2455128uL);
+        if (numReps != 0u)
         {
-            DeleteArray((void*)buffer1);
+            DeleteArray((void*)numReps);
             *(long*)((ulong)self + 2455128uL) = 0;
         }
-        ulong buffer2 = *(ulong*)((ulong)self + 2455136uL);
-        if (buffer2 != 0u)
+        ulong runLengths = *(ulong*)((ulong)self + 2455136uL);
+        if (runLengths != 0u)
         {
-            DeleteArray((void*)buffer2);
+            DeleteArray((void*)runLengths);
             *(long*)((ulong)self + 2455136uL) = 0;
         }
     }
@@ -432,16 +432,16 @@ internal partial class Module1
 
     internal static unsafe void VvModelTsFileClose(DtVvModelTsFile* self)
     {
-        ulong buffer1 = *(ulong*)((ulong)self + 5192328uL);
-        if (buffer1 != 0u)
+        ulong numReps = *(ulong*)((ulong)self + 5192328uL);
+        if (numReps != 0u)
         {
-            DeleteArray((void*)buffer1);
+            DeleteArray((void*)numReps);
             *(long*)((ulong)self + 5192328uL) = 0;
         }
-        ulong buffer2 = *(ulong*)((ulong)self + 5192336uL);
-        if (buffer2 != 0u)
+        ulong runLengths = *(ulong*)((ulong)self + 5192336uL);
+        if (runLengths != 0u)
         {
-            DeleteArray((void*)buffer2);
+            DeleteArray((void*)runLengths);
             *(long*)((ulong)self + 5192336uL) = 0;
         }
         ulong file = *(ulong*)((ulong)self + 2455064uL + 2454544uL);
