@@ -17,7 +17,7 @@ namespace Logger
     {
         private const int cMaxNumLogMsgs = 1000;
 
-        LogHandlerType api;
+        LogHandlerType m_SendLogMsg;
 
         LogMsgControl m_LogMsgControl;
 
@@ -27,8 +27,8 @@ namespace Logger
         // Using delagate so that this function can be called by all threads (including main-thread)
         public LogHandlerType SendLogMsg
         {
-            get { return api; }
-            set { api = value; }
+            get { return m_SendLogMsg; }
+            set { m_SendLogMsg = value; }
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace Logger
 
             // The delegate starts bound to OnSendLogMsg, and the setter can replace it, after
             // which messages no longer reach this buffer.
-            this.api = new LogHandlerType(OnSendLogMsg);
+            this.m_SendLogMsg = new LogHandlerType(OnSendLogMsg);
       
             m_LogMsgsBuilder = new StringBuilder();
         }
