@@ -666,7 +666,7 @@ namespace Calcs
         {
             // The first type-2 PLP sets the flag, and the loop condition stops the scan at that
             // point; an empty list gives false.
-            bool common_plps = false;
+            bool type2_plps = false;
 
             int i;
 
@@ -677,13 +677,13 @@ namespace Calcs
                 {
                     TT2PlpParams pPar = (TT2PlpParams)t2Pars.PlpConfigs[i];
                     if (pPar.Type == tPlpType.T2_DATA_PLP_TYPE_2)
-                        common_plps |= true;
+                        type2_plps |= true;
 
                     i++;
-                } while ((i < t2Pars.PlpConfigs.Count) && (!common_plps));
+                } while ((i < t2Pars.PlpConfigs.Count) && (!type2_plps));
             }
 
-            return common_plps;
+            return type2_plps;
         }
 
         // get the largest numSubSlices value that is valid for a given number of
