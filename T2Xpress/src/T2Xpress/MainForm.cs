@@ -67,13 +67,13 @@ namespace T2Xpress
             ToolStripButton down = new ToolStripButton("Down", null, delegate { m_PlpParams.MoveDownItem(); });
             ToolStripButton sort = new ToolStripButton("Sort", null, delegate { m_PlpParams.SortItems(); });
             m_PlpButtons.Items.AddRange(new ToolStripItem[] { add, remove, up, down, sort });
-            m_PlpParams.EnableControls = delegate (bool a, bool r, bool u, bool d, bool s)
+            m_PlpParams.EnableControls = delegate (bool canAdd, bool canRemove, bool canMoveUp, bool canMoveDown, bool canSort)
             {
-                add.Enabled = a;
-                remove.Enabled = r;
-                up.Enabled = u;
-                down.Enabled = d;
-                sort.Enabled = s;
+                add.Enabled = canAdd;
+                remove.Enabled = canRemove;
+                up.Enabled = canMoveUp;
+                down.Enabled = canMoveDown;
+                sort.Enabled = canSort;
             };
             m_PlpParams.Dock = DockStyle.Fill;
             m_PlpButtons.Dock = DockStyle.Top;
