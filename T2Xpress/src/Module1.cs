@@ -106,15 +106,15 @@ internal partial class Module1
 
     internal static unsafe void PcrRead(Mp2s.PCR* self, byte* pTp)
     {
-        pTp = (byte*)((ulong)pTp + 6uL);
+        pTp += 6;
         ulong pcrBase = (ulong)(*pTp) << 25;
-        pTp = (byte*)((ulong)pTp + 1uL);
+        pTp++;
         pcrBase |= (ulong)(*pTp << 17);
-        pTp = (byte*)((ulong)pTp + 1uL);
+        pTp++;
         pcrBase |= (ulong)(*pTp << 9);
-        pTp = (byte*)((ulong)pTp + 1uL);
+        pTp++;
         pcrBase |= (ulong)(*pTp << 1);
-        pTp = (byte*)((ulong)pTp + 1uL);
+        pTp++;
         byte lastByte = *pTp;
         pcrBase |= (ulong)(lastByte >> 7);
         ulong pcrExt = (ulong)((lastByte & 1) << 8) | (uint)(*(byte*)((ulong)pTp + 1uL));
@@ -127,18 +127,18 @@ internal partial class Module1
 
     internal static unsafe void PcrWrite(Mp2s.PCR* self, byte* pTp)
     {
-        pTp = (byte*)((ulong)pTp + 6uL);
+        pTp += 6;
         ulong value = (ulong)(*(long*)self);
         ulong pcrBase = value / 300uL;
         uint pcrExt = (uint)(value % 300uL);
         *(sbyte*)pTp = (sbyte)(pcrBase >> 25);
-        pTp = (byte*)((ulong)pTp + 1uL);
+        pTp++;
         *(sbyte*)pTp = (sbyte)(pcrBase >> 17);
-        pTp = (byte*)((ulong)pTp + 1uL);
+        pTp++;
         *(sbyte*)pTp = (sbyte)(pcrBase >> 9);
-        pTp = (byte*)((ulong)pTp + 1uL);
+        pTp++;
         *(sbyte*)pTp = (sbyte)(pcrBase >> 1);
-        pTp = (byte*)((ulong)pTp + 1uL);
+        pTp++;
         *(sbyte*)pTp = (sbyte)((byte)(pcrBase << 7) & 254 | (byte)(pcrExt >> 8 & 1u) | 126);
         *(sbyte*)((ulong)pTp + 1uL) = (sbyte)pcrExt;
     }
@@ -209,7 +209,7 @@ internal partial class Module1
             {
                 *(sbyte*)((ulong)pcrSeen - 73731uL) = 1;
                 *(sbyte*)pcrSeen = 0;
-                pcrSeen = (sbyte*)((ulong)pcrSeen + 1uL);
+                pcrSeen++;
             }
         }
         int numPackets = numRead / *(int*)((ulong)self + 2454572uL);
@@ -255,10 +255,10 @@ internal partial class Module1
     {
         byte* dest = pBuffer;
         byte* src = pBuffer;
-        for (long end = (long)pBuffer + length - 204; (long)src <= end; src = (byte*)((ulong)src + 204uL))
+        for (long end = (long)pBuffer + length - 204; (long)src <= end; src += 204)
         {
             memmove(dest, src, 188u);
-            dest = (byte*)((ulong)dest + 188uL);
+            dest += 188;
         }
         return (int)((long)dest - (long)pBuffer);
     }
@@ -777,105 +777,105 @@ internal partial class Module1
                 short iValue = *(sample++);
                 short qValue = *(sample++);
                 *pHexIqSample = 48;
-                pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                pHexIqSample++;
                 *pHexIqSample = 120;
-                pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                pHexIqSample++;
                 sbyte nibble = (sbyte)(iValue >> 12 & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 else
                 {
                     *pHexIqSample = (sbyte)(nibble + 48);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 nibble = (sbyte)(iValue >> 8 & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 else
                 {
                     *pHexIqSample = (sbyte)(nibble + 48);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 nibble = (sbyte)(iValue >> 4 & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 else
                 {
                     *pHexIqSample = (sbyte)(nibble + 48);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 nibble = (sbyte)(iValue & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 else
                 {
                     *pHexIqSample = (sbyte)(nibble + 48);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 *pHexIqSample = 9;
-                pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                pHexIqSample++;
                 *pHexIqSample = 48;
-                pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                pHexIqSample++;
                 *pHexIqSample = 120;
-                pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                pHexIqSample++;
                 nibble = (sbyte)(qValue >> 12 & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 else
                 {
                     *pHexIqSample = (sbyte)(nibble + 48);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 nibble = (sbyte)(qValue >> 8 & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 else
                 {
                     *pHexIqSample = (sbyte)(nibble + 48);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 nibble = (sbyte)(qValue >> 4 & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 else
                 {
                     *pHexIqSample = (sbyte)(nibble + 48);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 nibble = (sbyte)(qValue & 15);
                 if (nibble > 9)
                 {
                     *pHexIqSample = (sbyte)(nibble + 55);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 else
                 {
                     *pHexIqSample = (sbyte)(nibble + 48);
-                    pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                    pHexIqSample++;
                 }
                 *pHexIqSample = 10;
-                pHexIqSample = (sbyte*)((ulong)pHexIqSample + 1uL);
+                pHexIqSample++;
             }
             while ((uint)(--numSamples) > 0u);
         }
@@ -951,7 +951,7 @@ internal partial class Module1
                 }
                 *(long*)((ulong)output + 4uL) += NumBytes;
                 channel++;
-                output = (byte*)((ulong)output + 24uL);
+                output += 24;
                 if (channel >= NumChannels)
                 {
                     return;
