@@ -236,6 +236,29 @@ public class MainFormTests
     }
 
     [Fact]
+    public void OpeningAFileWithoutChannelModelsFromAFocusedChannelModelPageStillPaints()
+    {
+        string plain = Config("plain", tIqFormat.T2MiTs, 1, null);
+        string config = Path.Combine(Dir, "chmod.xml");
+        File.WriteAllText(config, File.ReadAllText(plain).Replace("</DvbT2>", "</DvbT2><ChannelModelling enable=\"true\" paths_enable=\"true\" />"), System.Text.Encoding.Unicode);
+        using (MainForm form = Form(config))
+        {
+            TabControl pages = Find<TabControl>(form);
+            pages.SelectedIndex = pages.TabCount - 1;
+            Assert.Equal("Channel model 1", pages.SelectedTab.Text);
+            Application.DoEvents();
+            Find<TextBox>(pages.SelectedTab).Focus();
+            Assert.True(pages.SelectedTab.ContainsFocus);
+            form.LoadConfig(plain);
+            form.Refresh();
+            Application.DoEvents();
+            Assert.False(form.IsDisposed);
+            Assert.Equal(4, pages.TabCount);
+            Assert.Contains("Loaded " + plain, Log(form, "Loaded " + plain));
+        }
+    }
+
+    [Fact]
     public void AnUnreadableTsFileEndsInAnError()
     {
         using (MainForm form = Form(Config("bad", tIqFormat.T2MiTs, 1, Path.Combine(Dir, "missing.ts"))))

@@ -163,6 +163,9 @@ namespace T2Xpress
             TChanModParams[] chanMods = { modParams.ChanModParams0, modParams.ChanModParams1 };
             int num = 0, den = 0;
             Calcs.T2FrameCalcs.GetT(t2Params.Bandwidth, ref num, ref den);
+            // A selected page taken away would leave the selection past the last page.
+            if (m_ChModPages.Contains(m_Pages.SelectedTab))
+                m_Pages.SelectedIndex = 0;
             for (int i = 0; i < chanMods.Length; i++)
             {
                 m_Pages.TabPages.Remove(m_ChModPages[i]);
